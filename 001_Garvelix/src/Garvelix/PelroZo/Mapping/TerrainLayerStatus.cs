@@ -1,0 +1,12 @@
+namespace Garvelix.PelroZo.Mapping
+{
+    /// <summary>
+    /// ValidAndComplete goes beyond Valid; Invalid is the default value.
+    /// </summary>
+    internal enum TerrainLayerStatus
+    {
+        Invalid,
+        Valid,
+        ValidAndComplete
+    }
+}
