@@ -86,7 +86,7 @@ namespace Garvelix.Mapping {
 			string result = name;
 
 			// check result for data
-			if (formatting == EntityInformationFormattingType.Title) return result;
+			if (formatting == EntityInformationFormattingType.NameOnly) return result;
 
 			// add extra info
 			if (information.Count != 0) {
@@ -135,7 +135,7 @@ namespace Garvelix.Mapping {
 		/// <summary>
 		/// Returns the name used in the entity information.
 		/// </summary>
-		protected virtual string GetNameForDisplay() {
+		public virtual string GetNameForDisplay() {
 			// Subclasses can show a display name different from Name.
 			return Name;
 		}

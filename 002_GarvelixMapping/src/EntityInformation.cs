@@ -11,13 +11,6 @@ namespace Garvelix.Mapping
         Behind,
     }
 
-    public enum EntityInformationFormattingType : int
-    {
-        NameOnly,
-        SingleLine,
-        MultipleLine
-    }
-
     public enum PolygonDirection : int
     {
         Clockwise,

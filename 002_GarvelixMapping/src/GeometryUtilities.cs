@@ -719,7 +719,7 @@ namespace Garvelix.Mapping
 			return true;
 		}
 
-		public static double AreaOfPolygonInMiles(IReadOnlyList<EarthPosition> polygon)
+		public static double AreaOfPolygonInMiles(this IReadOnlyList<EarthPosition> polygon)
 		{
 			double latitude = polygon[0].LatitudeInRadians;
 
@@ -753,7 +753,7 @@ namespace Garvelix.Mapping
 			return ((x1 * y2) - (x2 * y1));
 		}
 
-		public static PolygonDirection GetPolygonDirection(IReadOnlyList<EarthPosition> polygon)
+		public static PolygonDirection GetPolygonDirection(this IReadOnlyList<EarthPosition> polygon)
 		{
 			float sum = 0;
 

@@ -53,7 +53,7 @@ namespace Garvelix.Aviation
 
 		public override int MapLayer => 123;
 
-		protected override string GetNameForDisplay()
+		public override string GetNameForDisplay()
 		{
 			string text = "Route";
 			if(Enum.IsDefined(typeof(AirwayType), Type))

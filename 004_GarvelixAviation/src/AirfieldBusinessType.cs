@@ -1,0 +1,13 @@
+namespace Garvelix.Aviation
+{
+	/// <summary>
+	/// What a business on an airfield offers.
+	/// </summary>
+	public enum AirfieldBusinessType
+	{
+		Restaurant,
+		FlyingSchool,
+		Maintenance,
+		Other,
+	}
+}

@@ -1,0 +1,10 @@
+namespace Garvelix.Aviation
+{
+	public enum AirfieldFuelType
+	{
+		Avgas100LL,
+		UL91,
+		Mogas,
+		JetA1,
+	}
+}

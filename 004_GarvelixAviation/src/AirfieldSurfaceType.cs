@@ -1,0 +1,12 @@
+namespace Garvelix.Aviation
+{
+	public enum AirfieldSurfaceType
+	{
+		Grass,
+		SolidAsphalt,
+		Concrete,
+		Gravel,
+		Dirt,
+		Water,
+	}
+}

@@ -1,0 +1,8 @@
+namespace Garvelix.Aviation.Managers
+{
+	/// <summary>Holds the aviation data and services the entities look up.</summary>
+	public class DataManager
+	{
+		public MagneticDeclination MagneticDeclination { get; } = new MagneticDeclination();
+	}
+}

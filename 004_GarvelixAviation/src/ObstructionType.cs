@@ -1,0 +1,9 @@
+namespace Garvelix.Aviation
+{
+	/// <summary>What an obstruction is.</summary>
+	public enum ObstructionType : byte
+	{
+		Unspecified,
+		WindSock,
+	}
+}
