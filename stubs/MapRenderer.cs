@@ -145,7 +145,7 @@ namespace Garvelix.PelroZo.Mapping
 			PelroZoPen pen = new PelroZoPen(Color.DimGray, 1.5f);
 			if(e.Entity is GeometryEntity geometryEntity && geometryEntity.Geometry is MultiplePointsGeometry geometry && geometry.GetPointsUnfiltered().Length > 1)
 			{
-				MapDrawingUtilities.DrawTwoDimensionalGeometry(e.Context, e.RenderingEnvironment, e.Projection, geometry, null, pen);
+				PlainShapes.DrawGeometry(e.Context, e.RenderingEnvironment, e.Projection, geometry, null, pen);
 				return;
 			}
 

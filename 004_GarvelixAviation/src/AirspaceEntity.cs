@@ -1,11 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using Garvelix.Mapping;
 
 namespace Garvelix.Aviation
 {
 	/// <summary>An airspace: an area with vertical limits, a type, a class and its contacts.</summary>
-	public class AirspaceEntity : GeometryEntity
+	public partial class AirspaceEntity : GeometryEntity
 	{
 		readonly AirspaceType type;
 		readonly AirspaceClassification classification;
@@ -102,6 +103,60 @@ namespace Garvelix.Aviation
 
 			this.radioStations = new RadioStation[] { new RadioStation(callsign, frequency) };
 		}
+
+		/// <summary>The outcome of looking up the radio station an airspace's contact names.</summary>
+		public enum RadioServiceLookupResult
+		{
+			Found,
+			/// <summary>No aerodrome of the indicator's country is loaded, so the lookup cannot be judged.</summary>
+			LocationNotOnMap,
+			LocationNotFound,
+			ServiceNotFound,
+		}
+
+		/// <summary>
+		/// For a contact that names an aerodrome's service ("EGKK Director"), adds the aerodrome's
+		/// stations of that service to the list: those whose callsign is the service or ends with
+		/// it, or whose designation is it (ignoring case).
+		/// </summary>
+		public RadioServiceLookupResult PopulateRadioService(Garvelix.Aviation.Managers.AerodromeManager aerodromes, List<RadioStation> stations)
+		{
+			IcaoEntity icao;
+			string callsign;
+			if(!Garvelix.Aviation.Managers.AirspaceManager.IsRadioStationLookup(this.radioContact, out icao, out callsign))
+				return RadioServiceLookupResult.LocationNotFound;
+
+			Aerodrome aerodrome = aerodromes.FindByIcao(icao);
+			if(aerodrome == null)
+			{
+				// The first two letters of an indicator name its country.
+				foreach(Aerodrome other in aerodromes)
+				{
+					if(other.IcaoEntity != null && string.CompareOrdinal(other.IcaoEntity.Identifier, 0, icao.Identifier, 0, 2) == 0)
+						return RadioServiceLookupResult.LocationNotFound;
+				}
+				return RadioServiceLookupResult.LocationNotOnMap;
+			}
+
+			bool found = false;
+			foreach(RadioStation station in aerodrome.RadioServices)
+			{
+				if(string.Equals(station.Callsign, callsign, StringComparison.OrdinalIgnoreCase) ||
+					station.Callsign.EndsWith(" " + callsign, StringComparison.OrdinalIgnoreCase) ||
+					string.Equals(station.Designation, callsign, StringComparison.OrdinalIgnoreCase))
+				{
+					stations.Add(station);
+					found = true;
+				}
+			}
+			return found ? RadioServiceLookupResult.Found : RadioServiceLookupResult.ServiceNotFound;
+		}
+
+		public bool IsHangGliding() => this.subType == "Hang-Gliding";
+
+		public bool IsParaGliding() => this.subType == "Paragliding";
+
+		public bool IsParachuteDropzone() => this.subType == "Parachute Dropzone";
 
 		/// <summary>
 		/// Gives the vertical limits as text: "Surface to 2,500ft" when verbose with units,

@@ -53,7 +53,7 @@ namespace Garvelix.PelroZo.Mapping
 
 			// With FillAtGroundLevel, the full fill is chosen only when the floor is above zero; a
 			// ground-level airspace gets the other fill style.
-			bool fillLowerAirspace = fillRule == AirspaceFillRule.Always || ( fillRule == AirspaceFillRule.FillAtGroundLevel && airspace.VerticalGeometry.Bottom.Value > 0 );
+			bool fillLowerAirspace = fillRule == AirspaceFillRule.AlwaysFill || ( fillRule == AirspaceFillRule.FillAtGroundLevel && airspace.VerticalGeometry.Bottom.Value > 0 );
 
 			// At very close scales, always fill airspaces, no matter what their type
 			if(e.Projection.Scale <= 150000 || state.ChartFeatures == ChartFeatures.Ifr)

@@ -241,7 +241,7 @@ namespace Garvelix.PelroZo.Mapping
             points = ProjectPositions(renderingEnvironment, projection, geometry);
             if (geometry is Garvelix.Mapping.PolylineGeometry)
             {
-                path.AddPolyline(points.ToArray());
+                path.AddLines(points.ToArray());
             }
             else if (geometry is Garvelix.Mapping.HolyPolygonGeometry holyGeometry)
             {

@@ -1017,9 +1017,9 @@ namespace Garvelix.PelroZo.Mapping
                 this.panGesture.TouchPanStopped(finalPoint, delta, velocity, numberOfTouches, out bool animating);
                 this.panGesture = null;
 
-                // When the gesture ends without a momentum animation, touch stays on here and is
-                // cleared elsewhere.
-                if (animating)
+                // When the gesture ends with a momentum animation, touch stays on here and is
+                // cleared when the animation finishes.
+                if (!animating)
                 {
                     this.TouchInProgress = false;
                 }
