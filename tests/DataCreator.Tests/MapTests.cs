@@ -128,66 +128,70 @@ namespace DataCreator.Tests
 		[Fact]
 		public void MapViewDrawsItsRenderAndHitTestsAnAreaAndALine()
 		{
-			MapDataManager data = new MapDataManager();
-			AirspaceEntity area = Restricted(new PolygonGeometry(Square(-0.1, -0.1, 0.1, 0.1)));
-			TestLine line = new TestLine(new PolylineGeometry(new[] { new EarthPosition(-0.3, 0.15), new EarthPosition(0.3, 0.15) }, SphereRegion.Empty));
-			data.AddEntitiesWithEvent(new List<Entity> { area, line });
+			UiThread.Run(() => {
+				MapDataManager data = new MapDataManager();
+				AirspaceEntity area = Restricted(new PolygonGeometry(Square(-0.1, -0.1, 0.1, 0.1)));
+				TestLine line = new TestLine(new PolylineGeometry(new[] { new EarthPosition(-0.3, 0.15), new EarthPosition(0.3, 0.15) }, SphereRegion.Empty));
+				data.AddEntitiesWithEvent(new List<Entity> { area, line });
 
-			using(Form form = new Form { ClientSize = new Size(400, 300) })
-			using(MapView map = new MapView { Dock = DockStyle.Fill })
-			{
-				form.Controls.Add(map);
-				map.MapData = data;
-				map.Projection.CentrePoint = new EarthPosition(0, 0);
-				map.Projection.Scale = 500000;
-				form.Show();
-				WaitFor(() => map.PrimaryMap != null);
-				Assert.NotNull(map.PrimaryMap);
-
-				// 0.1 degree at the equator is 6.0 nm, 84 pixels at 14 pixels a mile.
-				double pixelsPerDegree = PixelsPerMileAtOneToOne / 500000 * EarthPosition.EARTHRADIUS * Math.PI / 180;
-				PointF centre = new PointF(map.ClientSize.Width / 2f, map.ClientSize.Height / 2f);
-				PointF onLine = new PointF(centre.X + 100, centre.Y - (float)(0.15 * pixelsPerDegree));
-
-				Assert.Equal(new Entity[] { area }, map.HitTest(centre, false).EntityResults.ConvertAll(r => r.Entity));
-				Assert.Equal(new Entity[] { line }, map.HitTest(onLine, false).EntityResults.ConvertAll(r => r.Entity));
-				Assert.Empty(map.HitTest(new PointF(5, 295), false).EntityResults);
-
-				// What a person sees: the control painted with the render drawn into it.
-				using(Bitmap screen = new Bitmap(map.Width, map.Height))
+				using(Form form = new Form { ClientSize = new Size(400, 300) })
+				using(MapView map = new MapView { Dock = DockStyle.Fill })
 				{
-					map.DrawToBitmap(screen, new Rectangle(0, 0, map.Width, map.Height));
-					Assert.Equal(ChartRenderer.Current.SeaColor.ToArgb(), screen.GetPixel(5, 295).ToArgb());
-					Assert.NotEqual(screen.GetPixel(5, 295), screen.GetPixel((int)centre.X, (int)centre.Y));
+					form.Controls.Add(map);
+					map.MapData = data;
+					map.Projection.CentrePoint = new EarthPosition(0, 0);
+					map.Projection.Scale = 500000;
+					form.Show();
+					WaitFor(() => map.PrimaryMap != null);
+					Assert.NotNull(map.PrimaryMap);
+
+					// 0.1 degree at the equator is 6.0 nm, 84 pixels at 14 pixels a mile.
+					double pixelsPerDegree = PixelsPerMileAtOneToOne / 500000 * EarthPosition.EARTHRADIUS * Math.PI / 180;
+					PointF centre = new PointF(map.ClientSize.Width / 2f, map.ClientSize.Height / 2f);
+					PointF onLine = new PointF(centre.X + 100, centre.Y - (float)(0.15 * pixelsPerDegree));
+
+					Assert.Equal(new Entity[] { area }, map.HitTest(centre, false).EntityResults.ConvertAll(r => r.Entity));
+					Assert.Equal(new Entity[] { line }, map.HitTest(onLine, false).EntityResults.ConvertAll(r => r.Entity));
+					Assert.Empty(map.HitTest(new PointF(5, 295), false).EntityResults);
+
+					// What a person sees: the control painted with the render drawn into it.
+					using(Bitmap screen = new Bitmap(map.Width, map.Height))
+					{
+						map.DrawToBitmap(screen, new Rectangle(0, 0, map.Width, map.Height));
+						Assert.Equal(ChartRenderer.Current.SeaColor.ToArgb(), screen.GetPixel(5, 295).ToArgb());
+						Assert.NotEqual(screen.GetPixel(5, 295), screen.GetPixel((int)centre.X, (int)centre.Y));
+					}
 				}
-			}
+			});
 		}
 
 		[Fact]
 		public void PanMovesTheCentreByTheDraggedDistanceAndGlidesOnFromASwiftRelease()
 		{
-			using(MapView map = new MapView())
-			{
-				map.Projection.ClientBounds = new RectangleF(0, 0, 400, 300);
-				map.Projection.CentrePoint = new EarthPosition(0, 0);
-				map.Projection.Scale = 500000;
-				double degreesPerPixel = 1 / (PixelsPerMileAtOneToOne / 500000) / EarthPosition.EARTHRADIUS * 180 / Math.PI;
+			UiThread.Run(() => {
+				using(MapView map = new MapView())
+				{
+					map.Projection.ClientBounds = new RectangleF(0, 0, 400, 300);
+					map.Projection.CentrePoint = new EarthPosition(0, 0);
+					map.Projection.Scale = 500000;
+					double degreesPerPixel = 1 / (PixelsPerMileAtOneToOne / 500000) / EarthPosition.EARTHRADIUS * 180 / Math.PI;
 
-				// Dragging 100 pixels right and 50 down moves the view west and north.
-				map.TouchPanStarted(new PointF(200, 150));
-				map.TouchPanMoved(new PointF(250, 170), new PointF(250, 170), new PointF(50, 20), 1);
-				map.TouchPanStopped(new PointF(300, 200), new PointF(100, 50), PointF.Empty, 1);
-				Assert.Equal(-100 * degreesPerPixel, map.Projection.CentrePoint.LongitudeInDegrees, 5);
-				Assert.Equal(50 * degreesPerPixel, map.Projection.CentrePoint.LatitudeInDegrees, 4);
-				Assert.False(map.IsAnimating);
-				Assert.False(map.TouchInProgress);
+					// Dragging 100 pixels right and 50 down moves the view west and north.
+					map.TouchPanStarted(new PointF(200, 150));
+					map.TouchPanMoved(new PointF(250, 170), new PointF(250, 170), new PointF(50, 20), 1);
+					map.TouchPanStopped(new PointF(300, 200), new PointF(100, 50), PointF.Empty, 1);
+					Assert.Equal(-100 * degreesPerPixel, map.Projection.CentrePoint.LongitudeInDegrees, 5);
+					Assert.Equal(50 * degreesPerPixel, map.Projection.CentrePoint.LatitudeInDegrees, 4);
+					Assert.False(map.IsAnimating);
+					Assert.False(map.TouchInProgress);
 
-				// Released at 500 px/s, it glides 500 x 0.4 s x 2/pi = 127.3 pixels further.
-				map.TouchPanStarted(new PointF(200, 150));
-				map.TouchPanStopped(new PointF(200, 150), PointF.Empty, new PointF(500, 0), 1);
-				Assert.True(map.IsAnimating);
-				Assert.Equal((-100 - 500 * 0.4 * 2 / Math.PI) * degreesPerPixel, map.EffectiveProjection.CentrePoint.LongitudeInDegrees, 4);
-			}
+					// Released at 500 px/s, it glides 500 x 0.4 s x 2/pi = 127.3 pixels further.
+					map.TouchPanStarted(new PointF(200, 150));
+					map.TouchPanStopped(new PointF(200, 150), PointF.Empty, new PointF(500, 0), 1);
+					Assert.True(map.IsAnimating);
+					Assert.Equal((-100 - 500 * 0.4 * 2 / Math.PI) * degreesPerPixel, map.EffectiveProjection.CentrePoint.LongitudeInDegrees, 4);
+				}
+			});
 		}
 
 		[Fact]

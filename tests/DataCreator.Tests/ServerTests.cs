@@ -119,19 +119,21 @@ namespace DataCreator.Tests
 		}
 
 		[Fact]
-		public async Task LiveWorkingDialogOpensAndSavesACheckout()
+		public void LiveWorkingDialogOpensAndSavesACheckout()
 		{
-			var connectivity = new InternetConnectivity();
-			int id = JsonDocument.Parse((await ListCheckouts()).DownloadedBytes).RootElement[0].GetProperty("id").GetInt32();
+			UiThread.Run(() => {
+				var connectivity = new InternetConnectivity();
+				int id = JsonDocument.Parse(ListCheckouts().Result.DownloadedBytes).RootElement[0].GetProperty("id").GetInt32();
 
-			using (var open = LiveWorkingDialog.CreateOpen(connectivity, id, "france.airspace")) {
-				Assert.Equal(DialogResult.OK, ShowWithLimit(open));
-				Assert.Equal("original", Encoding.UTF8.GetString(open.OpenedFileContents));
-			}
-			using (var save = LiveWorkingDialog.CreateSave(connectivity, id, "france.airspace", Encoding.UTF8.GetBytes("edited"))) {
-				Assert.Equal(DialogResult.OK, ShowWithLimit(save));
-			}
-			Assert.Equal("edited", File.ReadAllText(Path.Combine(folder, "checkouts", CheckoutName)));
+				using (var open = LiveWorkingDialog.CreateOpen(connectivity, id, "france.airspace")) {
+					Assert.Equal(DialogResult.OK, ShowWithLimit(open));
+					Assert.Equal("original", Encoding.UTF8.GetString(open.OpenedFileContents));
+				}
+				using (var save = LiveWorkingDialog.CreateSave(connectivity, id, "france.airspace", Encoding.UTF8.GetBytes("edited"))) {
+					Assert.Equal(DialogResult.OK, ShowWithLimit(save));
+				}
+				Assert.Equal("edited", File.ReadAllText(Path.Combine(folder, "checkouts", CheckoutName)));
+			});
 		}
 	}
 }
