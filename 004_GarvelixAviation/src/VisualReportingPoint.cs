@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Garvelix.Mapping;
 
 namespace Garvelix.Aviation
@@ -30,5 +32,14 @@ namespace Garvelix.Aviation
 		public WaypointFlags Flags => this.flags;
 
 		public string AssociatedEntityRaw => this.associatedEntityRaw;
+
+		/// <summary>
+		/// The airfield references in AssociatedEntityRaw, which may hold several separated by
+		/// commas, semicolons or spaces (e.g. "EGHI, EGHH"); none when it is empty.
+		/// </summary>
+		public IEnumerable<string> GetAssociatedEntities()
+		{
+			return (this.associatedEntityRaw ?? string.Empty).Split(new char[] { ',', ';', ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		}
 	}
 }

@@ -218,7 +218,7 @@ namespace DataCreator
                 if (plateContainer == null)
                 {
                     plateContainer = new AirfieldPlateContainer();
-                    String index = Path.Combine(SettingsPath, @"Plates\index.xml");
+                    String index = Path.Combine(SettingsPath, "Plates", "index.xml");
                     if (System.IO.File.Exists(index))
                     {
                         List<AirfieldPlateResults> results = null;

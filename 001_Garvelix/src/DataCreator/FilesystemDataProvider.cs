@@ -49,7 +49,7 @@ namespace DataCreator
             }
         }
 
-        public override IEnumerable<FileEntry> Files
+        public override IEnumerable<DataEntryBase> Files
         {
             get { return this.files; }
         }

@@ -223,7 +223,7 @@ namespace DataCreator
 						// zigzag reads as an airway route.
 						PelroZoPen pen = new PelroZoPen(ColorUtility.DarkGreen, 2);
 						pen.DashStyle = PelroZoDashStyle.Dash;
-						g.DrawLines(pen, new PointF[] { new PointF(7, 7), new PointF(18, 15), new PointF(11, 20), new PointF(23, 26) });
+						using (Pen sdp = pen.CreateSdp()) g.DrawLines(sdp, new PointF[] { new PointF(7, 7), new PointF(18, 15), new PointF(11, 20), new PointF(23, 26) });
 					}
 				}
 				return airways;

@@ -153,16 +153,16 @@ namespace DataCreator.Editors {
 
     VerticalPosition Level {
       get {
-        VerticalPositionType postype = VerticalPositionType.Fl;
+        VerticalPositionType postype = VerticalPositionType.FlightLevel;
         string number;
         // A level must end in AAL or MSL, in either case, or it is Invalid. For example "1500 AAL"
         // gives Aal 1500, while "FL50" or a bare "1500" gives Invalid.
         if (textLevel.Text.EndsWith("AAL", StringComparison.InvariantCultureIgnoreCase)) {
-          postype = VerticalPositionType.Aal;
+          postype = VerticalPositionType.Height;
           number = textLevel.Text.Substring(0, textLevel.Text.Length - 3).Trim();
         }
         else if (textLevel.Text.EndsWith("MSL", StringComparison.InvariantCultureIgnoreCase)) {
-          postype = VerticalPositionType.Msl;
+          postype = VerticalPositionType.Altitude;
           number = textLevel.Text.Substring(0, textLevel.Text.Length - 3).Trim();
         }
         else return VerticalPosition.Invalid;
@@ -208,7 +208,7 @@ namespace DataCreator.Editors {
         return;
       }
 
-      CommitWithDirection(PolygonDirection.Unknown);
+      CommitWithDirection((PolygonDirection)(-1));
     }
 
     void CommitWithDirection(PolygonDirection direction) {
@@ -251,7 +251,7 @@ namespace DataCreator.Editors {
       VerticalPosition level = Level;
       // Besides a valid suffix, the number must exceed 100, so "100 MSL" is rejected and "101 MSL"
       // is accepted. Empty text counts as valid, so Add stays enabled for traffic with no level.
-      return level != VerticalPosition.Invalid && level.Type != VerticalPositionType.Fl && level.Value > 100;
+      return level != VerticalPosition.Invalid && level.Type != VerticalPositionType.FlightLevel && level.Value > 100;
     }
 
     void UpdateAddButtonValidity() {
@@ -311,7 +311,7 @@ namespace DataCreator.Editors {
       return Garvelix.PelroZo.Mapping.ExampleMapImages.CreateExampleImage(24, 24, delegate(DrawingContext context, Rectangle bounds) {
         PointF center = new PointF(12, 12);
         AircraftDisplayOptions options = new AircraftDisplayOptions {
-          SymbolSizeMM = (24 / ScaledRendering.DotsPerInch) * 25.4f * 0.95f // 95% size
+          SymbolSizeMM = (24f / ScaledRendering.DotsPerInch) * 25.4f * 0.95f // 95% size
         };
         AircraftRendering.DrawPlanAircraft(context, aeroplane, options, center, 35);
       });

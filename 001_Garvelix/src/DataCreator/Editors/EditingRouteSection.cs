@@ -34,7 +34,7 @@ internal class EditingRouteSection {
 	{
 		// The type is not stored on this object, so the caller supplies it here; width, flags,
 		// type and direction are packed together into the section's raw data.
-		return new AirwaySection(new Garvelix.Mapping.PolylineGeometry(Positions), LowerLimit, UpperLimit, Garvelix.Aviation.Loaders.AirwayRawSegment.PackData(LeftWidthByte, Flags, type, Direction));
+		return new AirwaySection(new Garvelix.Mapping.PolylineGeometry(Positions), LowerLimit, UpperLimit, Garvelix.Aviation.AirwayRawSegment.PackData(LeftWidthByte, Flags, type, Direction));
 	}
 
 }

@@ -1,0 +1,88 @@
+using System;
+using System.Windows.Forms;
+using Garvelix.Aviation;
+
+namespace DataCreator.Editors
+{
+	// -------------------------------------------------------------------------
+	/// <summary>
+	/// The properties of an airfield detail drawn in the mapper: its surface, its border, its
+	/// text and the type of a hold or of a line label. ArrangePanels shows only the fields the
+	/// kind of detail has.
+	/// </summary>
+	partial class AirfieldEntityProperties : Form
+	{
+		public AirfieldEntityProperties()
+		{
+			InitializeComponent();
+
+			foreach (AirfieldSurfaceType surface in Enum.GetValues(typeof(AirfieldSurfaceType)))
+				comboSurface.Items.Add(surface);
+			foreach (AirfieldBorderType border in Enum.GetValues(typeof(AirfieldBorderType)))
+				comboBorder.Items.Add(border);
+			foreach (AirfieldHoldType hold in Enum.GetValues(typeof(AirfieldHoldType)))
+				comboHoldType.Items.Add(hold);
+			foreach (AirfieldLineLabelType label in Enum.GetValues(typeof(AirfieldLineLabelType)))
+				comboLineLabelType.Items.Add(label);
+
+			comboSurface.SelectedIndex = 0;
+			comboBorder.SelectedIndex = 0;
+			comboHoldType.SelectedIndex = 0;
+			comboLineLabelType.SelectedIndex = 0;
+		}
+
+		/// <summary>
+		/// Shows the panels asked for, in a fixed order, and fits the window to them. The types
+		/// panel is the hold type and the line-label panel the type of a line label. False when no
+		/// panel is shown, as then there is nothing to ask.
+		/// </summary>
+		public bool ArrangePanels(bool surface, bool border, bool text, bool types, bool lineLabel)
+		{
+			panelSurface.Visible = surface;
+			panelBorder.Visible = border;
+			panelText.Visible = text;
+			panelHoldType.Visible = types;
+			panelLineLabelType.Visible = lineLabel;
+
+			int height = panelButtons.Height;
+			foreach (Panel panel in new Panel[] { panelSurface, panelBorder, panelText, panelHoldType, panelLineLabelType })
+			{
+				if (panel.Visible)
+					height += panel.Height;
+			}
+			ClientSize = new System.Drawing.Size(ClientSize.Width, height);
+
+			return surface || border || text || types || lineLabel;
+		}
+
+		public AirfieldSurfaceType SurfaceType
+		{
+			get { return (AirfieldSurfaceType)comboSurface.SelectedItem; }
+			set { comboSurface.SelectedItem = value; }
+		}
+
+		public AirfieldBorderType BorderType
+		{
+			get { return (AirfieldBorderType)comboBorder.SelectedItem; }
+			set { comboBorder.SelectedItem = value; }
+		}
+
+		public string SelectedText
+		{
+			get { return textText.Text.Trim(); }
+			set { textText.Text = value; }
+		}
+
+		public AirfieldHoldType HoldType
+		{
+			get { return (AirfieldHoldType)comboHoldType.SelectedItem; }
+			set { comboHoldType.SelectedItem = value; }
+		}
+
+		public AirfieldLineLabelType LineLabelType
+		{
+			get { return (AirfieldLineLabelType)comboLineLabelType.SelectedItem; }
+			set { comboLineLabelType.SelectedItem = value; }
+		}
+	}
+}
