@@ -26,7 +26,7 @@ namespace Garvelix.Aviation.Loaders
 	///     Notes=first line\nsecond line   text values keep \ CR LF as \\ \r \n
 	///     CreatorNote=
 	///     Bottom=Altitude 0               VerticalPositionType name and value
-	///     Top=FlightLevel 95
+	///     Top=FlightLevel 9500
 	///     Circle=51.25 -1.8 2.5           centre latitude, longitude (decimal degrees), radius nm
 	///     End
 	///

@@ -19,7 +19,7 @@ namespace Garvelix.Aviation.Loaders
 	///     Flags=None                  AirwaySectionFlags names ("A, B")
 	///     LeftWidth=5                 the left width byte, 0-255
 	///     Minimum=Altitude 0          VerticalPositionType name and value
-	///     Maximum=FlightLevel 95
+	///     Maximum=FlightLevel 9500
 	///     Point=51.1 -1.9             latitude longitude, two or more per section
 	///     Point=51.3 -1.7
 	///     End

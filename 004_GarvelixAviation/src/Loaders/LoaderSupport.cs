@@ -137,7 +137,7 @@ namespace Garvelix.Aviation.Loaders
 			return new EarthPosition { LatitudeInDegrees = lat, LongitudeInDegrees = lon };
 		}
 
-		/// <summary>A level is "&lt;VerticalPositionType&gt; &lt;value&gt;", e.g. "FlightLevel 95".</summary>
+		/// <summary>A level is "&lt;VerticalPositionType&gt; &lt;value&gt;", e.g. "FlightLevel 9500" for FL95 (values in feet).</summary>
 		public static string Format(VerticalPosition position)
 		{
 			return position.Type.ToString() + " " + Format(position.Value);
