@@ -6,8 +6,5 @@ namespace Garvelix.Aviation
 		None,
 		Always,
 		OnlyAtWeekends,
-
-		Unspecified = None,
-		Unknown = None,
 	}
 }

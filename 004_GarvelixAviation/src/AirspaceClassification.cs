@@ -11,8 +11,5 @@ namespace Garvelix.Aviation
 		E,
 		F,
 		G,
-
-		Unspecified = None,
-		Unclassified = None,
 	}
 }

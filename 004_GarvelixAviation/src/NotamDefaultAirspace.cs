@@ -8,7 +8,7 @@ namespace Garvelix.Aviation
 	public class NotamDefaultAirspace : AirspaceEntity
 	{
 		public NotamDefaultAirspace(Notam notam, string name, AreaGeometry geometry, VerticalGeometry verticalGeometry)
-			: base(AirspaceType.Other, AirspaceClassification.Unspecified, AirspaceActive.None, AirspaceApplicability.Unspecified, name, string.Empty, string.Empty,
+			: base(AirspaceType.Other, AirspaceClassification.None, AirspaceActive.None, AirspaceApplicability.Unspecified, name, string.Empty, string.Empty,
 				string.Empty, string.Empty, string.Empty, geometry, verticalGeometry)
 		{
 			this.Notam = notam;

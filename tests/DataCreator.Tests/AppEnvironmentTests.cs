@@ -45,7 +45,7 @@ namespace DataCreator.Tests
 
 		static AirspaceEntity Airspace(AirspaceType type, string identifier)
 		{
-			return new AirspaceEntity(type, AirspaceClassification.Unclassified, AirspaceActive.Unknown, AirspaceApplicability.Unspecified,
+			return new AirspaceEntity(type, AirspaceClassification.None, AirspaceActive.None, AirspaceApplicability.Unspecified,
 				identifier, identifier, "", "", "", "",
 				new PolygonGeometry(new[] { new EarthPosition(-1, 51), new EarthPosition(-1, 51.1), new EarthPosition(-0.9, 51.1) }),
 				new VerticalGeometry(VerticalPosition.Surface, VerticalPosition.Altitude(2000)));

@@ -24,7 +24,7 @@ namespace DataCreator.Tests
 			var circle = new AirspaceEntity(AirspaceType.Restricted, AirspaceClassification.A, AirspaceActive.Always, AirspaceApplicability.All,
 				"Salisbury, Plain", "EGR123", "HTZ", "Salisbury Ops 122.750", "01980 123456", "Line one\nLine = two \\ end",
 				new CircleGeometry(P(51.25, -1.8), 2.5), new VerticalGeometry(VerticalPosition.Surface, VerticalPosition.Altitude(2000))) { CreatorNote = "made by a test" };
-			var holy = new AirspaceEntity(AirspaceType.Class, AirspaceClassification.E, AirspaceActive.Unspecified, AirspaceApplicability.Unspecified,
+			var holy = new AirspaceEntity(AirspaceType.Class, AirspaceClassification.E, AirspaceActive.None, AirspaceApplicability.Unspecified,
 				"Holed", "EGX1", "CTR", "Solent Radar 120.225", "023", "n", new HolyPolygonGeometry(new[] { P(50, -2), P(50, -1), P(51, -1), P(51, -2), P(50.4, -1.6), P(50.6, -1.4), P(50.4, -1.4) }, new[] { 0, 4 }),
 				new VerticalGeometry(new VerticalPosition(VerticalPositionType.Altitude, 1500), new VerticalPosition(VerticalPositionType.FlightLevel, 95))) { CreatorNote = "c" };
 			var complex = new AirspaceEntity(AirspaceType.Segregated, AirspaceClassification.None, AirspaceActive.None, AirspaceApplicability.Unspecified,

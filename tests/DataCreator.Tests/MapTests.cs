@@ -48,7 +48,7 @@ namespace DataCreator.Tests
 
 		private static AirspaceEntity Restricted(AreaGeometry geometry)
 		{
-			return new AirspaceEntity(AirspaceType.Restricted, AirspaceClassification.Unspecified, AirspaceActive.Always, AirspaceApplicability.All, "Range", "EGR001", string.Empty,
+			return new AirspaceEntity(AirspaceType.Restricted, AirspaceClassification.None, AirspaceActive.Always, AirspaceApplicability.All, "Range", "EGR001", string.Empty,
 				string.Empty, string.Empty, string.Empty, geometry, new VerticalGeometry(VerticalPosition.Surface, VerticalPosition.Altitude(2000)));
 		}
 

@@ -22,7 +22,7 @@ namespace DataCreator.Tests
 		static AirspaceEntity Airspace(AirspaceType type, AirspaceClassification classification, string identifier, string subType, string radio,
 			AreaGeometry geometry = null, VerticalPosition? top = null)
 		{
-			return new AirspaceEntity(type, classification, AirspaceActive.Unknown, AirspaceApplicability.Unspecified,
+			return new AirspaceEntity(type, classification, AirspaceActive.None, AirspaceApplicability.Unspecified,
 				"Test", identifier, subType, radio, "", "", geometry ?? Square, new VerticalGeometry(VerticalPosition.Surface, top ?? VerticalPosition.Altitude(2000)));
 		}
 
@@ -42,7 +42,7 @@ namespace DataCreator.Tests
 			{
 				string airspace = Path.Combine(folder, "uk.enr.5.1.airspace");
 				using (var s = File.Create(airspace))
-					AirspaceLoader.SaveAirspace(s, new[] { Airspace(AirspaceType.FIR, AirspaceClassification.Unclassified, "EGTT", "London", "") });
+					AirspaceLoader.SaveAirspace(s, new[] { Airspace(AirspaceType.FIR, AirspaceClassification.None, "EGTT", "London", "") });
 				var errors = new List<SopMessage>();
 				Assert.True(SopValidation.ValidateFile(airspace, errors));
 				Assert.Equal("AS_FIR_SUBTYPE", errors.Single().Code);
@@ -84,16 +84,16 @@ namespace DataCreator.Tests
 		[Fact]
 		public void DangerRestrictedProhibitedNeedAnIdentifierExceptInDepictions()
 		{
-			Assert.Equal(new[] { "Error:AS_DRP_IDENT" }, Codes(Airspace(AirspaceType.Danger, AirspaceClassification.Unclassified, "", "", "")));
-			Assert.Equal(new[] { "Error:AS_IDENTIFIERCOUNTRY", "Error:AS_IDENTIFIERCHARS" }, Codes(Airspace(AirspaceType.Restricted, AirspaceClassification.Unclassified, "1R-5", "", "")));
+			Assert.Equal(new[] { "Error:AS_DRP_IDENT" }, Codes(Airspace(AirspaceType.Danger, AirspaceClassification.None, "", "", "")));
+			Assert.Equal(new[] { "Error:AS_IDENTIFIERCOUNTRY", "Error:AS_IDENTIFIERCHARS" }, Codes(Airspace(AirspaceType.Restricted, AirspaceClassification.None, "1R-5", "", "")));
 			// French files also allow '-' and '.'.
-			Assert.Empty(Codes(Airspace(AirspaceType.Restricted, AirspaceClassification.Unclassified, "LFR-5", "", ""), "france.enr.5.1.airspace"));
+			Assert.Empty(Codes(Airspace(AirspaceType.Restricted, AirspaceClassification.None, "LFR-5", "", ""), "france.enr.5.1.airspace"));
 
 			DataProviderBase saved = Program.DataProvider;
 			Program.DataProvider = new PlateDepictionDataProvider(new InternetConnectivity(), new QueuedPlateDepictionModel());
 			try
 			{
-				Assert.Empty(Codes(Airspace(AirspaceType.Prohibited, AirspaceClassification.Unclassified, "", "", "")));
+				Assert.Empty(Codes(Airspace(AirspaceType.Prohibited, AirspaceClassification.None, "", "", "")));
 			}
 			finally
 			{
@@ -104,12 +104,12 @@ namespace DataCreator.Tests
 		[Fact]
 		public void RadioContactMustBeProperCaseAndUnabbreviated()
 		{
-			Assert.Empty(Codes(Airspace(AirspaceType.Mandatory, AirspaceClassification.Unclassified, "", "FIS", "London Information 124.600")));
-			Assert.Equal(new[] { "Error:AS_RADIOCASE" }, Codes(Airspace(AirspaceType.Other, AirspaceClassification.Unclassified, "", "Gliding", "SOLENT Radar 120.225")));
-			Assert.Equal(new[] { "Error:AS_RADIONEEDSEXPANDING" }, Codes(Airspace(AirspaceType.Other, AirspaceClassification.Unclassified, "", "Gliding", "Solent App 120.225")));
+			Assert.Empty(Codes(Airspace(AirspaceType.Mandatory, AirspaceClassification.None, "", "FIS", "London Information 124.600")));
+			Assert.Equal(new[] { "Error:AS_RADIOCASE" }, Codes(Airspace(AirspaceType.Other, AirspaceClassification.None, "", "Gliding", "SOLENT Radar 120.225")));
+			Assert.Equal(new[] { "Error:AS_RADIONEEDSEXPANDING" }, Codes(Airspace(AirspaceType.Other, AirspaceClassification.None, "", "Gliding", "Solent App 120.225")));
 			// No frequency: no station, and FIS needs one.
-			Assert.Equal(new[] { "Error:AS_RADIONULL", "Error:AS_RADIO_FISRADIOMISSING" }, Codes(Airspace(AirspaceType.Mandatory, AirspaceClassification.Unclassified, "", "FIS", "London Information")));
-			Assert.Equal(new[] { "Error:AS_OTHERMUSTHAVESUBTYPE" }, Codes(Airspace(AirspaceType.Other, AirspaceClassification.Unclassified, "", " ", "")));
+			Assert.Equal(new[] { "Error:AS_RADIONULL", "Error:AS_RADIO_FISRADIOMISSING" }, Codes(Airspace(AirspaceType.Mandatory, AirspaceClassification.None, "", "FIS", "London Information")));
+			Assert.Equal(new[] { "Error:AS_OTHERMUSTHAVESUBTYPE" }, Codes(Airspace(AirspaceType.Other, AirspaceClassification.None, "", " ", "")));
 		}
 
 		[Fact]
@@ -141,12 +141,12 @@ namespace DataCreator.Tests
 		public void WinchLaunchingIsASmallLimitedCircle()
 		{
 			var centre = new EarthPosition(-1, 51);
-			Assert.Empty(Codes(Airspace(AirspaceType.Sporting, AirspaceClassification.Unclassified, "", "Glider Winch Launching", "", new CircleGeometry(centre, 2), VerticalPosition.Altitude(3000))));
+			Assert.Empty(Codes(Airspace(AirspaceType.Sporting, AirspaceClassification.None, "", "Glider Winch Launching", "", new CircleGeometry(centre, 2), VerticalPosition.Altitude(3000))));
 			Assert.Equal(new[] { "Error:AS_SPORT_WINCHGEOMETRYCIRCLETOOBIG", "Error:AS_SPORT_WINCHVU" },
-				Codes(Airspace(AirspaceType.Sporting, AirspaceClassification.Unclassified, "", "Glider Winch Launching", "", new CircleGeometry(centre, 4), VerticalPosition.Unlimited)));
-			Assert.Equal(new[] { "Error:AS_SPORT_WINCHGEOMETRYCIRCLE" }, Codes(Airspace(AirspaceType.Sporting, AirspaceClassification.Unclassified, "", "Glider Winch Launching", "")));
-			Assert.Equal(new[] { "Warning:AS_SPORT_SUBTYPE" }, Codes(Airspace(AirspaceType.Sporting, AirspaceClassification.Unclassified, "", "ULM Area", "")));
-			Assert.Empty(Codes(Airspace(AirspaceType.Sporting, AirspaceClassification.Unclassified, "", "ULM Area", ""), "italy.airspace"));
+				Codes(Airspace(AirspaceType.Sporting, AirspaceClassification.None, "", "Glider Winch Launching", "", new CircleGeometry(centre, 4), VerticalPosition.Unlimited)));
+			Assert.Equal(new[] { "Error:AS_SPORT_WINCHGEOMETRYCIRCLE" }, Codes(Airspace(AirspaceType.Sporting, AirspaceClassification.None, "", "Glider Winch Launching", "")));
+			Assert.Equal(new[] { "Warning:AS_SPORT_SUBTYPE" }, Codes(Airspace(AirspaceType.Sporting, AirspaceClassification.None, "", "ULM Area", "")));
+			Assert.Empty(Codes(Airspace(AirspaceType.Sporting, AirspaceClassification.None, "", "ULM Area", ""), "italy.airspace"));
 		}
 
 		static string[] Codes(Aerodrome airfield, string filename = "uk.airfields.xml", ValidationEnvironment environment = ValidationEnvironment.AmendmentsTool)

@@ -20,8 +20,8 @@ namespace DataCreator.Editors
 	{
 		// The choices of the airspace accepted last, presented again by PopulateNew.
 		private static AirspaceType lastType = AirspaceType.Restricted;
-		private static AirspaceClassification lastClassification = AirspaceClassification.Unclassified;
-		private static AirspaceActive lastActive = AirspaceActive.Unknown;
+		private static AirspaceClassification lastClassification = AirspaceClassification.None;
+		private static AirspaceActive lastActive = AirspaceActive.None;
 		private static AirspaceApplicability lastApplicability = AirspaceApplicability.Unspecified;
 		private static string lastSubType = string.Empty;
 		private static VerticalPosition lastBottom = VerticalPosition.Surface;
