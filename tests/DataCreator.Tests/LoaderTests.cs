@@ -26,7 +26,7 @@ namespace DataCreator.Tests
 				new CircleGeometry(P(51.25, -1.8), 2.5), new VerticalGeometry(VerticalPosition.Surface, VerticalPosition.Altitude(2000))) { CreatorNote = "made by a test" };
 			var holy = new AirspaceEntity(AirspaceType.Class, AirspaceClassification.E, AirspaceActive.None, AirspaceApplicability.Unspecified,
 				"Holed", "EGX1", "CTR", "Solent Radar 120.225", "023", "n", new HolyPolygonGeometry(new[] { P(50, -2), P(50, -1), P(51, -1), P(51, -2), P(50.4, -1.6), P(50.6, -1.4), P(50.4, -1.4) }, new[] { 0, 4 }),
-				new VerticalGeometry(new VerticalPosition(VerticalPositionType.Altitude, 1500), new VerticalPosition(VerticalPositionType.FlightLevel, 95))) { CreatorNote = "c" };
+				new VerticalGeometry(new VerticalPosition(VerticalPositionType.Altitude, 1500), new VerticalPosition(VerticalPositionType.FlightLevel, 9500))) { CreatorNote = "c" };
 			var complex = new AirspaceEntity(AirspaceType.Segregated, AirspaceClassification.None, AirspaceActive.None, AirspaceApplicability.Unspecified,
 				"Arc", "EGD2", "", "", "", "", new ComplexGeometry(new ComplexGeometryStep[] { new ComplexGeometryStep(P(50, -2)), new ComplexGeometryArcStep(P(50, -1.5), 5, P(50, -1), true), new ComplexGeometryStep(P(50.5, -1.5)) }),
 				new VerticalGeometry(VerticalPosition.SeaLevel, VerticalPosition.Unlimited));
@@ -37,7 +37,7 @@ namespace DataCreator.Tests
 
 		static List<Airway> Airways()
 		{
-			var first = new AirwaySection(new PolylineGeometry(new[] { P(51, -1), P(51.5, -1.5), P(52, -1.25) }), VerticalPosition.Altitude(1500), new VerticalPosition(VerticalPositionType.FlightLevel, 195),
+			var first = new AirwaySection(new PolylineGeometry(new[] { P(51, -1), P(51.5, -1.5), P(52, -1.25) }), VerticalPosition.Altitude(1500), new VerticalPosition(VerticalPositionType.FlightLevel, 19500),
 				AirwayRawSegment.PackData(5, AirwaySectionFlags.ReverseLevels, AirwayType.AtsRoute, AirwayDirection.Forwards));
 			var second = new AirwaySection(new PolylineGeometry(new[] { P(52, -1.25), P(52.5, -1) }), VerticalPosition.SeaLevel, VerticalPosition.Altitude(2400),
 				AirwayRawSegment.PackData(255, AirwaySectionFlags.None, AirwayType.HeliRoute, AirwayDirection.BothWithSetLevels));
