@@ -361,6 +361,52 @@ namespace DataCreator.Tests
 		}
 
 		[Fact]
+		public void ClosingWithUnsavedChangesAsksAndYesSavesBeforeTheWindowCloses()
+		{
+			Run(() => {
+				Open(folder);
+				Select("Airspace");
+				// Over FileStream's 4096-byte buffer, so the write does not finish at once.
+				PasteAirspace(Enumerable.Range(1, 40).Select(i => "Close " + i).ToArray());
+				messageAnswer = DialogResult.Yes;
+
+				form.Close();
+
+				Assert.Equal("There are unsaved changes. Do you want to save them before closing?", Assert.Single(messages));
+				// The window waits for the save, then closes.
+				Assert.False(form.IsDisposed);
+				Pump(() => form.IsDisposed);
+				using (FileStream stream = File.OpenRead(Path.Combine(folder, "Wessex.airspace")))
+					Assert.Equal(43, AirspaceLoader.LoadData(stream).Entities.Count());
+			});
+		}
+
+		[Fact]
+		public void ViewPlateOpensThePlateAddress()
+		{
+			Run(() => {
+				// A stand-in xdg-open on the path notes the address it is given.
+				string bin = Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(folder)), "bin");
+				string opened = Path.Combine(bin, "opened");
+				Directory.CreateDirectory(bin);
+				File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$1\" > '" + opened + ".new'\nmv '" + opened + ".new' '" + opened + "'\n");
+				System.Diagnostics.Process.Start("chmod", "+x '" + Path.Combine(bin, "xdg-open") + "'").WaitForExit();
+				string path = Environment.GetEnvironmentVariable("PATH");
+				Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+				try {
+					Open("/plate", Path.Combine(Samples, "plate.json"));
+					Get<ToolStripButton>(form, "buttonViewPlate").PerformClick();
+					Pump(() => File.Exists(opened));
+				} finally {
+					Environment.SetEnvironmentVariable("PATH", path);
+				}
+
+				// PlateId 4711 of samples/plate.json.
+				Assert.Equal("https://admin.chartdata.example/Plates/Download/4711", File.ReadAllText(opened).Trim());
+			});
+		}
+
+		[Fact]
 		public void PastingTextThatIsNotItemDataChangesNothing()
 		{
 			Run(() => {

@@ -272,7 +272,11 @@ internal partial class frmMain : Form {
 			// and the close is cancelled if that save fails.
 			bool saveFailed = (result == DialogResult.Yes);
 			if (saveFailed) {
+				// This handler returns to the close at its first await, so the close is held here
+				// and made again once the save has succeeded.
+				e.Cancel = true;
 				saveFailed = !await Save();
+				if (!saveFailed) BeginInvoke(new Action(Close));
 			}
 
 			if (saveFailed) {
@@ -308,6 +312,13 @@ internal partial class frmMain : Form {
 	private void buttonViewPlate_Click(object? sender, EventArgs e) {
 		QueuedPlateDepictionModel depiction = ((PlateDepictionDataProvider)dataProvider).DepictingPlate;
 		string downloadUrl = $"https://admin.chartdata.example/Plates/Download/{depiction.PlateId.ToString(CultureInfo.InvariantCulture)}";
+
+		// Mono's shell execute no longer hands an address to the desktop's opener (mono/mono#19836),
+		// so on Linux the address goes to xdg-open itself.
+		if (Environment.OSVersion.Platform == PlatformID.Unix) {
+			Process.Start("xdg-open", downloadUrl);
+			return;
+		}
 
 		Process.Start(new ProcessStartInfo {
 			FileName = downloadUrl,
