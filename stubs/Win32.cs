@@ -57,11 +57,9 @@ namespace Garvelix.PelroZo.Drawing
 
 		private static void Blit(Graphics destination, Action<Graphics> draw)
 		{
-			// The GDI blits copy pixels (SRCCOPY) rather than blend them.
-			CompositingMode mode = destination.CompositingMode;
-			destination.CompositingMode = CompositingMode.SourceCopy;
+			// The GDI blits copy pixels (SRCCOPY); the map bitmaps are opaque, so a plain draw
+			// copies them too. (SourceCopy onto a control's paint buffer leaves it blank under Mono.)
 			draw(destination);
-			destination.CompositingMode = mode;
 		}
 	}
 }

@@ -132,6 +132,35 @@ namespace DataCreator.Tests
 		}
 
 		[Fact]
+		public void AirspaceEditorPreviewsTheOutlineOnItsMapAsSeenOnScreen()
+		{
+			UiThread.Run(() => {
+				AirspaceEntity airspace = new AirspaceEntity(AirspaceType.Danger, AirspaceClassification.None, AirspaceActive.Always, AirspaceApplicability.All,
+					"Salisbury Plain", "EGD123", "", "", "", "", new PolygonGeometry(Triangle), new VerticalGeometry(VerticalPosition.Surface, VerticalPosition.Altitude(2000)));
+				using (AirspaceEditor editor = new AirspaceEditor(CreateEnvironment(), new List<AirspaceEntity>(), new Entry("test.airspace")))
+				{
+					editor.Populate(airspace);
+					editor.Show();
+					for (int i = 0; i < 40; i++)
+					{
+						Application.DoEvents();
+						System.Threading.Thread.Sleep(25);
+					}
+					// The pixels on the screen: sea in a corner of the map, the lightened outline at its
+					// centre (the middle of the triangle's bounds lies inside it).
+					Control map = Find<Panel>(editor, "panelMap").Controls[0];
+					using (System.Drawing.Bitmap screen = new System.Drawing.Bitmap(map.Width, map.Height))
+					using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(screen))
+					{
+						graphics.CopyFromScreen(map.PointToScreen(System.Drawing.Point.Empty), System.Drawing.Point.Empty, map.Size);
+						Assert.Equal(Garvelix.PelroZo.Mapping.ChartRenderer.Current.SeaColor.ToArgb(), screen.GetPixel(3, 3).ToArgb());
+						Assert.NotEqual(screen.GetPixel(3, 3), screen.GetPixel(map.Width / 2, map.Height / 2));
+					}
+				}
+			});
+		}
+
+		[Fact]
 		public void AirspaceErrorsKeepTheEditorOpenWarningsAreAcceptedAndTheChoicesAreRemembered()
 		{
 			UiThread.Run(() => {

@@ -22,6 +22,8 @@ namespace DataCreator.Editors
 				comboLit.Items.Add(lit);
 			comboType.SelectedItem = ObstructionType.Unspecified;
 			comboLit.SelectedItem = ObstructionLit.Unlit;
+			// DataLoader refuses a file that holds a linked obstruction, so none can be made here.
+			checkConnected.Enabled = false;
 		}
 
 		public void Populate(Obstruction obstruction)
