@@ -344,5 +344,94 @@ namespace DataCreator.Tests
 				Assert.Same(perimeter, mapper.CreateEntities().Single());
 			}
 		}
+
+		[Fact]
+		public void EntityPropertiesWindowIsAsTallAsThePanelsItShows()
+		{
+			UiThread.Run(() => {
+				using (AirfieldEntityProperties dialog = new AirfieldEntityProperties())
+				{
+					// A hold asks for its text and its type, above the OK and Cancel buttons.
+					Assert.True(dialog.ArrangePanels(false, false, true, true, false));
+					int expected = Field<Panel>(dialog, "panelText").Height + Field<Panel>(dialog, "panelHoldType").Height + Field<Panel>(dialog, "panelButtons").Height;
+					Assert.Equal(expected, dialog.ClientSize.Height);
+					Assert.False(dialog.ArrangePanels(false, false, false, false, false));
+				}
+			});
+		}
+
+		[Fact]
+		public void TrafficGuidanceLevelBoxCanBeSeen()
+		{
+			UiThread.Run(() => {
+				using (AirfieldTrafficGuidanceProperties dialog = new AirfieldTrafficGuidanceProperties(new Runway[0], null))
+				{
+					dialog.Show();
+					Assert.Equal(80, Field<ToolStripTextBox>(dialog, "textLevel").Width);
+				}
+			});
+		}
+
+		[Fact]
+		public void NudgeMovesASelectedWindsockOneMetreTowards145()
+		{
+			UiThread.Run(() => {
+				ApplicationEnvironment environment = new ApplicationEnvironment(new Provider(), new LicensingService(), new InternetConnectivity());
+				AirfieldWindsock windsock = new AirfieldWindsock(Origin);
+				using (AirfieldMapper mapper = new AirfieldMapper(environment, new Aerodrome("Test Field", Origin), new List<Entity> { windsock }, new List<Runway>(), new SphereRegion(Origin, 0.5)))
+				{
+					mapper.Show();
+					Field<ListView>(mapper, "lvwEntities").Items[0].Selected = true;
+					Field<ToolStripButton>(mapper, "buttonNudge").PerformClick();
+					// 0.0005399568 nm is one metre; positions hold single-precision degrees (about 0.4 m
+					// apart here), so the distance and the bearing are only near 1 m and 145.
+					Assert.InRange(GreatCircle.CalculateDistance(Origin, windsock.Position) * 1852, 0.9, 1.1);
+					Assert.InRange(GreatCircle.CalculateHeading(Origin, windsock.Position), 135, 155);
+				}
+			});
+		}
+
+		[Fact]
+		public void DKeyTogglesDraftAndReachesTheKeyPressHandler()
+		{
+			UiThread.Run(() => {
+				ApplicationEnvironment environment = new ApplicationEnvironment(new Provider(), new LicensingService(), new InternetConnectivity());
+				using (AirfieldMapper mapper = new AirfieldMapper(environment, new Aerodrome("Test Field", Origin), new List<Entity>(), new List<Runway>(), new SphereRegion(Origin, 0.5)))
+				{
+					mapper.Show();
+					Assert.False(PressKey(mapper, Keys.D));
+					typeof(Form).GetMethod("OnKeyPress", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(mapper, new object[] { new KeyPressEventArgs('d') });
+					// Draft starts on; d turns it off.
+					Assert.False(Field<ToolStripButton>(mapper, "btnDraft").Checked);
+				}
+			});
+		}
+
+		[Fact]
+		public void RedrawingARunwayLeavesTheCallersRunwayForCancel()
+		{
+			UiThread.Run(() => {
+				ApplicationEnvironment environment = new ApplicationEnvironment(new Provider(), new LicensingService(), new InternetConnectivity());
+				EarthPosition west = GreatCircle.CalculatePosition(Origin, 270, 0.2), east = GreatCircle.CalculatePosition(Origin, 90, 0.2);
+				Runway runway = new Runway(740, 30, RunwaySurfaceType.Asphalt) { BaseIdentifier = "09", FarIdentifier = "27", BaseThresholdPosition = west, FarThresholdPosition = east };
+				using (AirfieldMapper mapper = new AirfieldMapper(environment, new Aerodrome("Test Field", Origin), new List<Entity>(), new List<Runway> { runway }, new SphereRegion(Origin, 0.5)))
+				{
+					mapper.Show();
+					MapView map = Field<MapView>(mapper, "mapControl");
+					InputLayer layer = Field<InputLayer>(mapper, "inputLayer");
+					Field<ListView>(mapper, "lvwRunways").Items[0].Selected = true;
+					Field<ToolStripMenuItem>(mapper, "buttonRedrawEntireRunway").PerformClick();
+					// Drawn 10 degrees round from 090, so the base end stays the western one.
+					EarthPosition newBase = GreatCircle.CalculatePosition(Origin, 280, 0.2), newFar = GreatCircle.CalculatePosition(Origin, 100, 0.2);
+					Tap(map, layer, newBase);
+					Tap(map, layer, newFar);
+
+					Runway redrawn = mapper.CreateRunways().Single();
+					Assert.True(GreatCircle.CalculateDistance(newBase, redrawn.BaseThresholdPosition) * 1852 < 1);
+					Assert.True(GreatCircle.CalculateDistance(newFar, redrawn.FarThresholdPosition) * 1852 < 1);
+					Assert.True(runway.BaseThresholdPosition == west && runway.FarThresholdPosition == east);
+				}
+			});
+		}
 	}
 }

@@ -52,6 +52,7 @@ namespace DataCreator
 			// Every other part reads its folders from the storage services, so they come first.
 			StorageServices.Initialize(null);
 			StorageServices.Instance.EnsureDirectoryStructure();
+			AzureMaps = new AzureMapsClient();
 
 			Application.Run(CreateMainForm(args));
 		}

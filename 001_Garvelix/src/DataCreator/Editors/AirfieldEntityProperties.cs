@@ -44,11 +44,14 @@ namespace DataCreator.Editors
 			panelHoldType.Visible = types;
 			panelLineLabelType.Visible = lineLabel;
 
+			// Visible reads false until the window is shown, so the flags say which panels count.
 			int height = panelButtons.Height;
-			foreach (Panel panel in new Panel[] { panelSurface, panelBorder, panelText, panelHoldType, panelLineLabelType })
+			Panel[] panels = { panelSurface, panelBorder, panelText, panelHoldType, panelLineLabelType };
+			bool[] shown = { surface, border, text, types, lineLabel };
+			for (int index = 0; index < panels.Length; index++)
 			{
-				if (panel.Visible)
-					height += panel.Height;
+				if (shown[index])
+					height += panels[index].Height;
 			}
 			ClientSize = new System.Drawing.Size(ClientSize.Width, height);
 

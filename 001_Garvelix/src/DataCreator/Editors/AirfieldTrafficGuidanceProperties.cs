@@ -305,6 +305,8 @@ namespace DataCreator.Editors {
       btnGliders.Image = GenerateImage(AircraftSymbolType.Glider);
       // The suffix test ignores case anyway; this only normalises what is displayed.
       textLevel.TextBox.CharacterCasing = CharacterCasing.Upper;
+      // Mono lays a tool strip text box out 0 wide; a minimum keeps the designer's 80.
+      textLevel.TextBox.MinimumSize = new Size(80, 0);
     }
 
     Image GenerateImage(AircraftSymbolType aeroplane) {
