@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Concurrent;
 using System.Runtime.ExceptionServices;
+using System.Runtime.CompilerServices;
 using System.Threading;
+using System.Windows.Forms;
 
 namespace DataCreator.Tests
 {
@@ -17,13 +19,25 @@ namespace DataCreator.Tests
 
 		static UiThread()
 		{
+			var ready = new ManualResetEventSlim();
 			var thread = new Thread(() => {
+				// Mono's context posts every continuation to the thread that made the first one:
+				// this thread, as the module initializer below starts it before any test runs.
+				SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+				ready.Set();
 				foreach (Action action in work.GetConsumingEnumerable())
 					action();
 			});
 			thread.IsBackground = true;
 			thread.SetApartmentState(ApartmentState.STA);
 			thread.Start();
+			ready.Wait();
+		}
+
+		[ModuleInitializer]
+		internal static void StartBeforeAnyTest()
+		{
+			Run(() => { });
 		}
 
 		public static void Run(Action action)
@@ -44,5 +58,13 @@ namespace DataCreator.Tests
 			if (failure != null)
 				ExceptionDispatchInfo.Capture(failure).Throw();
 		}
+	}
+}
+
+namespace System.Runtime.CompilerServices
+{
+	[AttributeUsage(AttributeTargets.Method, Inherited = false)]
+	internal sealed class ModuleInitializerAttribute : Attribute
+	{
 	}
 }
