@@ -76,7 +76,6 @@ namespace DataCreator.Tests
 		{
 			UiThread.Run(() => {
 				SynchronizationContext previous = SynchronizationContext.Current;
-				WindowsFormsSynchronizationContext.AutoInstall = false;
 				SynchronizationContext.SetSynchronizationContext(context);
 				try {
 					test();
@@ -85,7 +84,6 @@ namespace DataCreator.Tests
 						dialogTimer.Dispose();
 					if (form != null)
 						form.Dispose();
-					WindowsFormsSynchronizationContext.AutoInstall = true;
 					SynchronizationContext.SetSynchronizationContext(previous);
 				}
 			});

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Concurrent;
 using System.Runtime.ExceptionServices;
-using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -9,21 +8,49 @@ namespace DataCreator.Tests
 {
 	/// <summary>
 	/// Runs test code that creates forms or controls on one thread for the whole test run, as the
-	/// program runs all of its windows on one thread. Mono's Windows Forms posts the continuations of
-	/// a form's awaits to the thread that first used Windows Forms, so forms made on several test
-	/// threads wait for each other for ever.
+	/// program runs all of its windows on one thread. Mono's Windows Forms context posts the
+	/// continuations of a form's awaits to the thread that made the first such context, which need
+	/// not be this one; so this thread keeps its own context, which posts to a control of its own,
+	/// and Windows Forms is told not to put its context in its place.
 	/// </summary>
 	public static class UiThread
 	{
 		private static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
 
+		private sealed class ControlContext : SynchronizationContext
+		{
+			private readonly Control marshal;
+
+			public ControlContext(Control marshal)
+			{
+				this.marshal = marshal;
+			}
+
+			public override void Post(SendOrPostCallback callback, object state)
+			{
+				marshal.BeginInvoke(callback, state);
+			}
+
+			public override void Send(SendOrPostCallback callback, object state)
+			{
+				marshal.Invoke(callback, state);
+			}
+
+			public override SynchronizationContext CreateCopy()
+			{
+				return this;
+			}
+		}
+
 		static UiThread()
 		{
 			var ready = new ManualResetEventSlim();
 			var thread = new Thread(() => {
-				// Mono's context posts every continuation to the thread that made the first one:
-				// this thread, as the module initializer below starts it before any test runs.
-				SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+				WindowsFormsSynchronizationContext.AutoInstall = false;
+				Control marshal = new Control();
+				marshal.CreateControl();
+				IntPtr handle = marshal.Handle;
+				SynchronizationContext.SetSynchronizationContext(new ControlContext(marshal));
 				ready.Set();
 				foreach (Action action in work.GetConsumingEnumerable())
 					action();
@@ -32,12 +59,6 @@ namespace DataCreator.Tests
 			thread.SetApartmentState(ApartmentState.STA);
 			thread.Start();
 			ready.Wait();
-		}
-
-		[ModuleInitializer]
-		internal static void StartBeforeAnyTest()
-		{
-			Run(() => { });
 		}
 
 		public static void Run(Action action)
@@ -58,13 +79,5 @@ namespace DataCreator.Tests
 			if (failure != null)
 				ExceptionDispatchInfo.Capture(failure).Throw();
 		}
-	}
-}
-
-namespace System.Runtime.CompilerServices
-{
-	[AttributeUsage(AttributeTargets.Method, Inherited = false)]
-	internal sealed class ModuleInitializerAttribute : Attribute
-	{
 	}
 }
