@@ -15,9 +15,7 @@ namespace DataCreator.Editors
 		{
 			InitializeComponent();
 
-			foreach (AirfieldBusinessType type in Enum.GetValues(typeof(AirfieldBusinessType)))
-				comboType.Items.Add(type);
-			comboType.SelectedIndex = 0;
+			LevelFields.FillEnum(comboType, typeof(AirfieldBusinessType));
 		}
 
 		/// <summary>

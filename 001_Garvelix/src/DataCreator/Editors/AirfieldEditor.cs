@@ -29,14 +29,10 @@ namespace DataCreator.Editors
 
 			InitializeComponent();
 
-			foreach (AirfieldPrimaryTrafficType type in Enum.GetValues(typeof(AirfieldPrimaryTrafficType)))
-				comboTrafficType.Items.Add(type);
-			foreach (AirfieldFacilityType type in Enum.GetValues(typeof(AirfieldFacilityType)))
-				comboFacilityType.Items.Add(type);
-			foreach (AirfieldFuelType type in Enum.GetValues(typeof(AirfieldFuelType)))
-				comboFuelType.Items.Add(type);
-			foreach (CircuitDirection direction in Enum.GetValues(typeof(CircuitDirection)))
-				comboCircuitDirection.Items.Add(direction);
+			LevelFields.FillEnum(comboTrafficType, typeof(AirfieldPrimaryTrafficType));
+			LevelFields.FillEnum(comboFacilityType, typeof(AirfieldFacilityType));
+			LevelFields.FillEnum(comboFuelType, typeof(AirfieldFuelType));
+			LevelFields.FillEnum(comboCircuitDirection, typeof(CircuitDirection));
 			LevelFields.Prepare(comboCircuitLevelKind, textCircuitLevel);
 
 			comboTrafficType.SelectedItem = AirfieldPrimaryTrafficType.All;

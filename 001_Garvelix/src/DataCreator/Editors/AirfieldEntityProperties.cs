@@ -16,19 +16,10 @@ namespace DataCreator.Editors
 		{
 			InitializeComponent();
 
-			foreach (AirfieldSurfaceType surface in Enum.GetValues(typeof(AirfieldSurfaceType)))
-				comboSurface.Items.Add(surface);
-			foreach (AirfieldBorderType border in Enum.GetValues(typeof(AirfieldBorderType)))
-				comboBorder.Items.Add(border);
-			foreach (AirfieldHoldType hold in Enum.GetValues(typeof(AirfieldHoldType)))
-				comboHoldType.Items.Add(hold);
-			foreach (AirfieldLineLabelType label in Enum.GetValues(typeof(AirfieldLineLabelType)))
-				comboLineLabelType.Items.Add(label);
-
-			comboSurface.SelectedIndex = 0;
-			comboBorder.SelectedIndex = 0;
-			comboHoldType.SelectedIndex = 0;
-			comboLineLabelType.SelectedIndex = 0;
+			LevelFields.FillEnum(comboSurface, typeof(AirfieldSurfaceType));
+			LevelFields.FillEnum(comboBorder, typeof(AirfieldBorderType));
+			LevelFields.FillEnum(comboHoldType, typeof(AirfieldHoldType));
+			LevelFields.FillEnum(comboLineLabelType, typeof(AirfieldLineLabelType));
 		}
 
 		/// <summary>

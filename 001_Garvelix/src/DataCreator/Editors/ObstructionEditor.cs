@@ -16,10 +16,8 @@ namespace DataCreator.Editors
 		{
 			InitializeComponent();
 
-			foreach (ObstructionType type in Enum.GetValues(typeof(ObstructionType)))
-				comboType.Items.Add(type);
-			foreach (ObstructionLit lit in Enum.GetValues(typeof(ObstructionLit)))
-				comboLit.Items.Add(lit);
+			LevelFields.FillEnum(comboType, typeof(ObstructionType));
+			LevelFields.FillEnum(comboLit, typeof(ObstructionLit));
 			comboType.SelectedItem = ObstructionType.Unspecified;
 			comboLit.SelectedItem = ObstructionLit.Unlit;
 			// DataLoader refuses a file that holds a linked obstruction, so none can be made here.

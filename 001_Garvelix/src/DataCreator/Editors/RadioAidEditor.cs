@@ -15,8 +15,7 @@ namespace DataCreator.Editors
 		{
 			InitializeComponent();
 
-			foreach (RadioAidType type in Enum.GetValues(typeof(RadioAidType)))
-				comboType.Items.Add(type);
+			LevelFields.FillEnum(comboType, typeof(RadioAidType));
 			comboType.SelectedItem = RadioAidType.Vor;
 		}
 

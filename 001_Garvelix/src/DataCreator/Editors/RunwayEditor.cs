@@ -24,10 +24,8 @@ namespace DataCreator.Editors
 
 			InitializeComponent();
 
-			foreach (RunwaySurfaceType surface in Enum.GetValues(typeof(RunwaySurfaceType)))
-				comboSurface.Items.Add(surface);
-			foreach (RunwayAccuracy accuracy in Enum.GetValues(typeof(RunwayAccuracy)))
-				comboAccuracy.Items.Add(accuracy);
+			LevelFields.FillEnum(comboSurface, typeof(RunwaySurfaceType));
+			LevelFields.FillEnum(comboAccuracy, typeof(RunwayAccuracy));
 			comboSurface.SelectedItem = RunwaySurfaceType.Concrete;
 			comboAccuracy.SelectedItem = RunwayAccuracy.Unspecified;
 		}
