@@ -308,41 +308,8 @@ namespace DataCreator.Tests
 
 	// LiveFileDirectory and the NOTAM upload against the admin server stand-in.
 	[Collection("AdminServer")]
-	public class AppEnvironmentServerTests : IDisposable
+	public class AppEnvironmentServerTests : AdminServerTestBase
 	{
-		readonly string folder = Path.Combine(Path.GetTempPath(), "appenvserver-" + Guid.NewGuid().ToString("N"));
-		readonly string savedBaseAddress = ServerQuery.BaseAddress;
-		readonly Process server;
-
-		public AppEnvironmentServerTests()
-		{
-			Directory.CreateDirectory(Path.Combine(folder, "checkouts"));
-			Directory.CreateDirectory(Path.Combine(folder, "uploads"));
-			var listener = new TcpListener(IPAddress.Loopback, 0);
-			listener.Start();
-			int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-			listener.Stop();
-			server = Process.Start(new ProcessStartInfo("python3", string.Format("\"{0}\" {1} \"{2}\" \"{3}\"", ScriptPath(), port,
-				Path.Combine(folder, "checkouts"), Path.Combine(folder, "uploads"))) { UseShellExecute = false, RedirectStandardOutput = true });
-			Assert.StartsWith("Listening", server.StandardOutput.ReadLine());
-			ServerQuery.BaseAddress = "http://127.0.0.1:" + port;
-		}
-
-		public void Dispose()
-		{
-			if (!server.HasExited)
-				server.Kill();
-			server.WaitForExit();
-			server.Dispose();
-			ServerQuery.BaseAddress = savedBaseAddress;
-			Directory.Delete(folder, true);
-		}
-
-		static string ScriptPath([CallerFilePath] string source = "")
-		{
-			return Path.Combine(Path.GetDirectoryName(source), "..", "..", "stubs", "admin_server.py");
-		}
-
 		static async Task Refresh(LiveFileDirectory directory)
 		{
 			var changed = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);

@@ -13,21 +13,18 @@ using Xunit;
 
 namespace DataCreator.Tests
 {
-	// ServerQuery.BaseAddress is shared by the whole program, so every test that sets it belongs to
-	// this collection and none run at the same time.
-	[Collection("AdminServer")]
-	public class ServerTests : IDisposable
+	// Starts the admin server stand-in on a free port of 127.0.0.1, over a folder of its own, and
+	// points ServerQuery at it. ServerQuery.BaseAddress is shared by the whole program, so every
+	// test that sets it belongs to the "AdminServer" collection and none run at the same time.
+	public abstract class AdminServerTestBase : IDisposable
 	{
-		private const string CheckoutName = "FR_France_20240321_france.airspace";
-
-		private readonly string folder = Path.Combine(Path.GetTempPath(), "servertests-" + Guid.NewGuid().ToString("N"));
+		protected readonly string folder = Path.Combine(Path.GetTempPath(), "servertests-" + Guid.NewGuid().ToString("N"));
 		private readonly string savedBaseAddress = ServerQuery.BaseAddress;
 		private readonly Process server;
 
-		public ServerTests()
+		protected AdminServerTestBase()
 		{
 			Directory.CreateDirectory(Path.Combine(folder, "checkouts"));
-			File.WriteAllText(Path.Combine(folder, "checkouts", CheckoutName), "original");
 			int port = FreePort();
 			server = Process.Start(new ProcessStartInfo("python3",
 				string.Format("\"{0}\" {1} \"{2}\" \"{3}\"", ScriptPath(), port, Path.Combine(folder, "checkouts"), Path.Combine(folder, "uploads"))) {
@@ -54,13 +51,24 @@ namespace DataCreator.Tests
 			return Path.Combine(Path.GetDirectoryName(source), "..", "..", "stubs", "admin_server.py");
 		}
 
-		private static int FreePort()
+		protected static int FreePort()
 		{
 			var listener = new TcpListener(IPAddress.Loopback, 0);
 			listener.Start();
 			int port = ((IPEndPoint)listener.LocalEndpoint).Port;
 			listener.Stop();
 			return port;
+		}
+	}
+
+	[Collection("AdminServer")]
+	public class ServerTests : AdminServerTestBase
+	{
+		private const string CheckoutName = "FR_France_20240321_france.airspace";
+
+		public ServerTests()
+		{
+			File.WriteAllText(Path.Combine(folder, "checkouts", CheckoutName), "original");
 		}
 
 		// A dialog that never finishes is closed (Cancel) after ten seconds, so the test fails rather than hangs.
