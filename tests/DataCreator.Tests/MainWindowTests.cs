@@ -12,6 +12,7 @@ using DataCreator.Editors;
 using Garvelix.Aviation;
 using Garvelix.Aviation.Loaders;
 using Garvelix.Mapping;
+using Garvelix.PelroZo;
 using Garvelix.PelroZo.IO;
 using Xunit;
 
@@ -277,6 +278,29 @@ namespace DataCreator.Tests
 				Assert.Equal("NOTAM", Rows.Items[0].Text);
 				Assert.Equal("Depiction (changed)", Files.Items[0].Text);
 			});
+		}
+
+		[Fact]
+		public void ADepictionSaveTheServerDoesNotTakeShowsTheNoticeAndTheWindowStaysOpen()
+		{
+			string savedBaseAddress = ServerQuery.BaseAddress;
+			ServerQuery.BaseAddress = "http://127.0.0.1:" + AdminServerTestBase.FreePort();
+			try {
+				Run(() => {
+					Open("/notam", Path.Combine(Samples, "notam.json"));
+					Pump(() => List.Data != null);
+
+					Get<ToolStripButton>(form, "buttonSave").PerformClick();
+					Pump(() => messages.Count != 0);
+					Application.DoEvents();
+
+					Assert.StartsWith("The data could not be saved.", Assert.Single(messages));
+					Assert.False(form.IsDisposed);
+					Assert.Equal("Depiction (changed)", Files.Items[0].Text);
+				});
+			} finally {
+				ServerQuery.BaseAddress = savedBaseAddress;
+			}
 		}
 
 		[Fact]

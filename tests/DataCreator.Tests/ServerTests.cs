@@ -51,7 +51,7 @@ namespace DataCreator.Tests
 			return Path.Combine(Path.GetDirectoryName(source), "..", "..", "stubs", "admin_server.py");
 		}
 
-		protected static int FreePort()
+		internal static int FreePort()
 		{
 			var listener = new TcpListener(IPAddress.Loopback, 0);
 			listener.Start();

@@ -50,7 +50,7 @@ namespace DataCreator
 			{
 				UploadBytes = saveData,
 			};
-			var result = await query.ExecuteAsync(connectivity, saving);
+			var result = await query.ExecuteAsync(connectivity, false);
 
 			// The user may have cancelled while the transfer ran.
 			if (IsDisposed || !Visible)

@@ -7,9 +7,9 @@ using System.Threading.Tasks;
 namespace Garvelix.PelroZo
 {
 	/// <summary>
-	/// One request to a server: a GET, or a POST of UploadBytes. The answer's body is kept in the
-	/// result; a failure of any kind (no connection, an error status) gives a result whose Success
-	/// is false.
+	/// One request to a server: a POST of UploadBytes when they are set, otherwise a GET. The
+	/// answer's body is kept in the result; a failure of any kind (no connection, a time-out, an
+	/// error status) throws, or gives a result whose Success is false, as the caller asks.
 	/// </summary>
 	public class ServerQuery
 	{
@@ -55,26 +55,28 @@ namespace Garvelix.PelroZo
 			}
 		}
 
-		/// <param name="upload">True to POST UploadBytes, false to GET.</param>
-		public async Task<ServerQueryResult> ExecuteAsync(InternetConnectivity connectivity, bool upload)
+		/// <param name="throwOnFailure">True to throw when the query fails, false to give a result whose Success is false.</param>
+		public async Task<ServerQueryResult> ExecuteAsync(InternetConnectivity connectivity, bool throwOnFailure)
 		{
 			try {
-				using (HttpRequestMessage request = new HttpRequestMessage(upload ? HttpMethod.Post : HttpMethod.Get, EffectiveUrl)) {
+				using (HttpRequestMessage request = new HttpRequestMessage(UploadBytes != null ? HttpMethod.Post : HttpMethod.Get, EffectiveUrl)) {
 					if (accept != null)
 						request.Headers.Accept.Add(new MediaTypeWithQualityHeaderValue(accept));
-					if (upload) {
-						request.Content = new ByteArrayContent(UploadBytes ?? new byte[0]);
+					if (UploadBytes != null) {
+						request.Content = new ByteArrayContent(UploadBytes);
 						request.Content.Headers.ContentType = new MediaTypeHeaderValue(ContentType ?? "application/octet-stream");
 					}
 
 					using (HttpResponseMessage response = await connectivity.Client.SendAsync(request).ConfigureAwait(false)) {
+						if (throwOnFailure)
+							response.EnsureSuccessStatusCode();
 						byte[] body = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
 						return new ServerQueryResult(response.IsSuccessStatusCode, body);
 					}
 				}
-			} catch (HttpRequestException) {
+			} catch (HttpRequestException) when (!throwOnFailure) {
 				return new ServerQueryResult(false, null);
-			} catch (TaskCanceledException) {
+			} catch (TaskCanceledException) when (!throwOnFailure) {
 				// HttpClient reports its timeout this way.
 				return new ServerQueryResult(false, null);
 			}
