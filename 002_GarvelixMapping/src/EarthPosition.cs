@@ -536,9 +536,7 @@ namespace Garvelix.Mapping {
 			if (IsValid(this) == false) return String.Empty;
 			
 			int roundingAccuracy = 3600;
-			// E.g. decimalPlaces 2 gives 3600 * 20 = 72000 steps per degree, not 360000, so the
-			// pre-rounding is coarser than the seconds shown.
-			if (decimalPlaces > 0) roundingAccuracy *= (decimalPlaces * 10);
+			if (decimalPlaces > 0) roundingAccuracy *= (int)System.Math.Pow(10, decimalPlaces);
 			
 			// We have to round this first to fit in with the rounding of the minutes/seconds.
 			double LatitudeInSeconds = System.Math.Round (System.Math.Abs(LatitudeInDegrees * (roundingAccuracy))) / roundingAccuracy;

@@ -270,6 +270,7 @@ namespace Garvelix.Mapping
             {
                 double course = CalculateHeading(start, finish)*(Math.PI/180);
                 headingDifference = CalculateHeading(start, position)*(Math.PI/180) - course;
+                headingDifference = mod(headingDifference + Math.PI, 2*Math.PI) - Math.PI;
                 // A bearing difference beyond 90 degrees means the position is behind the start.
                 // The along-track value from asin is always non-negative, so it is negated below
                 // to mark this case.

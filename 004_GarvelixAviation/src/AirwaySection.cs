@@ -135,9 +135,7 @@ namespace Garvelix.Aviation
 				if(Type == AirwayType.AtsRoute)
 				{
 					MagneticDeclinationWarning unused;
-					// The longitude is truncated to whole degrees while the latitude keeps its
-					// fraction.
-					float declination = dataManager.MagneticDeclination.CalculateDeclination(DateTime.UtcNow,(float)Geometry.Points[0].LatitudeInDegrees, (int)Geometry.Points[0].LongitudeInDegrees,0f, out unused);
+					float declination = dataManager.MagneticDeclination.CalculateDeclination(DateTime.UtcNow,(float)Geometry.Points[0].LatitudeInDegrees, (float)Geometry.Points[0].LongitudeInDegrees,0f, out unused);
 					
 					string str = string.Empty;
 					if(Direction == AirwayDirection.Unspecified || Direction==AirwayDirection.Forwards)

@@ -13,6 +13,7 @@ using Garvelix.Mapping;
 using Garvelix.PelroZo;
 using Garvelix.PelroZo.IO;
 using Garvelix.PelroZo.Mapping;
+using Garvelix.PelroZo.Validation;
 using Xunit;
 
 namespace DataCreator.Tests
@@ -387,6 +388,54 @@ namespace DataCreator.Tests
 					// apart here), so the distance and the bearing are only near 1 m and 145.
 					Assert.InRange(GreatCircle.CalculateDistance(Origin, windsock.Position) * 1852, 0.9, 1.1);
 					Assert.InRange(GreatCircle.CalculateHeading(Origin, windsock.Position), 135, 155);
+					Assert.True(Field<Button>(mapper, "btnOK").Enabled);
+				}
+			});
+		}
+
+		[Fact]
+		public void ACircuitDrawnForTheFarEndPassesTheAirfieldValidation()
+		{
+			UiThread.Run(() => {
+				ApplicationEnvironment environment = new ApplicationEnvironment(new Provider(), new LicensingService(), new InternetConnectivity());
+				// Southampton's runway 02/20 (020 true); the circuit is drawn for runway 20.
+				EarthPosition south = new EarthPosition(-1.3617, 50.9431), north = new EarthPosition(-1.3531, 50.9578);
+				Runway runway = new Runway(1723, 37, RunwaySurfaceType.Asphalt) { BaseIdentifier = "02", FarIdentifier = "20", BaseThresholdPosition = south, FarThresholdPosition = north };
+				Aerodrome airfield = new Aerodrome("Southampton", south) { Runways = new[] { runway } };
+				using (AirfieldMapper mapper = new AirfieldMapper(environment, airfield, new List<Entity>(), new List<Runway> { runway }, new SphereRegion(south, 2)))
+				using (Timer timer = new Timer { Interval = 50 })
+				{
+					mapper.Show();
+					MapView map = Field<MapView>(mapper, "mapControl");
+					InputLayer layer = Field<InputLayer>(mapper, "inputLayer");
+					timer.Tick += delegate
+					{
+						AirfieldTrafficGuidanceProperties properties = Application.OpenForms.OfType<AirfieldTrafficGuidanceProperties>().FirstOrDefault(f => f.Visible);
+						if (properties == null)
+							return;
+						properties.Runways = "20";
+						Field<ToolStripTextBox>(properties, "textLevel").Text = "1000 AAL";
+						Field<ToolStripButton>(properties, "btnAdd").PerformClick();
+						Field<Button>(properties, "btnOK").PerformClick();
+					};
+					timer.Start();
+					Field<ToolStripMenuItem>(mapper, "menuCreateTrafficGuidance").PerformClick();
+
+					// From the upwind end, the 02 threshold: upwind 200, crosswind 290, downwind 020 and base
+					// 110 to a point beside the runway, 0.3 nm along it and 0.2 nm west of it.
+					EarthPosition upwind = GreatCircle.CalculatePosition(south, 200, 0.5);
+					EarthPosition crosswind = GreatCircle.CalculatePosition(upwind, 290, 0.8);
+					EarthPosition downwind = GreatCircle.CalculatePosition(crosswind, 20, 0.8);
+					foreach (EarthPosition position in new[] { upwind, crosswind, downwind, GreatCircle.CalculatePosition(downwind, 110, 0.6) })
+						Tap(map, layer, position);
+					Assert.True(PressKey(mapper, Keys.Enter));
+
+					AirfieldTrafficGuidance circuit = (AirfieldTrafficGuidance)mapper.CreateEntities().Single();
+					Assert.True(circuit.IsFullCircuit(runway));
+					airfield.MappedEntities = new Entity[] { circuit };
+					List<SopMessage> messages = new List<SopMessage>();
+					AirfieldValidation.ValidateCircuits(airfield, messages);
+					Assert.DoesNotContain(messages, m => m.Code == "AF_CIRCUITS_WRONGDIRECTION");
 				}
 			});
 		}

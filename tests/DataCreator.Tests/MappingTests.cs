@@ -59,6 +59,16 @@ namespace DataCreator.Tests
 			Assert.Equal(Degree, GreatCircle.CalculateCrossTrackError(P(0, 0), P(10, 0), P(5, -1)), 2);
 			// Beyond the segment's end there is no perpendicular foot.
 			Assert.True(double.IsNaN(GreatCircle.CalculateCrossTrackErrorFromSegment(P(0, 0), P(10, 0), P(15, 1), out _)));
+			// A track of 359.3 and a bearing of 0.7 to the position differ by 1.4 degrees, not 358.6:
+			// the position is 15.02 nm along the segment and 0.38 nm to its right.
+			Assert.Equal(0.38, GreatCircle.CalculateCrossTrackErrorFromSegment(P(0, 50), P(-0.01, 50.5), P(0.005, 50.25), out double along), 2);
+			Assert.Equal(15.02, along, 2);
+		}
+
+		[Fact]
+		public void DmsTextIsRoundedToTheHundredthsOfASecondShown()
+		{
+			Assert.StartsWith("N100000.03", new EarthPosition(0, 10 + 0.03 / 3600).ToStringDms(System.Globalization.CultureInfo.InvariantCulture, 2));
 		}
 
 		[Fact]

@@ -902,7 +902,7 @@ namespace DataCreator.Editors
             else if (type == AirfieldDetail2DType.TrafficGuidance)
             {
                 AirfieldTrafficGuidanceProperties tgp = (AirfieldTrafficGuidanceProperties)window;
-                double angle = GetAngleFromRunway(tgp.Runways, out defaultPositions, out snapPositions);
+                double angle = GetAngleFromRunway(tgp.Runways, out snapPositions, out defaultPositions);
 
                 if (!(tgp.GuidanceType == AirfieldTrafficGuidanceType.CentrelineAndCircuit ||
                         tgp.GuidanceType == AirfieldTrafficGuidanceType.CenterLine))
@@ -1400,6 +1400,7 @@ namespace DataCreator.Editors
                 }
             }
             UpdateMappedEntities();
+            Changes = true;
         }
 
         private void ShiftEntity(Entity entity, double distance, double heading)

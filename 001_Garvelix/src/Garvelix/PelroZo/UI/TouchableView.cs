@@ -458,14 +458,13 @@ namespace Garvelix.PelroZo.UI
 				return PointF.Empty;
 			if(periodMeasured == 0)
 				return PointF.Empty;
-			// When the samples span less than the window, the total is scaled up. The division is
-			// integer division, so a 100 ms span with a 250 ms window gives a factor of 2, not
-			// 2.5.
+			// When the samples span less than the window, the total is scaled up, e.g. by 2.5 for a
+			// 100 ms span with a 250 ms window.
 			if(periodMeasured < milliseconds)
 			{
 				// No movement this far back in history -- extrapolate the velocity from the entire effective gesture.
-				total.X *= (milliseconds / periodMeasured);
-				total.Y *= (milliseconds / periodMeasured);
+				total.X *= ((float)milliseconds / periodMeasured);
+				total.Y *= ((float)milliseconds / periodMeasured);
 			}
 			// Dividing by the full window in seconds gives pixels per second. For example, 50 px
 			// over 250 ms gives 200 px/s.
