@@ -6,5 +6,8 @@ namespace Garvelix.Aviation
 		None,
 		Always,
 		OnlyAtWeekends,
+
+		Unspecified = None,
+		Unknown = None,
 	}
 }

@@ -11,5 +11,8 @@ namespace Garvelix.Aviation
 		E,
 		F,
 		G,
+
+		Unspecified = None,
+		Unclassified = None,
 	}
 }

@@ -441,44 +441,44 @@ namespace DataCreator.Tests
 		}
 
 		[Fact]
-		public void DKeyTogglesDraftAndReachesTheKeyPressHandler()
-		{
-			UiThread.Run(() => {
-				ApplicationEnvironment environment = new ApplicationEnvironment(new Provider(), new LicensingService(), new InternetConnectivity());
-				using (AirfieldMapper mapper = new AirfieldMapper(environment, new Aerodrome("Test Field", Origin), new List<Entity>(), new List<Runway>(), new SphereRegion(Origin, 0.5)))
-				{
-					mapper.Show();
-					Assert.False(PressKey(mapper, Keys.D));
-					typeof(Form).GetMethod("OnKeyPress", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(mapper, new object[] { new KeyPressEventArgs('d') });
-					// Draft starts on; d turns it off.
-					Assert.False(Field<ToolStripButton>(mapper, "btnDraft").Checked);
-				}
-			});
-		}
-
-		[Fact]
-		public void RedrawingARunwayLeavesTheCallersRunwayForCancel()
+		public void CancelInTheMapperLeavesTheAirfieldEditorsRunwayAndEntities()
 		{
 			UiThread.Run(() => {
 				ApplicationEnvironment environment = new ApplicationEnvironment(new Provider(), new LicensingService(), new InternetConnectivity());
 				EarthPosition west = GreatCircle.CalculatePosition(Origin, 270, 0.2), east = GreatCircle.CalculatePosition(Origin, 90, 0.2);
 				Runway runway = new Runway(740, 30, RunwaySurfaceType.Asphalt) { BaseIdentifier = "09", FarIdentifier = "27", BaseThresholdPosition = west, FarThresholdPosition = east };
-				using (AirfieldMapper mapper = new AirfieldMapper(environment, new Aerodrome("Test Field", Origin), new List<Entity>(), new List<Runway> { runway }, new SphereRegion(Origin, 0.5)))
+				AirfieldWindsock windsock = new AirfieldWindsock(Origin);
+				using (AirfieldEditor editor = new AirfieldEditor(environment, null))
+				using (Timer timer = new Timer { Interval = 50 })
 				{
-					mapper.Show();
-					MapView map = Field<MapView>(mapper, "mapControl");
-					InputLayer layer = Field<InputLayer>(mapper, "inputLayer");
-					Field<ListView>(mapper, "lvwRunways").Items[0].Selected = true;
-					Field<ToolStripMenuItem>(mapper, "buttonRedrawEntireRunway").PerformClick();
-					// Drawn 10 degrees round from 090, so the base end stays the western one.
-					EarthPosition newBase = GreatCircle.CalculatePosition(Origin, 280, 0.2), newFar = GreatCircle.CalculatePosition(Origin, 100, 0.2);
-					Tap(map, layer, newBase);
-					Tap(map, layer, newFar);
+					editor.Populate(new Aerodrome("Test Field", Origin) { Runways = new[] { runway }, MappedEntities = new Entity[] { windsock } });
+					editor.Show();
+					// In the mapper: the windsock nudged and the runway redrawn 10 degrees round, then Cancel.
+					timer.Tick += delegate
+					{
+						AirfieldMapper mapper = Application.OpenForms.OfType<AirfieldMapper>().FirstOrDefault(f => f.Visible);
+						if (mapper == null)
+							return;
+						timer.Stop();
+						MapView map = Field<MapView>(mapper, "mapControl");
+						InputLayer layer = Field<InputLayer>(mapper, "inputLayer");
+						Field<ListView>(mapper, "lvwEntities").Items[0].Selected = true;
+						Field<ToolStripButton>(mapper, "buttonNudge").PerformClick();
+						Field<ListView>(mapper, "lvwRunways").Items[0].Selected = true;
+						Field<ToolStripMenuItem>(mapper, "buttonRedrawEntireRunway").PerformClick();
+						Tap(map, layer, GreatCircle.CalculatePosition(Origin, 280, 0.2));
+						Tap(map, layer, GreatCircle.CalculatePosition(Origin, 100, 0.2));
+						Field<Button>(mapper, "btnCancel").PerformClick();
+					};
+					timer.Start();
+					Field<TabControl>(editor, "tabControl").SelectedIndex = 1;
+					Field<Button>(editor, "btnMapAirfield").PerformClick();
 
-					Runway redrawn = mapper.CreateRunways().Single();
-					Assert.True(GreatCircle.CalculateDistance(newBase, redrawn.BaseThresholdPosition) * 1852 < 1);
-					Assert.True(GreatCircle.CalculateDistance(newFar, redrawn.FarThresholdPosition) * 1852 < 1);
+					Aerodrome airfield = editor.CreateObject();
+					Assert.Same(runway, Assert.Single(airfield.Runways));
 					Assert.True(runway.BaseThresholdPosition == west && runway.FarThresholdPosition == east);
+					Assert.Same(windsock, Assert.Single(airfield.MappedEntities));
+					Assert.True(windsock.Position == Origin);
 				}
 			});
 		}

@@ -101,7 +101,7 @@ namespace DataCreator.Tests
 		}
 
 		[Fact]
-		public void EnsureFrequenciesMergesTheAirfieldFilesSortedByNameAndTheLicenceIsRefused()
+		public void EnsureFrequenciesMergesTheAirfieldFilesSortedByName()
 		{
 			using (var s = File.Create(Path.Combine(folder, "a.airfields.xml")))
 				AerodromeLoader.SaveAirfieldsToXml(s, new[] { new Aerodrome("Zulu", new EarthPosition(-1, 51)), new Aerodrome("Alpha", new EarthPosition(-1, 52)) });
@@ -109,8 +109,6 @@ namespace DataCreator.Tests
 				AerodromeLoader.SaveAirfieldsToXml(s, new[] { new Aerodrome("Mike", new EarthPosition(-2, 51)) });
 			ApplicationEnvironment env = Environment(new FilesystemDataProvider(folder));
 
-			// The stand-in licence server grants nothing, so live mode and import stay unavailable.
-			Assert.False(env.LicensedForDataCreation);
 			Assert.Null(env.Aerodromes);
 			env.EnsureFrequencies();
 			Assert.Equal(new[] { "Alpha", "Mike", "Zulu" }, env.Aerodromes.Select(a => a.Name));

@@ -185,9 +185,6 @@ namespace DataCreator.Tests
 					Assert.Equal(ObstructionType.WindSock, result.Type);
 					Assert.Equal(420, result.AltitudeFeet);
 					Assert.Equal(30, result.HeightFeet);
-					Assert.True(result.IsConnected);
-					// DataLoader refuses files with linked obstructions, so the box cannot be ticked.
-					Assert.False(Field<CheckBox>(editor, "checkConnected").Enabled);
 					Assert.Equal(ObstructionLit.LitNighttime, result.Lit);
 				}
 			});

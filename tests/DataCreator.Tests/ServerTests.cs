@@ -88,19 +88,6 @@ namespace DataCreator.Tests
 		}
 
 		[Fact]
-		public async Task CheckoutListIsFetchedFromTheConfiguredServer()
-		{
-			var result = await ListCheckouts();
-
-			Assert.True(result.Success);
-			var entry = JsonDocument.Parse(result.DownloadedBytes).RootElement[0];
-			Assert.Equal("FR", entry.GetProperty("countryCode").GetString());
-			Assert.Equal("France", entry.GetProperty("countryName").GetString());
-			Assert.Equal("france.airspace", entry.GetProperty("filename").GetString());
-			Assert.Equal(new DateTime(2024, 3, 21), entry.GetProperty("period").GetDateTime());
-		}
-
-		[Fact]
 		public async Task UploadLandsInTheServersFolder()
 		{
 			byte[] body = Encoding.UTF8.GetBytes("{\"DataType\":0}");

@@ -1113,7 +1113,7 @@ namespace DataCreator
 
 				foreach (AreaGeometry geometry in ShapeFileConversion.ConvertShapefilePolygonGeometries(shape.Geometries, precisionParameters))
 				{
-					AirspaceEntity entity = new AirspaceEntity(AirspaceType.Segregated, AirspaceClassification.None, AirspaceActive.None, AirspaceApplicability.Unspecified, name, identifier, string.Empty, string.Empty, string.Empty, string.Empty, geometry, verticalGeometry);
+					AirspaceEntity entity = new AirspaceEntity(AirspaceType.Segregated, AirspaceClassification.Unspecified, AirspaceActive.Unspecified, AirspaceApplicability.Unspecified, name, identifier, string.Empty, string.Empty, string.Empty, string.Empty, geometry, verticalGeometry);
 					int index = this.AddOrInsertRow(new AirspaceGridRow(entity));
 					editingAirspace.Insert(index, entity);
 				}
@@ -1162,7 +1162,7 @@ namespace DataCreator
 			foreach (Aerodrome editingAerodrome in editingAerodromes)
 			{
 				CircleGeometry circle = new CircleGeometry(editingAerodrome.Position, 1.5);
-				AirspaceEntity entity = new AirspaceEntity(AirspaceType.Segregated, AirspaceClassification.None, AirspaceActive.None, AirspaceApplicability.Unspecified, "Unnamed", string.Empty, "HTZ", string.Empty, string.Empty, string.Empty, circle, new VerticalGeometry(VerticalPosition.Surface, VerticalPosition.Altitude(2000)));
+				AirspaceEntity entity = new AirspaceEntity(AirspaceType.Segregated, AirspaceClassification.Unspecified, AirspaceActive.Unspecified, AirspaceApplicability.Unspecified, "Unnamed", string.Empty, "HTZ", string.Empty, string.Empty, string.Empty, circle, new VerticalGeometry(VerticalPosition.Surface, VerticalPosition.Altitude(2000)));
 				entities.Add(entity);
 			}
 

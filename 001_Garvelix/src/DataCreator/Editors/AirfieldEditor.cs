@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using Garvelix.Aviation;
+using Garvelix.Aviation.Loaders;
 using Garvelix.Mapping;
 using Garvelix.PelroZo.Validation;
 
@@ -268,7 +270,16 @@ namespace DataCreator.Editors
 				}
 			}
 
-			using (AirfieldMapper mapper = new AirfieldMapper(environment, airfield, new List<Entity>(mappedEntities), new List<Runway>(airfield.Runways), region))
+			// The mapper edits the runways and entities it is handed in place, so it is handed copies,
+			// read back from the airfield file's own form: Cancel leaves this airfield as it was.
+			using (MemoryStream stream = new MemoryStream())
+			{
+				AerodromeLoader.SaveAirfieldsToXml(stream, new[] { airfield });
+				stream.Position = 0;
+				airfield = AerodromeLoader.LoadAirfieldsFromXml(stream).Entities.Single();
+			}
+
+			using (AirfieldMapper mapper = new AirfieldMapper(environment, airfield, new List<Entity>(airfield.MappedEntities), new List<Runway>(airfield.Runways), region))
 			{
 				if (mapper.ShowDialog(this) != DialogResult.OK)
 					return;

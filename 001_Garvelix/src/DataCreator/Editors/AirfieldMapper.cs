@@ -326,8 +326,7 @@ namespace DataCreator.Editors
                 CreateNewEntity2D(AirfieldDetail2DType.TrafficGuidance, new object[] { "c" });
                 return true;
             }
-            // Shift+D: the plain d key toggles Draft (AirfieldMapper_KeyPress).
-            if (keyData == (Keys.Shift | Keys.D) && !inputLayer.Active)
+            if (keyData == Keys.D && !inputLayer.Active)
             {
                 CreateNewEntity2D(AirfieldDetail2DType.TrafficGuidance, new object[] { "d" });
                 return true;
@@ -390,25 +389,9 @@ namespace DataCreator.Editors
         private void PopulateRunwayGrid(List<Runway> runways)
         {
             foreach (Runway runway in runways)
-                lvwRunways.Items.Add(new RunwayGridRow(CopyRunway(runway)));
+                lvwRunways.Items.Add(new RunwayGridRow(runway));
 
             UpdateRunwaysCache();
-        }
-
-        // Redrawing changes a runway in place, so the mapper works on copies: Cancel leaves the
-        // caller's runways as they were.
-        private static Runway CopyRunway(Runway runway)
-        {
-            Runway copy = new Runway(runway.Length, runway.Width, runway.SurfaceType);
-            copy.Accuracy = runway.Accuracy;
-            copy.Notes = runway.Notes;
-            copy.BaseIdentifier = runway.BaseIdentifier;
-            copy.FarIdentifier = runway.FarIdentifier;
-            copy.BaseThresholdPosition = runway.BaseThresholdPosition;
-            copy.FarThresholdPosition = runway.FarThresholdPosition;
-            copy.BaseEnd.ThresholdDisplacementMetres = runway.BaseEnd.ThresholdDisplacementMetres;
-            copy.FarEnd.ThresholdDisplacementMetres = runway.FarEnd.ThresholdDisplacementMetres;
-            return copy;
         }
 
 		private void PopulateEntityGrid(List<Entity> entities)

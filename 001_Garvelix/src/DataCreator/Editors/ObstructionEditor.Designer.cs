@@ -18,7 +18,6 @@ namespace DataCreator.Editors
 			this.textHeight = new Garvelix.PelroZo.UI.Int32TextBox();
 			this.labelLit = new System.Windows.Forms.Label();
 			this.comboLit = new System.Windows.Forms.ComboBox();
-			this.checkConnected = new System.Windows.Forms.CheckBox();
 			this.btnOK = new System.Windows.Forms.Button();
 			this.btnCancel = new System.Windows.Forms.Button();
 			this.SuspendLayout();
@@ -104,15 +103,6 @@ namespace DataCreator.Editors
 			this.comboLit.Size = new System.Drawing.Size(240, 23);
 			this.comboLit.TabIndex = 9;
 			// 
-			// checkConnected
-			// 
-			this.checkConnected.Location = new System.Drawing.Point(150, 157);
-			this.checkConnected.Name = "checkConnected";
-			this.checkConnected.AutoSize = true;
-			this.checkConnected.Text = "Connected to the next obstruction";
-			this.checkConnected.UseVisualStyleBackColor = true;
-			this.checkConnected.TabIndex = 10;
-			// 
 			// btnOK
 			// 
 			this.btnOK.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
@@ -159,7 +149,6 @@ namespace DataCreator.Editors
 			this.Controls.Add(this.textHeight);
 			this.Controls.Add(this.labelLit);
 			this.Controls.Add(this.comboLit);
-			this.Controls.Add(this.checkConnected);
 			this.Controls.Add(this.btnOK);
 			this.Controls.Add(this.btnCancel);
 			this.Name = "ObstructionEditor";
@@ -180,7 +169,6 @@ namespace DataCreator.Editors
 		private Garvelix.PelroZo.UI.Int32TextBox textHeight;
 		private System.Windows.Forms.Label labelLit;
 		private System.Windows.Forms.ComboBox comboLit;
-		private System.Windows.Forms.CheckBox checkConnected;
 		private System.Windows.Forms.Button btnOK;
 		private System.Windows.Forms.Button btnCancel;
 	}

@@ -7,8 +7,8 @@ namespace DataCreator.Editors
 {
 	// -------------------------------------------------------------------------
 	/// <summary>
-	/// Edits one obstruction: position, type, altitude and height in feet, lighting and whether
-	/// it is connected to the next obstruction.
+	/// Edits one obstruction: position, type, altitude and height in feet and lighting. It is not
+	/// connected to the next obstruction: DataLoader refuses a file that holds a linked one.
 	/// </summary>
 	partial class ObstructionEditor : Form
 	{
@@ -20,8 +20,6 @@ namespace DataCreator.Editors
 			LevelFields.FillEnum(comboLit, typeof(ObstructionLit));
 			comboType.SelectedItem = ObstructionType.Unspecified;
 			comboLit.SelectedItem = ObstructionLit.Unlit;
-			// DataLoader refuses a file that holds a linked obstruction, so none can be made here.
-			checkConnected.Enabled = false;
 		}
 
 		public void Populate(Obstruction obstruction)
@@ -31,7 +29,6 @@ namespace DataCreator.Editors
 			textAltitude.Value = obstruction.AltitudeFeet;
 			textHeight.Value = obstruction.HeightFeet;
 			comboLit.SelectedItem = obstruction.Lit;
-			checkConnected.Checked = obstruction.IsConnected;
 		}
 
 		/// <summary>
@@ -67,7 +64,7 @@ namespace DataCreator.Editors
 				return null;
 			}
 
-			return new Obstruction(position, (ObstructionType)comboType.SelectedItem, textAltitude.Value, textHeight.Value, checkConnected.Checked, (ObstructionLit)comboLit.SelectedItem);
+			return new Obstruction(position, (ObstructionType)comboType.SelectedItem, textAltitude.Value, textHeight.Value, false, (ObstructionLit)comboLit.SelectedItem);
 		}
 
 		private void btnOK_Click(object sender, EventArgs e)

@@ -106,7 +106,7 @@ namespace Garvelix.PelroZo.Validation
 			if (airspace.SubType.Length != 0 && Array.IndexOf(RecognisedControlledSubtypes, airspace.SubType) == -1)
 				errors.Add(SopMessage.Warning("AS_CONT_SUBTYPE", "Subtype \"" + airspace.SubType + "\" is not a recognised subtype for controlled airspace", "This may be ok in rare circumstances but PelroZo may not be able to properly colour it on the map.", airspace));
 			// Both Unclassified and G are rejected, leaving classes A to F.
-			if (airspace.Classification == AirspaceClassification.None || airspace.Classification == AirspaceClassification.G)
+			if (airspace.Classification == AirspaceClassification.Unclassified || airspace.Classification == AirspaceClassification.G)
 				errors.Add(SopMessage.Error("AS_CONT_CLASS", "Invalid classification " + airspace.Classification.ToString() + " for controlled airspace", "Controlled airspace must have a classification from A-F.", airspace));
 
 		}
@@ -326,7 +326,7 @@ namespace Garvelix.PelroZo.Validation
 
 		private static void ValidateUnnecessaryActivityForType(AirspaceEntity airspace, List<SopMessage> errors)
 		{
-			if (airspace.Active != AirspaceActive.None)
+			if (airspace.Active != AirspaceActive.Unknown)
 				errors.Add(SopMessage.Error("AS_UNNECESSARYACTIVITY", "Specifying activity is not valid for " + airspace.Type.ToString(), "There should not be a need for activity to be specified.", airspace));
 		}
 
@@ -338,7 +338,7 @@ namespace Garvelix.PelroZo.Validation
 
 		private static void ValidateUnnecessaryClassForType(AirspaceEntity airspace, List<SopMessage> errors)
 		{
-			if (airspace.Classification != AirspaceClassification.None)
+			if (airspace.Classification != AirspaceClassification.Unclassified)
 				errors.Add(SopMessage.Error("AS_UNNECESSARYCLASS", "Specifying a class is not valid for " + airspace.Type.ToString(), "If the AIP gives one, it is probably just a reminder that it sits within controlled airspace defined elsewhere.", airspace));
 		}
 
