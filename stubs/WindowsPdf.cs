@@ -139,7 +139,7 @@ namespace Windows.Data.Pdf
 		}
 	}
 
-	public sealed class PdfPage
+	public sealed class PdfPage : IDisposable
 	{
 		private readonly string path;
 		private readonly uint number;
@@ -152,6 +152,13 @@ namespace Windows.Data.Pdf
 		}
 
 		public Windows.Foundation.Size Size { get; private set; }
+
+		/// <summary>
+		/// Nothing is held open between calls, so there is nothing to release.
+		/// </summary>
+		public void Dispose()
+		{
+		}
 
 		/// <summary>
 		/// Renders the page as a PNG into the stream, at the options' size.

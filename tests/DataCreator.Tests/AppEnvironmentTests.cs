@@ -370,5 +370,18 @@ namespace DataCreator.Tests
 				Assert.Equal(1, reader.ReadInt32());
 			}
 		}
+
+		[Fact]
+		public void NotamDepictionOfOneBareOutlineTakesTheNotamLimits()
+		{
+			// No limits in item E, so the outline is found as bare coordinates.
+			var notam = new Notam(new NotamIdentifier('A', 13, 2024), "WA", "LW", 0, 60,
+				"E) Danger area 5130N00100W - 5140N00100W - 5140N00050W - 5130N00100W active.", "SFC", "6000FT AMSL");
+			DataEntryBase entry = new NotamDepictionDataProvider(new InternetConnectivity(), notam).Files.Single();
+
+			var airspace = Assert.Single((List<AirspaceEntity>)entry.Data);
+			Assert.Equal(3, Assert.IsType<PolygonGeometry>(airspace.Geometry).Points.Length);
+			Assert.True(airspace.VerticalGeometry.Top == VerticalPosition.Altitude(6000));
+		}
 	}
 }

@@ -210,6 +210,47 @@ namespace DataCreator.Tests
 		}
 
 		[Fact]
+		public void ShapefilePolyLineZRecordsWithMeasuresAreReadInStep()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "scraping-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			try {
+				// Two PolyLineZ records of two points each, both with the optional M block.
+				using (var writer = new BinaryWriter(File.Create(Path.Combine(folder, "lines.shp")))) {
+					WriteBigEndian(writer, 9994);
+					for (int i = 0; i < 5; i++)
+						writer.Write(0);
+					WriteBigEndian(writer, (100 + 2 * (8 + 144)) / 2);
+					writer.Write(1000);
+					writer.Write(13);
+					writer.Write(new byte[64]);
+					for (int record = 0; record < 2; record++) {
+						WriteBigEndian(writer, record + 1);
+						WriteBigEndian(writer, 144 / 2);
+						writer.Write(13);
+						writer.Write(new byte[32]);
+						writer.Write(1);
+						writer.Write(2);
+						writer.Write(0);
+						foreach (double d in new[] { -1.0 - record, 51, -0.5 - record, 52, 0, 0, 10, 20, 0, 0, 5, 6 })
+							writer.Write(d);
+					}
+				}
+				WriteDbf(Path.Combine(folder, "lines.dbf"), new[] { "NAME" }, new[] { 4 }, new[] { new[] { "A" }, new[] { "B" } });
+
+				var shapes = ShapeFileImporter.ParseShapeFile(Path.Combine(folder, "lines.shp")).ToList();
+
+				Assert.Equal(2, shapes.Count);
+				Assert.Equal("B", shapes[1].Fields["NAME"]);
+				var line = Assert.IsType<PolylineGeometry>(Assert.Single(shapes[1].Geometries));
+				AssertPosition(-2, 51, line.Points[0]);
+				AssertPosition(-1.5, 52, line.Points[1]);
+			} finally {
+				Directory.Delete(folder, true);
+			}
+		}
+
+		[Fact]
 		public void ShapefileWithWrongFileCodeIsRefused()
 		{
 			var shp = new MemoryStream(new byte[100]);

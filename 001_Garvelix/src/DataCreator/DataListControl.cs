@@ -1116,6 +1116,7 @@ namespace DataCreator
 					AirspaceEntity entity = new AirspaceEntity(AirspaceType.Segregated, AirspaceClassification.Unspecified, AirspaceActive.Unspecified, AirspaceApplicability.Unspecified, name, identifier, string.Empty, string.Empty, string.Empty, string.Empty, geometry, verticalGeometry);
 					int index = this.AddOrInsertRow(new AirspaceGridRow(entity));
 					editingAirspace.Insert(index, entity);
+					this.Modified = true;
 				}
 			}
 		}

@@ -46,7 +46,7 @@ namespace DataCreator
                 if (points != null)
                 {
                     // Reporting points go to binary or CSV according to the file extension.
-                    if (filename.EndsWith(".bin", StringComparison.InvariantCultureIgnoreCase))
+                    if (filename.EndsWith(".waypoints.bin", StringComparison.InvariantCultureIgnoreCase))
                     {
                         VisualReportingPointLoader.SaveVrpsToBinary(mem, points);
                     }

@@ -95,9 +95,8 @@ namespace DataCreator
             var verticalGeometry = Notam.CreateNotamVerticalGeometry(depictingNotam.LowerFlightLevel, depictingNotam.UpperFlightLevel,
                 depictingNotam.ItemF, depictingNotam.ItemG);
 
-            // Only more than one polygon is used here; a single polygon from the fallback gives no
-            // entities. Null polygons are skipped.
-            if (polygons != null && polygons.Length > 1)
+            // Each polygon of the fallback becomes an entity; null polygons are skipped.
+            if (polygons != null && polygons.Length > 0)
             {
                 foreach (var p in polygons)
                 {

@@ -92,7 +92,7 @@ namespace DataCreator
                 airspace.AddRange(AirspaceLoader.LoadData(stream).Entities);
             }
 
-            var form = new PlateDepictionForm();
+            using var form = new PlateDepictionForm();
             form.Status = string.Format("This plate will be depicted with {0} pieces of airspace", airspace.Count);
             // The dates default to those of any existing depiction, otherwise to the plate's own
             // dates.

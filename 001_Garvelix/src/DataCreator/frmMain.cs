@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 
@@ -207,25 +208,24 @@ internal partial class frmMain : Form {
 		Cursor.Current = Cursors.WaitCursor;
 		try {
 			// The loop stops at the first failure; entries saved before it stay unmodified while
-			// Save stays enabled.
-			foreach (var obj in lvwFiles.Items) {
-				if (obj is FileEntryGridRow fileRow) {
-					if (fileRow.FileEntry.Modified) {
-						try {
-							string recognitionFilename = fileRow.FileEntry is FileEntry fileEntry ? fileEntry.File : fileRow.FileEntry.Title;
-							var data = DataLoader.SaveData(fileRow.FileEntry.Data!, recognitionFilename);
-							if (!await fileRow.FileEntry.SaveRawData(data, this)) return false;
+			// Save stays enabled. The entries of both the folder and the live directory are saved,
+			// whichever of them the list shows.
+			foreach (var entry in dataProvider.Files.Concat(liveFileDirectory?.Files ?? Enumerable.Empty<DataEntryBase>())) {
+				if (entry.Modified) {
+					try {
+						string recognitionFilename = entry is FileEntry fileEntry ? fileEntry.File : entry.Title;
+						var data = DataLoader.SaveData(entry.Data!, recognitionFilename);
+						if (!await entry.SaveRawData(data, this)) return false;
 
-							fileRow.FileEntry.Modified = false;
-							// The grid's flag is cleared only when it is showing the data just
-							// saved.
-							if (dataListControl1.Data == fileRow.FileEntry.Data) {
-								dataListControl1.Modified = false;
-							}
-						} catch (Exception ex) {
-							ShowWarningMessage(string.Format(Properties.Resources.NoticeDataSaveFailed, ex.Message));
-							return false;
+						entry.Modified = false;
+						// The grid's flag is cleared only when it is showing the data just
+						// saved.
+						if (dataListControl1.Data == entry.Data) {
+							dataListControl1.Modified = false;
 						}
+					} catch (Exception ex) {
+						ShowWarningMessage(string.Format(Properties.Resources.NoticeDataSaveFailed, ex.Message));
+						return false;
 					}
 				}
 			}

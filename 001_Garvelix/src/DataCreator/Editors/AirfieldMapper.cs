@@ -125,7 +125,10 @@ namespace DataCreator.Editors
 
             var georef = LoadGeoreferencingInformation(georefFile);
             if (georef.Count == 0)
+            {
+                System.Windows.Forms.MessageBox.Show("The companion georeferencing information file could not be read.");
                 return;
+            }
 
             var projection = new MercatorProjection(ScaledRendering.DotsPerInch)
             {
@@ -245,8 +248,11 @@ namespace DataCreator.Editors
             {
                 await srcpage.RenderToStreamAsync(image, options);
 
-                bs = (Bitmap)Bitmap.FromStream(image.AsStream());
+                // A bitmap read from a stream needs the stream while it lives, so a copy is kept.
+                using (Image rendered = Bitmap.FromStream(image.AsStream()))
+                    bs = new Bitmap(rendered);
             }
+            srcpage.Dispose();
 
             Bitmap output = new Bitmap((int)(size.Width), (int)(size.Height));
 
@@ -280,6 +286,7 @@ namespace DataCreator.Editors
                     g.DrawImage(bs, new System.Drawing.Rectangle(0, 0, (int)size.Width, (int)size.Height), new System.Drawing.Rectangle(x, y, w, h), GraphicsUnit.Pixel);
                 }
             }
+            bs.Dispose();
 
             return output;
         }

@@ -330,7 +330,7 @@ namespace DataCreator.Editors {
 
     private void OnSpecificAircraftClick(object sender, EventArgs e) {
       // Regardless of whether the button was checked or unchecked, deal with it
-      if (ApplicableTraffic != AirfieldTrafficGuidanceTrafficType.UnspecifiedTraffic) btnUnspecifiedTraffic.Checked = false;
+      btnUnspecifiedTraffic.Checked = ApplicableTraffic == AirfieldTrafficGuidanceTrafficType.UnspecifiedTraffic;
       textLevel.Focus(); // so that a person can just type level and hit Enter.
     }
 

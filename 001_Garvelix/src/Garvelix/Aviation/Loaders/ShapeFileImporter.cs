@@ -124,7 +124,7 @@ namespace Garvelix.Aviation.Loaders
 							geometries = ReadPolygonZ(reader, expectedRecordEnd);
 							break;
 						case EsriShapeType.PolyLineZ:
-							geometries = ReadPolyLineZ(reader);
+							geometries = ReadPolyLineZ(reader, expectedRecordEnd);
 							break;
 						case EsriShapeType.Null:
 							geometries = null;
@@ -151,7 +151,7 @@ namespace Garvelix.Aviation.Loaders
 			}
 		}
 
-		private static Geometry[] ReadPolyLineZ(BinaryReader reader)
+		private static Geometry[] ReadPolyLineZ(BinaryReader reader, int expectedRecordEnd)
 		{
 			reader.ReadDouble(); // BBox1
 			reader.ReadDouble(); // BBox2
@@ -173,9 +173,20 @@ namespace Garvelix.Aviation.Loaders
 			}
 			reader.ReadDouble(); // Zmin
 			reader.ReadDouble(); // Zmax
-			double[] measure = new double[numPoints];
+			double[] z = new double[numPoints];
 			for (int i = 0; i < numPoints; i++)
-				measure[i] = reader.ReadDouble();
+				z[i] = reader.ReadDouble();
+
+			double[] measure;
+			// The M block is optional in PolyLineZ records, as in PolygonZ ones, so it is read only
+			// when bytes remain before the record end.
+			if (reader.BaseStream.Position != expectedRecordEnd) {
+				reader.ReadDouble(); // Mmin
+				reader.ReadDouble(); // Mmax
+				measure = new double[numPoints];
+				for (int i = 0; i < numPoints; i++)
+					measure[i] = reader.ReadDouble();
+			}
 
 			List<PolylineGeometry> geometries = new List<PolylineGeometry>(numParts);
 			for (int i = 0; i < numParts; i++) {
