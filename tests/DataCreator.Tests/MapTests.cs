@@ -8,6 +8,7 @@ using Garvelix.Mapping;
 using Garvelix.Mapping.Managers;
 using Garvelix.PelroZo.Drawing;
 using Garvelix.PelroZo.Mapping;
+using Garvelix.PelroZo.UI;
 using Xunit;
 
 namespace DataCreator.Tests
@@ -194,6 +195,58 @@ namespace DataCreator.Tests
 			});
 		}
 
+		private class ShiftedView : TouchableView
+		{
+			public float Shift;
+			public PointF? LongPressedAt;
+
+			public override void OnTransformTouchCoordinates(ref PointF location)
+			{
+				location.X += this.Shift;
+			}
+
+			public override void TouchLongPress(PointF point)
+			{
+				this.LongPressedAt = point;
+			}
+
+			public void Press(bool down, int x, int y)
+			{
+				MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, x, y, 0);
+				if(down)
+					this.OnMouseDown(e);
+				else
+					this.OnMouseUp(e);
+			}
+		}
+
+		[Fact]
+		public void LongPressOnASecondViewIsTransformedByThatView()
+		{
+			UiThread.Run(() => {
+				int delay = TouchableView.LongPressDelay;
+				using(Form form = new Form { ClientSize = new Size(400, 300) })
+				{
+					ShiftedView first = new ShiftedView { Bounds = new Rectangle(0, 0, 200, 300) };
+					ShiftedView second = new ShiftedView { Bounds = new Rectangle(200, 0, 200, 300), Shift = 100 };
+					form.Controls.AddRange(new Control[] { first, second });
+					form.Show();
+					try
+					{
+						TouchableView.LongPressDelay = 50;
+						second.Press(true, 10, 20);
+						WaitFor(() => second.LongPressedAt != null);
+						second.Press(false, 10, 20);
+					}
+					finally
+					{
+						TouchableView.LongPressDelay = delay;
+					}
+					Assert.Equal(new PointF(110, 20), second.LongPressedAt);
+				}
+			});
+		}
+
 		[Fact]
 		public void AirspaceRenderingFillsARestrictedAreaAndLeavesItsHitTest()
 		{
@@ -224,6 +277,29 @@ namespace DataCreator.Tests
 			EntityRenderResult record = Assert.Single(results);
 			Assert.Equal(0, record.HitTest(new EntityHitTestEventArgs(projection, new EarthPosition(0, 0), new PointF(200, 150))));
 			Assert.True(double.IsNaN(record.HitTest(new EntityHitTestEventArgs(projection, new EarthPosition(0.5, 0), new PointF(270, 150)))));
+		}
+
+		[Fact]
+		public void OverlayImageAtItsOwnSizeIsDrawnTranslucent()
+		{
+			MercatorProjection projection = CreateProjection(0, 0, 500000, 0);
+			EarthPosition[] corners = Array.ConvertAll(new[] { new PointF(100, 100), new PointF(200, 100), new PointF(200, 200), new PointF(100, 200) }, projection.LocalToWorld);
+			using(Bitmap red = new Bitmap(100, 100))
+			using(Bitmap bitmap = new Bitmap(400, 300))
+			{
+				using(Graphics graphics = Graphics.FromImage(red))
+					graphics.Clear(Color.Red);
+				using(Graphics graphics = Graphics.FromImage(bitmap))
+				using(DrawingContext context = new DrawingContext(graphics))
+				{
+					graphics.Clear(Color.White);
+					MapDrawingUtilities.OverlayImage(context, red, corners, projection, 0.5f);
+				}
+				// Red at half opacity over white: green 255 x 0.5 = 128.
+				Color middle = bitmap.GetPixel(150, 150);
+				Assert.Equal(255, middle.R);
+				Assert.InRange(middle.G, 126, 129);
+			}
 		}
 
 		private static Bitmap DrawOverlay(MapOverlay overlay)

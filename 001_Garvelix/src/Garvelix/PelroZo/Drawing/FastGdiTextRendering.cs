@@ -87,14 +87,16 @@ internal class FastGdiTextRendering
             (int)graphics.DpiY);
         // Only the translation part of the world transform is applied. Scaling or rotation set on
         // the Graphics has no effect on where the text lands.
-        position.X += (int)graphics.Transform.OffsetX;
-        position.Y += (int)graphics.Transform.OffsetY;
+        using var transform = graphics.Transform;
+        using var clip = graphics.Clip;
+        position.X += (int)transform.OffsetX;
+        position.Y += (int)transform.OffsetY;
         IntPtr hrgn = IntPtr.Zero;
         // The clip region has to be taken before GetHdc, because the Graphics object must not be
         // used while its device context is held.
-        if (!graphics.Clip.IsInfinite(graphics))
+        if (!clip.IsInfinite(graphics))
         {
-            hrgn = graphics.Clip.GetHrgn(graphics);
+            hrgn = clip.GetHrgn(graphics);
         }
         IntPtr hdc = graphics.GetHdc();
         // A background mode of 1 draws the text with a transparent background, so the glyphs are
@@ -105,9 +107,13 @@ internal class FastGdiTextRendering
         {
             SelectClipRgn(hdc, hrgn);
         }
-        WindowsFont orCreateWindowsFont = GetOrCreateWindowsFont(fontTemplate);
-        SelectObject(hdc, orCreateWindowsFont.Handle);
-        TextOut(hdc, position.X, position.Y, text, text.Length);
+        lock (sync)
+        {
+            WindowsFont orCreateWindowsFont = GetOrCreateWindowsFont(fontTemplate);
+            IntPtr oldFont = SelectObject(hdc, orCreateWindowsFont.Handle);
+            TextOut(hdc, position.X, position.Y, text, text.Length);
+            SelectObject(hdc, oldFont);
+        }
         // The clip region is removed from the device context before it goes back to GDI+, and the
         // region handle is freed only after the release.
         if (hrgn != IntPtr.Zero)
@@ -117,7 +123,7 @@ internal class FastGdiTextRendering
         graphics.ReleaseHdc(hdc);
         if (hrgn != IntPtr.Zero)
         {
-            graphics.Clip.ReleaseHrgn(hrgn);
+            clip.ReleaseHrgn(hrgn);
             hrgn = IntPtr.Zero;
         }
     }
@@ -129,17 +135,19 @@ internal class FastGdiTextRendering
             (int)graphics.DpiY);
         // Only the translation part of the world transform is applied. Scaling or rotation set on
         // the Graphics has no effect on where the text lands.
-        bounds.X += (int)graphics.Transform.OffsetX;
-        bounds.Y += (int)graphics.Transform.OffsetY;
+        using var transform = graphics.Transform;
+        using var clip = graphics.Clip;
+        bounds.X += (int)transform.OffsetX;
+        bounds.Y += (int)transform.OffsetY;
         // The native functions take a rectangle as left, top, right and bottom, so Width and
         // Height are turned into the right and bottom edges here. For X 10 and Width 50 the right
         // edge becomes 60.
         bounds.Width += bounds.X;
         bounds.Height += bounds.Y;
         IntPtr hrgn = IntPtr.Zero;
-        if (!graphics.Clip.IsInfinite(graphics))
+        if (!clip.IsInfinite(graphics))
         {
-            hrgn = graphics.Clip.GetHrgn(graphics);
+            hrgn = clip.GetHrgn(graphics);
         }
         IntPtr hdc = graphics.GetHdc();
         SetBkMode(hdc, 1);
@@ -148,26 +156,30 @@ internal class FastGdiTextRendering
         {
             SelectClipRgn(hdc, hrgn);
         }
-        WindowsFont orCreateWindowsFont = GetOrCreateWindowsFont(fontTemplate);
-        SelectObject(hdc, orCreateWindowsFont.Handle);
-        if ((flags & TextFormatFlags.VerticalCenter) == TextFormatFlags.VerticalCenter &&
-            (flags & TextFormatFlags.SingleLine) != TextFormatFlags.SingleLine)
+        lock (sync)
         {
-            // The native function ignores vertical centring for multi-line text, so the text
-            // height is measured first on a copy of the rectangle and the top edge is shifted by
-            // hand.
-            Rectangle rectangle = bounds;
-            int num =
-                DrawTextEx(hdc, text, text.Length, ref rectangle, (int)flags | DT_CALCRECT, 0);
-            if (num < bounds.Height - bounds.Y)
+            WindowsFont orCreateWindowsFont = GetOrCreateWindowsFont(fontTemplate);
+            IntPtr oldFont = SelectObject(hdc, orCreateWindowsFont.Handle);
+            if ((flags & TextFormatFlags.VerticalCenter) == TextFormatFlags.VerticalCenter &&
+                (flags & TextFormatFlags.SingleLine) != TextFormatFlags.SingleLine)
             {
-                // DrawText's bottom edge is now an absolute coordinate, so Height minus Y is the
-                // box height. For a 100 pixel box and a 40 pixel text block, Y moves down by 50
-                // minus 20, which is 30.
-                bounds.Y += ((bounds.Height - bounds.Y) / 2) - (num / 2);
+                // The native function ignores vertical centring for multi-line text, so the text
+                // height is measured first on a copy of the rectangle and the top edge is shifted by
+                // hand.
+                Rectangle rectangle = bounds;
+                int num =
+                    DrawTextEx(hdc, text, text.Length, ref rectangle, (int)flags | DT_CALCRECT, 0);
+                if (num < bounds.Height - bounds.Y)
+                {
+                    // DrawText's bottom edge is now an absolute coordinate, so Height minus Y is the
+                    // box height. For a 100 pixel box and a 40 pixel text block, Y moves down by 50
+                    // minus 20, which is 30.
+                    bounds.Y += ((bounds.Height - bounds.Y) / 2) - (num / 2);
+                }
             }
+            DrawText(hdc, text, text.Length, ref bounds, (int)flags);
+            SelectObject(hdc, oldFont);
         }
-        DrawText(hdc, text, text.Length, ref bounds, (int)flags);
         if (hrgn != IntPtr.Zero)
         {
             SelectClipRgn(hdc, IntPtr.Zero);
@@ -175,7 +187,7 @@ internal class FastGdiTextRendering
         graphics.ReleaseHdc(hdc);
         if (hrgn != IntPtr.Zero)
         {
-            graphics.Clip.ReleaseHrgn(hrgn);
+            clip.ReleaseHrgn(hrgn);
             hrgn = IntPtr.Zero;
         }
     }
@@ -188,7 +200,8 @@ internal class FastGdiTextRendering
         {
             // At most once a minute every cached font handle is deleted and the cache is emptied,
             // so the cache cannot grow without limit. A handle handed out earlier is not valid
-            // after one of these clears, so a caller must use it right away and must not keep it.
+            // after one of these clears, so a caller holds sync while it uses the handle and
+            // selects the previous font back before releasing it.
             if (DateTime.UtcNow >= lastCacheClear.AddMinutes(1.0))
             {
                 foreach (WindowsFont windowsFont in windowsFontCache.Values)

@@ -306,8 +306,8 @@ namespace Garvelix.PelroZo.Mapping
 				}
 			}
 
-			// Non-FIR airspaces add a hit-test area beyond 1:10000 and again below 1:25000, so
-			// between those scales two identical results are added.
+			// Non-FIR airspaces add a hit-test area beyond 1:10000; otherwise the second test adds
+			// it, so each airspace gets one.
 			if(airspace.Type != AirspaceType.Fir && airspace.Type != AirspaceType.FreeformFlightInformationService && e.Projection.Scale > 10000)
 			{
 				// There's no point adding hit tests at very close zoom levels; it may be an airspace the user has no chance of seeing
@@ -315,7 +315,7 @@ namespace Garvelix.PelroZo.Mapping
 			}
 
 			// Always try and hit test FIRs, or airspaces underneath a certain scale
-			if(airspace.Type == AirspaceType.Fir || airspace.Type == AirspaceType.FreeformFlightInformationService || e.Projection.Scale < 25000)
+			else if(airspace.Type == AirspaceType.Fir || airspace.Type == AirspaceType.FreeformFlightInformationService || e.Projection.Scale < 25000)
 			{
 				e.AddResult(EntityRenderResult.CreateHitTestAreaGeometry(e.Entity, geometry));
 			}

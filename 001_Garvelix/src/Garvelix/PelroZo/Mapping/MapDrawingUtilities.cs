@@ -68,11 +68,10 @@ namespace Garvelix.PelroZo.Mapping
                 {
                     var topLeft = System.Drawing.Point.Round(tl);
                     var rect = new System.Drawing.Rectangle(topLeft.X, topLeft.Y, (int)System.Math.Round(tr.X - topLeft.X), (int)System.Math.Round(bl.Y - topLeft.Y));
-                    // Draw unscaled if it's very close...
-                    if (System.Math.Abs(rect.Width - bitmap.Width) <= 1 && System.Math.Abs(rect.Height - bitmap.Height) <= 1)
+                    // Draw unscaled if it's very close and opaque, as DrawImageUnscaled ignores
+                    // the attributes...
+                    if (opacity == 1.0f && System.Math.Abs(rect.Width - bitmap.Width) <= 1 && System.Math.Abs(rect.Height - bitmap.Height) <= 1)
                     {
-                        // DrawImageUnscaled ignores the attributes, so opacity is not applied on
-                        // this path.
                         context.Graphics.DrawImageUnscaled(bitmap, rect.X, rect.Y);
                     }
                     else
@@ -256,7 +255,10 @@ namespace Garvelix.PelroZo.Mapping
                 types[types.Length - 1] |= (byte)System.Drawing.Drawing2D.PathPointType.CloseSubpath;
                 // connect false keeps the rings as separate figures instead of joining them to
                 // whatever the shared path already holds.
-                path.AddPath(new System.Drawing.Drawing2D.GraphicsPath(points.ToArray(), types, System.Drawing.Drawing2D.FillMode.Alternate), connect: false);
+                using (var rings = new System.Drawing.Drawing2D.GraphicsPath(points.ToArray(), types, System.Drawing.Drawing2D.FillMode.Alternate))
+                {
+                    path.AddPath(rings, connect: false);
+                }
             }
             else
             {

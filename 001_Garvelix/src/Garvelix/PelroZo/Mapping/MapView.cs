@@ -323,11 +323,12 @@ namespace Garvelix.PelroZo.Mapping
             {
                 // The preview comes from the renderer's thread, so it is marshalled to the UI
                 // thread. The catch absorbs a BeginInvoke failure if the handle is destroyed
-                // between the check above and the call.
+                // between the check above and the call, and releases the preview.
                 this.BeginInvoke(new EventHandler((a, b) => this.PreviewRenderArrived(e, preview)));
             }
             catch
             {
+                preview.DisposeOrReturnToCache();
             }
         }
 
@@ -514,6 +515,7 @@ namespace Garvelix.PelroZo.Mapping
                 // The renderer is disposed before the held results are released, so no completion
                 // arrives for results already freed.
                 this.momentumTimer.Dispose();
+                this.zoomTimer.Dispose();
                 this.renderer.Dispose();
 
                 this.DisposeRenderAheadMap();
@@ -521,6 +523,11 @@ namespace Garvelix.PelroZo.Mapping
                 {
                     this.DisposeMapRenderResult(this.primaryMap);
                     this.primaryMap = null;
+                }
+                if (this.previewMap != null)
+                {
+                    this.DisposeMapRenderResult(this.previewMap);
+                    this.previewMap = null;
                 }
             }
 
@@ -1188,7 +1195,7 @@ namespace Garvelix.PelroZo.Mapping
 
             if (this.previewMap != null)
             {
-                if (this.primaryMap != null && IsMapRedrawNeeded(this.Projection, this.primaryMap.Job.Projection))
+                if (this.primaryMap == null || IsMapRedrawNeeded(this.Projection, this.primaryMap.Job.Projection))
                 {
                     this.RenderMapResult(context, this.previewMap);
                 }

@@ -207,7 +207,7 @@ namespace Garvelix.PelroZo.UI
 			if(TouchableView.captureControl != null && TouchableView.captureControl.Capture && TouchableView.captureControl.waitingForGesture)
 			{
 				Point untransformedLocation = TouchableView.captureControl.dragStartPoint;
-				PointF transformedLocation = GetTransformedLocation(TouchableView.captureControl.dragStartPoint);
+				PointF transformedLocation = TouchableView.captureControl.GetTransformedLocation(TouchableView.captureControl.dragStartPoint);
 				// The long press fires only if the button is still held and no pan or swipe has
 				// been chosen; clearing waitingForGesture afterwards stops the mouse-up also
 				// producing a tap.
@@ -395,6 +395,7 @@ namespace Garvelix.PelroZo.UI
 						if(Drawing.PolygonUtilities.CalculateDistance(this.lastTapPoint, this.dragStartPoint) < SystemInformation.DoubleClickSize.Width)
 						{
 							this.DetermineGestureRecipient(MapGestureType.DoubleTap, this.dragStartPoint, this.GetTransformedLocation(this.dragStartPoint), null).TouchDoubleTap(this.GetTransformedLocation(this.dragStartPoint));
+							this.lastTap = Int32.MinValue;
 						}
 						else
 						{
@@ -419,7 +420,8 @@ namespace Garvelix.PelroZo.UI
 
 		private void FinishLongGestureIfNecessary(PointF point)
 		{
-			if(this.touchRecipient != null)
+			// Only a pan is finished here; a flick recipient is cleared by the next mouse-down.
+			if(this.touchRecipient != null && this.MoveGestureType == MoveGestureType.Pan)
 			{
 				// The release point is recorded as a final movement so the ending velocity
 				// includes the last stretch of the drag.
