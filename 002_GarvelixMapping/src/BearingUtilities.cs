@@ -108,8 +108,8 @@ namespace Garvelix.Mapping {
 		/// Returns whether the given bearing is to the left of the test bearing (assuming looking along test bearing).
 		/// </summary>
 		public static bool IsToTheLeftOf(double bearing, double testBearing) {
-			// A negative difference means testBearing lies anticlockwise of bearing.
-			return GetDifference(bearing, testBearing) < 0.0;
+			// A negative difference means bearing lies anticlockwise of testBearing.
+			return GetDifference(testBearing, bearing) < 0.0;
 		}
 
 		/// <summary>
@@ -214,8 +214,8 @@ namespace Garvelix.Mapping {
 			// Both values must be in the same -180 to 180 form before the comparison below.
 			longitudeInDegrees = Normalize180(longitudeInDegrees);
 
-			// if the degrees is to the left, add 360 degrees
-			if (longitudeInDegrees < longitudeStart - 180) longitudeInDegrees += 360;
+			// if the degrees is to the left, add 360 degrees, so it lies within 360 east of the start
+			if (longitudeInDegrees < longitudeStart) longitudeInDegrees += 360;
 
 			// The start is inclusive and the end exclusive; e.g. start 170 with span 20 contains
 			// -175 after that value becomes 185.

@@ -14,11 +14,12 @@ namespace Garvelix.Mapping {
 		/// </summary>
 		private MapDataManager mapData;
 		/// <summary>
-		/// Guards only the cache reference. Building a new list happens outside the lock, so two
-		/// callers can both rebuild and the last write wins.
+		/// Guards the cache reference and its version. Building a new list happens outside the lock,
+		/// so a list begun before a change of the map data is not stored.
 		/// </summary>
 		private ReaderWriterLockSlim sync = new ReaderWriterLockSlim();
 		private CachedMapEntities cache;
+		private int cacheVersion;
 
 		/// <summary>
 		/// Fires when one or more of the map entities underlying the manager change.
@@ -48,6 +49,7 @@ namespace Garvelix.Mapping {
 		public void Dispose() {
 			// deregister from notifications of data changes
 			mapData.MappedEntitiesChanged -= OnMappedEntitiesChanged;
+			sync.Dispose();
 		}
 
 		/// <summary>
@@ -57,7 +59,7 @@ namespace Garvelix.Mapping {
 			// invalidate cached entities
 			sync.EnterWriteLock();
 			// Clearing the cache makes the next GetEntities rebuild it from the changed data.
-			try { cache = null; } finally { sync.ExitWriteLock(); }
+			try { cache = null; cacheVersion++; } finally { sync.ExitWriteLock(); }
 			// The event is raised after the lock is released, so handlers can call GetEntities
 			// without deadlocking.
 			OnMappedEntitiedChanged(e);
@@ -73,13 +75,16 @@ namespace Garvelix.Mapping {
 		/// <returns>The entities that were not culled.</returns>
 		public IEnumerable<Entity> GetEntities(SphereRegion clippingRegion, double scale, float smallestDetailSizePixels, float smallestDetailSizeNm) {
 			// first go see if we already have the entities cached
+			int version;
 			sync.EnterReadLock();
 			try {
-				// A hit needs the cached region to cover the request and the scale to differ by
-				// less than 1.0.
-				if (cache != null && cache.Region.Contains(clippingRegion) && Math.Abs(cache.Scale - scale) < 1.0) {
+				// A hit needs the cached region to cover the request, the scale to differ by less
+				// than 1.0 and the same smallest detail sizes.
+				if (cache != null && cache.Region.Contains(clippingRegion) && Math.Abs(cache.Scale - scale) < 1.0
+					&& cache.SmallestDetailSizePixels == smallestDetailSizePixels && cache.SmallestDetailSizeNm == smallestDetailSizeNm) {
 					return cache.Entities;
 				}
+				version = cacheVersion;
 			} finally {
 				sync.ExitReadLock();
 			}
@@ -114,12 +119,12 @@ namespace Garvelix.Mapping {
 			lastCacheSize = allEntities.Capacity;
 
 			// cache the entities for future reference
-			CachedMapEntities mapEntities = new CachedMapEntities(enlargedRegion, scale, allEntities);
-			// The cache is replaced under the write lock, but the list is also returned to the
-			// caller and shared with later cache hits.
+			CachedMapEntities mapEntities = new CachedMapEntities(enlargedRegion, scale, smallestDetailSizePixels, smallestDetailSizeNm, allEntities);
+			// The cache is replaced under the write lock, unless the map data changed meanwhile;
+			// the list is also returned to the caller and shared with later cache hits.
 			sync.EnterWriteLock();
 			try {
-				cache = mapEntities;
+				if (cacheVersion == version) cache = mapEntities;
 			} finally {
 				sync.ExitWriteLock();
 			}

@@ -85,12 +85,12 @@ namespace Garvelix.Mapping {
 			if (position == Unknown) return long.MinValue;
 
 			// Offsetting by 180 and 90 keeps both values non-negative in whole arcseconds;
-			// longitude spans 0 to 1296000 and latitude 0 to 648000.
+			// longitude spans 0 to 1296000 and latitude 0 to 648000, which takes 648001 values.
 			long raw_longitude = (long)System.Math.Round((position.LongitudeInDegrees + 180) * 60 * 60);
 			long raw_latitude = (long)System.Math.Round((position.LatitudeInDegrees + 90) * 60 * 60);
 
 			// pack the whole-second longitude and latitude into a single value
-			return (raw_longitude * 180 * 60 * 60) + (raw_latitude); 
+			return (raw_longitude * (180 * 60 * 60 + 1)) + (raw_latitude); 
 		}
 
 		/// <summary>
@@ -101,10 +101,10 @@ namespace Garvelix.Mapping {
 			if (position == long.MinValue) return Unknown;
 
 			// unpick longitude
-			long raw_longitude = position / (180 * 60 * 60);
+			long raw_longitude = position / (180 * 60 * 60 + 1);
 
 			// unpick latitude
-			long raw_latitude = position % (180 * 60 * 60);
+			long raw_latitude = position % (180 * 60 * 60 + 1);
 
 			// convert back into degress
 			return new EarthPosition((raw_longitude / 60.0 / 60.0) - 180, (raw_latitude / 60.0 / 60.0) - 90);

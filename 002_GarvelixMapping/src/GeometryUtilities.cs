@@ -378,14 +378,15 @@ namespace Garvelix.Mapping
 
 		public static bool ArePositionsClose(EarthPosition position1, EarthPosition position2, double threshold)
 		{
-			// The fast reject only applies for thresholds under 6. More than 0.1 degree apart,
-			// counting longitude and latitude together, counts as not close without any distance
-			// being calculated.
+			// The fast reject only applies for thresholds under 6. More than 0.1 degree of arc (6.01
+			// nm) apart in latitude or in longitude arc, each a lower bound of the distance as in
+			// GreatCircle.FastCloserThan, counts as not close without any distance being calculated.
 			if (threshold < 6)
 			{
 				// Ignore really long distances - performance issue
-				if (Math.Abs(position2.LongitudeInDegrees - position1.LongitudeInDegrees) +
-						Math.Abs(position2.LatitudeInDegrees - position1.LatitudeInDegrees) > .1)
+				if (Math.Max(Math.Abs(BearingUtilities.Normalize180(position2.LongitudeInDegrees - position1.LongitudeInDegrees)) * 2 / Math.PI *
+						Math.Cos(Math.Max(Math.Abs(position1.LatitudeInRadians), Math.Abs(position2.LatitudeInRadians))),
+						Math.Abs(position2.LatitudeInDegrees - position1.LatitudeInDegrees)) > .1)
 					return false;
 			}
 
@@ -819,9 +820,9 @@ namespace Garvelix.Mapping
 				{
 					double course = GreatCircle.CalculateHeading(previous, input[i]);
 
-					// Fills in points every 1 unit from previous, starting at smallestDistance.
+					// Fills in points every smallestDistance from previous.
 					// For d = 3.5 and smallestDistance = 1, points are added at 1, 2 and 3.
-					for (double r = smallestDistance; r < d; r += 1)
+					for (double r = smallestDistance; r < d; r += smallestDistance)
 						result.Add(GreatCircle.CalculatePosition(previous, course, r));
 				}
 

@@ -98,10 +98,10 @@ namespace Garvelix.Mapping
             double lon2 = -finish.LongitudeInRadians;
             double lat2 = finish.LatitudeInRadians;
 
-            // At a pole the cosine of latitude is zero and the bearing formula has no defined
-            // direction, so a fixed answer is returned: due south from the north pole, due north
-            // from the south pole.
-            if (Math.Cos(lat1) < double.Epsilon)
+            // At a pole the cosine of latitude is zero (about 6e-17 in floating point) and the
+            // bearing formula has no defined direction, so a fixed answer is returned: due south
+            // from the north pole, due north from the south pole.
+            if (Math.Cos(lat1) < 1e-12)
             {
                 // Polar path
                 if (start.LatitudeInRadians > 0)
@@ -487,13 +487,17 @@ namespace Garvelix.Mapping
             // Optimization: calculate approximate distannce 
             // using simple difference of coordinates
 
+            // A degree of longitude, taken the short way round, is cos(latitude) degrees of arc
+            // along the parallel, and the great circle cuts inside the parallel by at most 2/pi
+            // (across a pole), so the points are at least this many degrees of arc apart.
+            double longitudeArc = Math.Abs(BearingUtilities.Normalize180(p1.LongitudeInDegrees - p2.LongitudeInDegrees)) * 2 / Math.PI *
+                Math.Cos(Math.Max(Math.Abs(p1.LatitudeInRadians), Math.Abs(p2.LatitudeInRadians)));
             if (thresholdMiles <= 1)
             {
-                // 0.0166 degrees of latitude is about one nautical mile. A larger latitude or
-                // longitude difference means the points are more than a mile apart, because a
-                // degree of longitude is never longer than a degree of latitude.
-                if (Math.Abs(p1.LongitudeInDegrees - p2.LongitudeInDegrees) > 0.0166 ||
-                    Math.Abs(p1.LatitudeInDegrees - p2.LatitudeInDegrees) > 0.0166)
+                // 0.0167 degrees of arc is just over one nautical mile, so a larger latitude
+                // difference or longitude arc means the points are more than a mile apart.
+                if (longitudeArc > 0.0167 ||
+                    Math.Abs(p1.LatitudeInDegrees - p2.LatitudeInDegrees) > 0.0167)
                 {
                     return false;
                 }
@@ -502,9 +506,9 @@ namespace Garvelix.Mapping
                 // Optimization: calculate approximate distannce 
                 // using simple difference of coordinates
             {
-                // One degree of latitude is 60 miles, so a threshold below 60 can be rejected when
-                // either coordinate differs by more than a degree.
-                if (Math.Abs(p1.LongitudeInDegrees - p2.LongitudeInDegrees) > 1 ||
+                // One degree of arc is 60.1 miles, so a threshold below 60 can be rejected when the
+                // latitude difference or the longitude arc is more than a degree.
+                if (longitudeArc > 1 ||
                     Math.Abs(p1.LatitudeInDegrees - p2.LatitudeInDegrees) > 1)
                 {
                     return false;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using Garvelix.Mapping;
 using Garvelix.Mapping.Managers;
 using Xunit;
@@ -43,6 +44,21 @@ namespace DataCreator.Tests
 		}
 
 		[Fact]
+		public void QuickCloseTestsNearThePoleAndAcrossTheDateline()
+		{
+			// 0.002 degrees across the pole is 0.12 nm; 0.999 nm due north stays under a mile.
+			Assert.True(GreatCircle.FastCloserThan(P(0, 89.999), P(180, 89.999), 1));
+			Assert.True(GreatCircle.FastCloserThan(P(0, 0), P(0, 0.999 / Degree), 1));
+			// 0.2 degrees across the dateline is 12 nm; 5 degrees at 80N, 2·asin(cos80·sin2.5) = 52.2 nm.
+			Assert.True(GreatCircle.FastCloserThan(P(179.9, 0), P(-179.9, 0), 20));
+			Assert.True(GreatCircle.FastCloserThan(P(0, 80), P(5, 80), 55));
+			Assert.False(GreatCircle.FastCloserThan(P(0, 80), P(5, 80), 50));
+			// 0.02 degrees across the dateline is 1.2 nm; 0.06 degrees east and north is 5.1 nm.
+			Assert.True(GeometryUtilities.ArePositionsClose(P(179.99, 0), P(-179.99, 0), 5));
+			Assert.True(GeometryUtilities.ArePositionsClose(P(0, 0), P(0.06, 0.06), 5.5));
+		}
+
+		[Fact]
 		public void RhumbLineFollowsTheParallel()
 		{
 			// 10 degrees of longitude at 60N: 10 · cos60 · 60.10774 = 300.539 nm, due east.
@@ -69,6 +85,23 @@ namespace DataCreator.Tests
 		public void DmsTextIsRoundedToTheHundredthsOfASecondShown()
 		{
 			Assert.StartsWith("N100000.03", new EarthPosition(0, 10 + 0.03 / 3600).ToStringDms(System.Globalization.CultureInfo.InvariantCulture, 2));
+		}
+
+		[Fact]
+		public void LongPackingKeepsThePole()
+		{
+			Assert.Equal(P(10, 90), EarthPosition.ConvertFromLong(EarthPosition.ConvertToLong(P(10, 90))));
+		}
+
+		[Fact]
+		public void BearingSideAndArcContainment()
+		{
+			// 350 is anticlockwise of 10, so to the left looking along 10.
+			Assert.True(BearingUtilities.IsToTheLeftOf(350, 10));
+			Assert.False(BearingUtilities.IsToTheLeftOf(10, 350));
+			// An arc from 0 running 270 degrees east holds 260 (-100) but not 280 (-80).
+			Assert.True(BearingUtilities.ArcContainsAngle(0, 270, 260));
+			Assert.False(BearingUtilities.ArcContainsAngle(0, 270, 280));
 		}
 
 		[Fact]
@@ -105,6 +138,14 @@ namespace DataCreator.Tests
 
 			var flat = new[] { P(0, 0), P(1, 0.001), P(2, 0), P(3, 0.001), P(4, 0) };
 			Assert.Equal(new[] { P(0, 0), P(4, 0) }, GeometryUtilities.ReduceLineComplexity(flat, 1));
+		}
+
+		[Fact]
+		public void DensifyingUsesTheGivenSpacing()
+		{
+			// Two degrees of meridian, 120.2 nm, filled every 50 nm.
+			EarthPosition[] dense = GeometryUtilities.EnsureSmallestLineDistance(new[] { P(0, 0), P(0, 2) }, 50);
+			Assert.Equal(new double[] { 0, 50, 100, 120 }, dense.Select(p => Math.Round(GreatCircle.CalculateDistance(P(0, 0), p))));
 		}
 
 		[Fact]
@@ -202,6 +243,22 @@ namespace DataCreator.Tests
 			Assert.Single(Manager(P(179.9, 0)).FindWithin(P(-179.9, 0), 20));
 			// Across the pole: 0.2 degrees of latitude, 12 nm.
 			Assert.Single(Manager(P(180, 89.9)).FindWithin(P(0, 89.9), 20));
+		}
+
+		[Fact]
+		public void SafeEnumeratorsDisposeTheWrappedIterator()
+		{
+			bool released = false;
+			IEnumerable<int> Items() { try { yield return 1; yield return 2; } finally { released = true; } }
+
+			var sync = new ReaderWriterLockSlim();
+			using (var enumerator = new SafeEnumeratorSlim<int>(Items(), sync)) Assert.True(enumerator.MoveNext());
+			Assert.True(released);
+			Assert.False(sync.IsReadLockHeld);
+
+			released = false;
+			using (var enumerator = new SafeEnumerator<int>(Items(), new object())) Assert.True(enumerator.MoveNext());
+			Assert.True(released);
 		}
 
 		[Fact]
@@ -328,6 +385,8 @@ namespace DataCreator.Tests
 			Assert.NotSame(first, manager.GetEntities(Box(-1, 2, 0, 2), 100000.5, 1, 1));
 			// Beyond 1:3,000,000 spot entities are culled; lines are not culled by scale.
 			Assert.Equal(new Entity[] { meridian }, manager.GetEntities(Box(0, 2, 0, 2), 4000000, 1, 1));
+			// A smaller detail size at the same region and scale is not served the culled list.
+			Assert.Equal(new Entity[] { line, meridian }, manager.GetEntities(Box(0, 2, 0, 2), 4000000, 1, 0.01f));
 		}
 
 		class TestLine : LinearEntity

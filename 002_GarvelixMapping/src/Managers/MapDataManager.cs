@@ -46,17 +46,21 @@ namespace Garvelix.Mapping.Managers
             {
                 foreach (KeyValuePair<int, IReadOnlyList<Entity>> kvp in wrapper.EntitiesByMapLayer)
                 {
-                    // A too-high layer throws after lower layers are already added to buckets,
-                    // with no wrapper recorded to remove them.
+                    // A too-high layer throws after taking back the slices already added.
                     if (kvp.Key >= mappedEntityBuckets.Length)
                     {
+                        foreach (KeyValuePair<int, IReadOnlyList<Entity>> added in wrapper.EntitiesByMapLayer)
+                            if (added.Key < mappedEntityBuckets.Length) mappedEntityBuckets[added.Key].Remove(added.Value);
                         Entity ent = kvp.Value.Count != 0 ? kvp.Value[0] : null;
                         throw new NotSupportedException("Map layer of " + kvp.Key.ToString() + " is too high." + (ent != null ? " Type: " + ent.GetType().FullName : string.Empty));
                     }
                     mappedEntityBuckets[kvp.Key].Add(kvp.Value);
                 }
-                // Adding the same list twice overwrites the wrapper; the first set of slices
-                // remains in the buckets.
+                // Adding the same list twice replaces the first set of slices.
+                MappedEntityWrapper previous;
+                if (entityWrappers.TryGetValue(entities, out previous))
+                    foreach (KeyValuePair<int, IReadOnlyList<Entity>> kvp in previous.EntitiesByMapLayer)
+                        mappedEntityBuckets[kvp.Key].Remove(kvp.Value);
                 entityWrappers[entities] = wrapper;
             }
             finally

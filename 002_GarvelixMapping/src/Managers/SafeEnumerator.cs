@@ -21,6 +21,7 @@ namespace Garvelix.Mapping.Managers
 
         public void Dispose()
         {
+            inner.Dispose();
             sync.ExitReadLock();
         }
 
@@ -62,6 +63,7 @@ namespace Garvelix.Mapping.Managers
 
         public void Dispose()
         {
+            inner.Dispose();
             System.Threading.Monitor.Exit(sync);
         }
 
