@@ -66,11 +66,11 @@ namespace Windows.Storage.Streams
 		internal MemoryStream Data = new MemoryStream();
 
 		/// <summary>
-		/// The memory is left to the collector: an image read through AsStream may still be
-		/// reading it.
+		/// Releases the memory; a stream taken through AsStream is closed with it.
 		/// </summary>
 		public void Dispose()
 		{
+			this.Data.Dispose();
 		}
 	}
 }
