@@ -188,7 +188,7 @@ namespace DataCreator
                     // merged into one list before sorting, so duplicates across files are kept.
                     aerodromes.Sort(delegate (Aerodrome s1, Aerodrome s2)
                     {
-                        return ((Garvelix.Mapping.Entity)s1).Name.CompareTo(((Garvelix.Mapping.Entity)s2).Name);
+                        return s1.Name.CompareTo(s2.Name);
                     });
                 }
 

@@ -1101,7 +1101,7 @@ namespace DataCreator
 				return;
 
 			// Helps tuning precision of the polygons loaded
-			SceneryPrecisionParameters precisionParameters = new SceneryPrecisionParameters(0.2, 0, (SelectiveDetailRegions)null, 0.1, 0.1);
+			SceneryPrecisionParameters precisionParameters = new SceneryPrecisionParameters(0.2, 0, null, 0.1, 0.1);
 
 			// Each polygon of a shape becomes its own segregated airspace, sharing the shape's
 			// name and identifier and running from the surface to unlimited.

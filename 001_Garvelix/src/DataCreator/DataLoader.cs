@@ -93,7 +93,7 @@ namespace DataCreator
             {
                 if (entityType == typeof(RadioAid))
                 {
-                    return new List<RadioAid>(RadioAidLoader.LoadRadioAids(mem, (MagneticDeclination)null).Entities);
+                    return new List<RadioAid>(RadioAidLoader.LoadRadioAids(mem, null).Entities);
                 }
                 
                 if (entityType == typeof(Obstruction))
