@@ -744,9 +744,9 @@ namespace DataCreator
 				{
 					if (dialog.ShowDialog(this) != DialogResult.OK)
 						return;
-					RadioAid static_ = dialog.CreateObject();
-					addedRow = this.AddOrInsertRow(new RadioAidGridRow(static_));
-					radioAids.Insert(addedRow, static_);
+					RadioAid radioAid = dialog.CreateObject();
+					addedRow = this.AddOrInsertRow(new RadioAidGridRow(radioAid));
+					radioAids.Insert(addedRow, radioAid);
 					environment.InvalidateWaypoints();
 				}
 			}
@@ -1075,12 +1075,12 @@ namespace DataCreator
 			Aerodrome airfieldToEdit = airfields[0];
 			// Every row is an AirfieldGridRow here, as this button is shown only for aerodrome
 			// lists.
-			foreach (AirfieldGridRow edit in listView.Items)
+			foreach (AirfieldGridRow airfieldRow in listView.Items)
 			{
-				if (edit.Airfield == airfieldToEdit)
+				if (airfieldRow.Airfield == airfieldToEdit)
 				{
 					this.listView.SelectedIndices.Clear();
-					this.listView.SelectedIndices.Add(this.listView.Items.IndexOf(edit));
+					this.listView.SelectedIndices.Add(this.listView.Items.IndexOf(airfieldRow));
 
 					this.buttonEdit.PerformClick();
 				}
