@@ -98,9 +98,9 @@ namespace DataCreator
                 
                 if (entityType == typeof(Obstruction))
                 {
-                    var obstructed = ObstructionLoader.LoadObstructions(mem);
+                    var obstructions = ObstructionLoader.LoadObstructions(mem);
 
-                    foreach (Obstruction o in obstructed.Entities)
+                    foreach (Obstruction o in obstructions.Entities)
                     {
                         // Linked obstructions stop the whole load, so a file holding any of them
                         // is never half-loaded.
@@ -110,7 +110,7 @@ namespace DataCreator
                         }
                     }
 
-                    return new List<Obstruction>(obstructed.Entities);
+                    return new List<Obstruction>(obstructions.Entities);
                 }
 
                 if (entityType == typeof(VisualReportingPoint))
