@@ -112,7 +112,7 @@ namespace DataCreator
             var uploadBytes = mem.ToArray();
 
             // DataType 0 marks binary airspace, the same value the loader above checks for.
-            var q = new PlateDepictionModel
+            var depiction = new PlateDepictionModel
             {
                 DataType = 0,
                 Data = uploadBytes,
@@ -126,7 +126,7 @@ namespace DataCreator
                 + this.Parent.DepictingPlate.PlateId.ToString(System.Globalization.CultureInfo.InvariantCulture),
                 null)
             {
-                UploadBytes = System.Text.Encoding.UTF8.GetBytes(System.Text.Json.JsonSerializer.Serialize(q)),
+                UploadBytes = System.Text.Encoding.UTF8.GetBytes(System.Text.Json.JsonSerializer.Serialize(depiction)),
                 ContentType = "application/json",
             }.ExecuteAsync(this.Parent.Connectivity, true);
             return true;
