@@ -87,7 +87,7 @@ namespace DataCreator {
             this.lvwFiles.TileSize = new System.Drawing.Size(230, 48);
             this.lvwFiles.UseCompatibleStateImageBehavior = false;
             this.lvwFiles.View = System.Windows.Forms.View.Tile;
-            this.lvwFiles.SelectedIndexChanged += new System.EventHandler(this.sandGridFiles_SelectionChanged);
+            this.lvwFiles.SelectedIndexChanged += new System.EventHandler(this.lvwFiles_SelectionChanged);
             this.lvwFiles.KeyPress += new System.Windows.Forms.KeyPressEventHandler(lvwFiles_KeyPress);
             //
             // toolStrip1

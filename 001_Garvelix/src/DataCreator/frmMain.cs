@@ -127,7 +127,7 @@ internal partial class frmMain : Form {
 		}
 
 		// Items were just cleared, so this refreshes the right pane to match the empty selection.
-		sandGridFiles_SelectionChanged(lvwFiles, EventArgs.Empty);
+		lvwFiles_SelectionChanged(lvwFiles, EventArgs.Empty);
 	}
 
 	private static string GetAuthorityPeriodKey(string authorityName, DateTime period) {
@@ -154,7 +154,7 @@ internal partial class frmMain : Form {
 		MessageBox.Show(this, text, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 	}
 
-	private async void sandGridFiles_SelectionChanged(object? sender, EventArgs e) {
+	private async void lvwFiles_SelectionChanged(object? sender, EventArgs e) {
 		FileEntryGridRow? gridRow = lvwFiles.SelectedItems.Count == 1 ? lvwFiles.SelectedItems[0] as FileEntryGridRow : null;
 		if (gridRow != null) {
 			// Data is loaded on first selection and kept on the entry afterwards.
