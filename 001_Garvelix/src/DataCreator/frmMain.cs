@@ -103,8 +103,8 @@ internal partial class frmMain : Form {
 	private void PopulateFileGrid() {
 		// Handlers are detached before the rows are cleared, because the same entries are
 		// subscribed again on repopulation and would otherwise raise ModifiedChanged twice.
-		foreach (var obj in lvwFiles.Items) {
-			if (obj is FileEntryGridRow row) {
+		foreach (var item in lvwFiles.Items) {
+			if (item is FileEntryGridRow row) {
 				row.FileEntry.ModifiedChanged -= OnFileEntryModifiedChanged;
 			}
 		}
@@ -114,9 +114,9 @@ internal partial class frmMain : Form {
 
 		// Groups are created once per category key, in the order the keys first appear; every
 		// file's key then has a group in the second pass.
-		var authorities = new HashSet<string>();
+		var categoryKeys = new HashSet<string>();
 		foreach (var file in currentDataProvider.Files) {
-			if (authorities.Add(file.CategoryKey)) {
+			if (categoryKeys.Add(file.CategoryKey)) {
 				// New category group
 				lvwFiles.Groups.Add(file.CategoryKey, file.CategoryName);
 			}
@@ -252,9 +252,9 @@ internal partial class frmMain : Form {
 			var file = currentDataProvider.AddFile(filename);
 			// A null result means the provider added nothing, so no row is created.
 			if (file == null) return;
-			var entry = AddFileGridRow(file);
-			entry.Group = lvwFiles.Groups[file.CategoryKey];
-			entry.Selected = true;
+			var row = AddFileGridRow(file);
+			row.Group = lvwFiles.Groups[file.CategoryKey];
+			row.Selected = true;
 		}
 	}
 
