@@ -1,6 +1,5 @@
-// Namespaces that AirfieldMapperForm.cs names in its usings but whose types this program does not
-// have (the ESRI translators and the older drawing library). They are declared so those using
-// lines stay as written.
+// The ESRI translator and drawing namespaces, which AirfieldMapperForm.cs names in its usings.
+// No types of this program lie in them.
 namespace Garvelix.Aviation.Translators.ESRI
 {
 }
