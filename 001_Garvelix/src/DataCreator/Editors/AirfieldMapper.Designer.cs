@@ -246,7 +246,7 @@ namespace DataCreator.Editors
 			this.btnRunways.Name = "btnRunways";
 			this.btnRunways.Size = new System.Drawing.Size(58, 22);
 			this.btnRunways.Text = "Runways";
-			this.btnRunways.Click += new System.EventHandler(this.btnEntities_Click);
+			this.btnRunways.Click += new System.EventHandler(this.btnRunways_Click);
 			// 
 			// buttonEntities
 			// 

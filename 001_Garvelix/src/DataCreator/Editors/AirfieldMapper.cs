@@ -1252,7 +1252,7 @@ namespace DataCreator.Editors
 			CreateNewEntity2D(AirfieldDetail2DType.Building);
 		}
 
-        private void btnEntities_Click(object sender, EventArgs e)
+        private void btnRunways_Click(object sender, EventArgs e)
 		{
 			btnRunways.Checked = !btnRunways.Checked;
 			mapController.ShowRunways = btnRunways.Checked;
