@@ -701,12 +701,12 @@ namespace DataCreator.Editors
                 new object[] { type, editWindow }, null, null, Commit1DEntity);
         }
 
-        private Form CreateEntityPropertiesWindow(AirfieldDetail2DType type, object p, out GeometryInputMode inputMode)
+        private Form CreateEntityPropertiesWindow(AirfieldDetail2DType type, object preset, out GeometryInputMode inputMode)
         {
             if (type == AirfieldDetail2DType.TrafficGuidance)
             {
                 inputMode = GeometryInputMode.Polyline;
-                return new AirfieldTrafficGuidanceProperties(CreateRunways(), p);
+                return new AirfieldTrafficGuidanceProperties(CreateRunways(), preset);
             }
 
             AirfieldEntityProperties properties = new AirfieldEntityProperties();
@@ -869,12 +869,12 @@ namespace DataCreator.Editors
 			CreateNewEntity2D(type, null);
 		}
 
-        private void CreateNewEntity2D(AirfieldDetail2DType type, object p)
+        private void CreateNewEntity2D(AirfieldDetail2DType type, object preset)
         {
             Form window;
 
             GeometryInputMode inputMode;
-            window = CreateEntityPropertiesWindow(type, p, out inputMode);
+            window = CreateEntityPropertiesWindow(type, preset, out inputMode);
 
             if (window != null)
             {

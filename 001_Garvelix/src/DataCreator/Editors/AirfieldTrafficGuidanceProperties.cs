@@ -13,7 +13,7 @@ namespace DataCreator.Editors {
     PolygonDirection simpleDirection;
     static AirfieldTrafficGuidanceLevel[] lastLevels = new AirfieldTrafficGuidanceLevel[0];
 
-    public AirfieldTrafficGuidanceProperties(IEnumerable<Runway> runways, object p) {
+    public AirfieldTrafficGuidanceProperties(IEnumerable<Runway> runways, object preset) {
       InitializeComponent();
       PopulateRunwaySuggestions(runways);
 
@@ -21,8 +21,8 @@ namespace DataCreator.Editors {
       ApplicableTraffic = AirfieldTrafficGuidanceTrafficType.UnspecifiedTraffic;
       UpdateValidity();
 
-      if (p is object[] pp) {
-        string code = (string)pp[0];
+      if (preset is object[] presetValues) {
+        string code = (string)presetValues[0];
         if (code == "d") {
           // Index 0 is "(none)". Any selection, including this one, enables OK.
           listRunways.SelectedIndex = 0;
