@@ -83,10 +83,10 @@ namespace DataCreator.Editors
                         btnBackgroundMap.DropDownItems.Add(menu);
                     }
 
-                    ToolStripMenuItem menu2 = new ToolStripMenuItem(plate.Name, null, OnDocumentClicked);
-                    menu2.Tag = plate;
-                    menu2.Enabled = File.Exists(GetPlateFile(plate));
-                    buttonDocuments.DropDownItems.Add(menu2);
+                    ToolStripMenuItem documentMenu = new ToolStripMenuItem(plate.Name, null, OnDocumentClicked);
+                    documentMenu.Tag = plate;
+                    documentMenu.Enabled = File.Exists(GetPlateFile(plate));
+                    buttonDocuments.DropDownItems.Add(documentMenu);
                 }
             }
         }
@@ -827,17 +827,17 @@ namespace DataCreator.Editors
             
             MakeEntityVisible(entity.Geometry.GetPointsUnfiltered());
 
-            List<EarthPosition> positions2 = new List<EarthPosition>();
+            List<EarthPosition> editPositions = new List<EarthPosition>();
             CircleGeometry cg = entity.Geometry as CircleGeometry;
             if (cg != null)
             {
-                positions2.Add(cg.Centre);
-                positions2.Add(GreatCircle.CalculatePosition(cg.Centre, 0, cg.Radius));
+                editPositions.Add(cg.Centre);
+                editPositions.Add(GreatCircle.CalculatePosition(cg.Centre, 0, cg.Radius));
             }
             else
-                positions2.AddRange(entity.Geometry.GetPointsUnfiltered());
+                editPositions.AddRange(entity.Geometry.GetPointsUnfiltered());
 
-            inputLayer.ActivateEdit(positions2,
+            inputLayer.ActivateEdit(editPositions,
                 inputMode, new object[] { entity.Type, window }, Commit2DEntity);
         }
 
@@ -979,15 +979,15 @@ namespace DataCreator.Editors
                 if (currentGeometry == null)
                     currentGeometry = new HolyPolygonGeometry((entity.Geometry as PolygonGeometry).Points, new int[] { 0 });
 
-				List<EarthPosition> points2 = new List<EarthPosition>(hole.Points);
-				if (GeometryUtilities.GetPolygonDirection(points2.ToArray()) == PolygonDirection.Clockwise)
-					points2.Reverse();
+				List<EarthPosition> holePoints = new List<EarthPosition>(hole.Points);
+				if (GeometryUtilities.GetPolygonDirection(holePoints.ToArray()) == PolygonDirection.Clockwise)
+					holePoints.Reverse();
 
 				List<EarthPosition> points = new List<EarthPosition>(currentGeometry.Points);
 				List<int> indices = new List<int>(currentGeometry.StartIndices);
 
 				indices.Add(points.Count);
-				points.AddRange(points2.ToArray());
+				points.AddRange(holePoints.ToArray());
 
                 currentGeometry = new HolyPolygonGeometry(points.ToArray(), indices.ToArray());
 
@@ -1671,17 +1671,17 @@ namespace DataCreator.Editors
             if (positions.Length >= 4)
             {
                 RunwayEnd end = GreatCircle.CalculateDistance(positions[0], positions[3]) < GreatCircle.CalculateDistance(positions[1], positions[3]) ? newRunway.BaseEnd : newRunway.FarEnd;
-                double length2 = Math.Round(GreatCircle.CalculateDistance(end.ThresholdPosition, positions[3]) * 1852.0);
+                double displacement = Math.Round(GreatCircle.CalculateDistance(end.ThresholdPosition, positions[3]) * 1852.0);
 
-                end.ThresholdDisplacementMetres = (float)length2;
+                end.ThresholdDisplacementMetres = (float)displacement;
             }
 
             if (positions.Length >= 5)
             {
                 RunwayEnd end = GreatCircle.CalculateDistance(positions[0], positions[4]) < GreatCircle.CalculateDistance(positions[1], positions[4]) ? newRunway.BaseEnd : newRunway.FarEnd;
-                double length2 = Math.Round(GreatCircle.CalculateDistance(end.ThresholdPosition, positions[4]) * 1852.0);
+                double displacement = Math.Round(GreatCircle.CalculateDistance(end.ThresholdPosition, positions[4]) * 1852.0);
 
-                end.ThresholdDisplacementMetres = (float)length2;
+                end.ThresholdDisplacementMetres = (float)displacement;
             }
 
             Runway newObject = ShowRunwayEditor(newRunway);
