@@ -858,7 +858,7 @@ namespace DataCreator.Editors
                 region.AddRangePoint(position);
 
             MercatorProjection proj = MercatorProjection.CreateProjectionFor(region, 0,
-                (SizeF)mapControl.Bounds.Size, ScaledRendering.DotsPerInch);
+                mapControl.Bounds.Size, ScaledRendering.DotsPerInch);
 
             mapControl.Projection.CentrePoint = proj.CentrePoint;
             mapControl.Projection.Scale = Math.Max(proj.Scale, 1000);
