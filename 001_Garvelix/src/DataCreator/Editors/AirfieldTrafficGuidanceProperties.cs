@@ -255,8 +255,7 @@ namespace DataCreator.Editors {
     }
 
     void UpdateAddButtonValidity() {
-      bool valid = IsLevelTextValid();
-      btnAdd.Enabled = valid;
+      btnAdd.Enabled = IsLevelTextValid();
     }
 
     void ShowErrorMessage(string message) {
@@ -282,11 +281,10 @@ namespace DataCreator.Editors {
     }
 
     ListViewItem CreateTrafficLevelItem(AirfieldTrafficGuidanceLevel trafficLevel) {
-      ListViewItem item = new ListViewItem(new string[] {
+      return new ListViewItem(new string[] {
         trafficLevel.GetFriendlyApplicableTraffic(", "),
         trafficLevel.Level == VerticalPosition.Invalid ? "Unspecified" : AirfieldTrafficGuidanceLevel.FormatCircuitLevel(trafficLevel.Level)
       }) { Tag = trafficLevel };
-      return item;
     }
 
     private void lvwTrafficLevels_SelectedIndexChanged(object sender, EventArgs e) {
