@@ -23,22 +23,22 @@ namespace DataCreator.Editors
 		}
 
 		/// <summary>
-		/// Shows the panels asked for, in a fixed order, and fits the window to them. The types
-		/// panel is the hold type and the line-label panel the type of a line label. False when no
-		/// panel is shown, as then there is nothing to ask.
+		/// Shows the panels asked for, in a fixed order, and fits the window to them. The line-label
+		/// panel is the type of a line label. False when no panel is shown, as then there is nothing
+		/// to ask.
 		/// </summary>
-		public bool ArrangePanels(bool surface, bool border, bool text, bool types, bool lineLabel)
+		public bool ArrangePanels(bool surface, bool border, bool text, bool holdType, bool lineLabel)
 		{
 			panelSurface.Visible = surface;
 			panelBorder.Visible = border;
 			panelText.Visible = text;
-			panelHoldType.Visible = types;
+			panelHoldType.Visible = holdType;
 			panelLineLabelType.Visible = lineLabel;
 
 			// Visible reads false until the window is shown, so the flags say which panels count.
 			int height = panelButtons.Height;
 			Panel[] panels = { panelSurface, panelBorder, panelText, panelHoldType, panelLineLabelType };
-			bool[] shown = { surface, border, text, types, lineLabel };
+			bool[] shown = { surface, border, text, holdType, lineLabel };
 			for (int index = 0; index < panels.Length; index++)
 			{
 				if (shown[index])
@@ -46,7 +46,7 @@ namespace DataCreator.Editors
 			}
 			ClientSize = new System.Drawing.Size(ClientSize.Width, height);
 
-			return surface || border || text || types || lineLabel;
+			return surface || border || text || holdType || lineLabel;
 		}
 
 		public AirfieldSurfaceType SurfaceType
