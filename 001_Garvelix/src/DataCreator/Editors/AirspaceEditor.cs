@@ -159,8 +159,7 @@ namespace DataCreator.Editors
 			}
 
 			ScrapingParameters parameters = new ScrapingParameters();
-			Geometry found = AirspaceScraper.FindGeometry(textAip.Text, out VerticalGeometry vertical, allAirspace, parameters);
-			geometry = found as AreaGeometry;
+			geometry = AirspaceScraper.FindGeometry(textAip.Text, out VerticalGeometry vertical, allAirspace, parameters) as AreaGeometry;
 			if (geometry != null)
 			{
 				LevelFields.Show(comboBottom, textBottom, vertical.Bottom);
