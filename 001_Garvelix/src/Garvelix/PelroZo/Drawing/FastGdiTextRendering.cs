@@ -109,8 +109,8 @@ internal class FastGdiTextRendering
         }
         lock (sync)
         {
-            WindowsFont orCreateWindowsFont = GetOrCreateWindowsFont(fontTemplate);
-            IntPtr oldFont = SelectObject(hdc, orCreateWindowsFont.Handle);
+            WindowsFont windowsFont = GetOrCreateWindowsFont(fontTemplate);
+            IntPtr oldFont = SelectObject(hdc, windowsFont.Handle);
             TextOut(hdc, position.X, position.Y, text, text.Length);
             SelectObject(hdc, oldFont);
         }
@@ -158,8 +158,8 @@ internal class FastGdiTextRendering
         }
         lock (sync)
         {
-            WindowsFont orCreateWindowsFont = GetOrCreateWindowsFont(fontTemplate);
-            IntPtr oldFont = SelectObject(hdc, orCreateWindowsFont.Handle);
+            WindowsFont windowsFont = GetOrCreateWindowsFont(fontTemplate);
+            IntPtr oldFont = SelectObject(hdc, windowsFont.Handle);
             if ((flags & TextFormatFlags.VerticalCenter) == TextFormatFlags.VerticalCenter &&
                 (flags & TextFormatFlags.SingleLine) != TextFormatFlags.SingleLine)
             {
@@ -167,14 +167,14 @@ internal class FastGdiTextRendering
                 // height is measured first on a copy of the rectangle and the top edge is shifted by
                 // hand.
                 Rectangle rectangle = bounds;
-                int num =
+                int textHeight =
                     DrawTextEx(hdc, text, text.Length, ref rectangle, (int)flags | DT_CALCRECT, 0);
-                if (num < bounds.Height - bounds.Y)
+                if (textHeight < bounds.Height - bounds.Y)
                 {
                     // DrawText's bottom edge is now an absolute coordinate, so Height minus Y is the
                     // box height. For a 100 pixel box and a 40 pixel text block, Y moves down by 50
                     // minus 20, which is 30.
-                    bounds.Y += ((bounds.Height - bounds.Y) / 2) - (num / 2);
+                    bounds.Y += ((bounds.Height - bounds.Y) / 2) - (textHeight / 2);
                 }
             }
             DrawText(hdc, text, text.Length, ref bounds, (int)flags);
@@ -211,12 +211,12 @@ internal class FastGdiTextRendering
                 windowsFontCache.Clear();
                 lastCacheClear = DateTime.UtcNow;
             }
-            if (!windowsFontCache.TryGetValue(fontTemplate, out WindowsFont? windowsFont2))
+            if (!windowsFontCache.TryGetValue(fontTemplate, out WindowsFont? font))
             {
-                windowsFont2 = WindowsFont.FromTemplate(fontTemplate);
-                windowsFontCache[fontTemplate] = windowsFont2;
+                font = WindowsFont.FromTemplate(fontTemplate);
+                windowsFontCache[fontTemplate] = font;
             }
-            return windowsFont2;
+            return font;
         }
     }
 
@@ -252,16 +252,16 @@ internal class FastGdiTextRendering
 
         public static FontTemplate FromGdiPlusFont(System.Drawing.Font font, WindowsFontQuality quality, int dpiY)
         {
-            string text = font.FontFamily.Name;
+            string familyName = font.FontFamily.Name;
             // Vertical font family names start with "@", and that prefix is removed so the face
             // name matches the horizontal family.
-            if (text.StartsWith("@"))
+            if (familyName.StartsWith("@"))
             {
-                text = text[1..];
+                familyName = familyName[1..];
             }
             return new FontTemplate
             {
-                FamilyName = text,
+                FamilyName = familyName,
                 Size = font.SizeInPoints,
                 Style = font.Style,
                 GdiCharSet = font.GdiCharSet,
@@ -297,8 +297,8 @@ internal class FastGdiTextRendering
             // The point size is turned into pixels and rounded up. At 96 DPI a 9 point font gives
             // 9 times 96 divided by 72, which is 12. The negative value makes GDI match the
             // character height rather than the cell height.
-            int num = (int)Math.Ceiling(dpiY * size / 72f);
-            logFont.lfHeight = -num;
+            int pixelHeight = (int)Math.Ceiling(dpiY * size / 72f);
+            logFont.lfHeight = -pixelHeight;
             logFont.lfFaceName = familyName;
             logFont.lfCharSet = charSet;
             logFont.lfOutPrecision = 4;
