@@ -74,10 +74,10 @@ internal static class ScaledRendering
     /// </summary>
     public static RectangleF EnsureHitTestSize(RectangleF bounds)
     {
-        var pointF = new PointF(bounds.X + (bounds.Width / 2f), bounds.Y + (bounds.Height / 2f));
+        var centre = new PointF(bounds.X + (bounds.Width / 2f), bounds.Y + (bounds.Height / 2f));
         bounds.Width = Math.Max(bounds.Width, HitTestSize);
         bounds.Height = Math.Max(bounds.Height, HitTestSize);
-        bounds = new RectangleF(pointF.X - (bounds.Width / 2f), pointF.Y - (bounds.Height / 2f), bounds.Width,
+        bounds = new RectangleF(centre.X - (bounds.Width / 2f), centre.Y - (bounds.Height / 2f), bounds.Width,
             bounds.Height);
         return bounds;
     }
@@ -121,7 +121,7 @@ internal static class ScaledRendering
         {
             throw new InvalidOperationException();
         }
-        return (float)(mm * (dpi / 25.4f));
+        return mm * (dpi / 25.4f);
     }
 
     public static float MM(float mm)

@@ -14,7 +14,7 @@ internal static class UIElementSize
     /// <summary>
     /// The button is the same size as the touch target for the current device class and screen.
     /// </summary>
-    public static int GeorefButtonSize => (int)(ScaledRendering.HitTestSize * 1.0);
+    public static int GeorefButtonSize => ScaledRendering.HitTestSize;
 
     public static int HsiSize
     {
