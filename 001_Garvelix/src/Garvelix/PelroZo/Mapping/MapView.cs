@@ -224,9 +224,9 @@ namespace Garvelix.PelroZo.Mapping
 
         public bool AnimateTo(Garvelix.Mapping.EarthPosition position, int duration)
         {
-            var temp = this.Projection.Clone();
-            temp.CentrePoint = position;
-            return this.AnimateTo(temp, duration);
+            var target = this.Projection.Clone();
+            target.CentrePoint = position;
+            return this.AnimateTo(target, duration);
         }
 
         private void FinishAnimation()
@@ -268,7 +268,7 @@ namespace Garvelix.PelroZo.Mapping
             // time runs from 0 to 1. Position eases out with sin (fast start), while scale eases
             // in with cos (slow start), so at time 0.5 the centre has covered about 71% of the way
             // but pixels per mile only about 29%.
-            float time = (float)elapsed / (float)this.animationDuration;
+            float time = (float)elapsed / this.animationDuration;
             float fraction = (float)Math.Sin(time * Math.PI / 2);
             float sizeFraction = (1 - (float)Math.Cos(time * Math.PI / 2));
 
@@ -821,25 +821,25 @@ namespace Garvelix.PelroZo.Mapping
             var projection = this.EffectiveProjection;
 
             Garvelix.Mapping.EarthPosition newPosition = Garvelix.Mapping.EarthPosition.Unknown;
-            // The step is a physical distance of percentage millimetres from the centre, the same
-            // on screen at any zoom or DPI.
-            const int percentage = 40;
+            // The step is a physical distance of stepMillimetres from the centre, the same on
+            // screen at any zoom or DPI.
+            const int stepMillimetres = 40;
 
             if (e.KeyCode == Keys.Left)
             {
-                newPosition = projection.LocalToWorld(new PointF(projection.ClientBounds.X + projection.ClientBounds.Width / 2 - ScaledRendering.MM(percentage), projection.ClientBounds.Y + projection.ClientBounds.Height / 2));
+                newPosition = projection.LocalToWorld(new PointF(projection.ClientBounds.X + projection.ClientBounds.Width / 2 - ScaledRendering.MM(stepMillimetres), projection.ClientBounds.Y + projection.ClientBounds.Height / 2));
             }
             else if (e.KeyCode == Keys.Right)
             {
-                newPosition = projection.LocalToWorld(new PointF(projection.ClientBounds.X + projection.ClientBounds.Width / 2 + ScaledRendering.MM(percentage), projection.ClientBounds.Y + projection.ClientBounds.Height / 2));
+                newPosition = projection.LocalToWorld(new PointF(projection.ClientBounds.X + projection.ClientBounds.Width / 2 + ScaledRendering.MM(stepMillimetres), projection.ClientBounds.Y + projection.ClientBounds.Height / 2));
             }
             else if (e.KeyCode == Keys.Up)
             {
-                newPosition = projection.LocalToWorld(new PointF(projection.ClientBounds.X + projection.ClientBounds.Width / 2, projection.ClientBounds.Y + projection.ClientBounds.Height / 2 - ScaledRendering.MM(percentage)));
+                newPosition = projection.LocalToWorld(new PointF(projection.ClientBounds.X + projection.ClientBounds.Width / 2, projection.ClientBounds.Y + projection.ClientBounds.Height / 2 - ScaledRendering.MM(stepMillimetres)));
             }
             else if (e.KeyCode == Keys.Down)
             {
-                newPosition = projection.LocalToWorld(new PointF(projection.ClientBounds.X + projection.ClientBounds.Width / 2, projection.ClientBounds.Y + projection.ClientBounds.Height / 2 + ScaledRendering.MM(percentage)));
+                newPosition = projection.LocalToWorld(new PointF(projection.ClientBounds.X + projection.ClientBounds.Width / 2, projection.ClientBounds.Y + projection.ClientBounds.Height / 2 + ScaledRendering.MM(stepMillimetres)));
             }
 
             // Keys other than the arrows leave the position Unknown, so no animation begins.
