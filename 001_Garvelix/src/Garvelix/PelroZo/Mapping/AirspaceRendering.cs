@@ -508,12 +508,10 @@ namespace Garvelix.PelroZo.Mapping
 				// We'd use that to make solutionPolygonsPlusGap the result of solutionPolygons clipped to the screen
 
 				// Until then, the clipper library isn't capable of doing a bounds check on a polygon - it insists on being handed both polygons so it can get the bounds of the smaller one
-				RectangleF clippingBounds = RectangleF.Empty;
+				RectangleF clippingBounds = e.Projection.GetClientBoundsInPlatformCoordinates();
 
-				clippingBounds = e.Projection.GetClientBoundsInPlatformCoordinates();
-
-				// The bounds are always set from the client area just above, so the aggregate
-				// polygons are always clipped to the screen; the Empty assignment is overwritten.
+				// The bounds are always the client area, so the aggregate polygons are always
+				// clipped to the screen.
 				RenderAggregateAirspacePolygons(e.Context, renderer, aggregation.TemplateAirspace, solutionPolygonsPlusGap, clippingBounds, thinPenSize, fillPenSize, weekendView, e.LabelContext);
 			}
 		}
@@ -570,9 +568,8 @@ namespace Garvelix.PelroZo.Mapping
 				solutionPolygons = clippedResult;
 			}
 
-			// The shared path is not reset here; the next RenderAirspace or
-			// FillAggregatedAirspaceList call resets it, so its contents must stay valid only
-			// until that call.
+			// GetSharedPath hands back the context's path emptied; what is added to it stays
+			// valid until the next GetSharedPath call.
 			GraphicsPath polyPath = context.GetSharedPath();
 
 			TransformClipperPolygonsToPath(polyPath, solutionPolygons);
@@ -592,8 +589,8 @@ namespace Garvelix.PelroZo.Mapping
 
 		private static void TransformClipperPolygonsToPath(GraphicsPath path, List<List<IntPoint>> polygons)
 		{
-			// The loop body is empty, so no Clipper polygon is added to the path; the aggregate
-			// fill and outline are drawn from whatever the shared path already holds.
+			// The loop body is empty, so no Clipper polygon is added to the path, which stays as
+			// empty as GetSharedPath handed it over.
 			foreach(List<IntPoint> polygon in polygons)
 			{
 			}
