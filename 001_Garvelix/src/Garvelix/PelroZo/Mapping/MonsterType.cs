@@ -1,8 +1,5 @@
 namespace Garvelix.PelroZo.Mapping
 {
-    /// <summary>
-    /// Three values with no further meaning given here.
-    /// </summary>
     internal enum MonsterType
     {
         Monster1,

@@ -1,6 +1,5 @@
-// Namespaces that the files of this folder name in their usings but whose types this program
-// does not have (the terrain shapes, the OpenGL and timing libraries, the aviation core). They
-// are declared so those using lines stay as written.
+// Namespaces that the files of this folder name in their usings but that hold no types in this
+// program (the terrain shapes, the OpenGL and timing libraries, the aviation core).
 namespace Garvelix.Aviation.Core
 {
 }
