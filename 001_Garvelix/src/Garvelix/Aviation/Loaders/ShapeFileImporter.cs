@@ -23,8 +23,8 @@ namespace Garvelix.Aviation.Loaders
 			string dbfFile = Path.Combine(Path.GetDirectoryName(shapeFile), Path.GetFileNameWithoutExtension(shapeFile) + ".dbf");
 
 			using (FileStream shapeStream = File.OpenRead(shapeFile))
-			using (FileStream indexStream = File.OpenRead(dbfFile)) {
-				foreach (ShapeFileShape item in ParseShapeFile(shapeStream, indexStream))
+			using (FileStream dbfStream = File.OpenRead(dbfFile)) {
+				foreach (ShapeFileShape item in ParseShapeFile(shapeStream, dbfStream))
 					yield return item;
 			}
 		}

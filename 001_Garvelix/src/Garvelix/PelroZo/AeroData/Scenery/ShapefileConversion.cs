@@ -18,16 +18,16 @@ public static class ShapeFileConversion
 		var shapeFilename = shapeFile;
 		// The attribute table is expected beside the shapefile with the same base name; a missing
 		// .dbf throws when its stream is opened.
-		var indexFilename = Path.Combine(Path.GetDirectoryName(shapeFile), Path.GetFileNameWithoutExtension(shapeFile) + ".dbf");
+		var dbfFilename = Path.Combine(Path.GetDirectoryName(shapeFile), Path.GetFileNameWithoutExtension(shapeFile) + ".dbf");
 
 		var logTime = DateTime.UtcNow;
 		int percentage = 0;
 
 		using var shapeStream = new FileStream(shapeFilename, FileMode.Open, FileAccess.Read);
-		using var indexStream = new FileStream(indexFilename, FileMode.Open, FileAccess.Read);
+		using var dbfStream = new FileStream(dbfFilename, FileMode.Open, FileAccess.Read);
 		// Records stream lazily, so both files stay open until the caller finishes or disposes the
 		// enumeration.
-		foreach (var result in ShapeFileImporter.ParseShapeFile(shapeStream, indexStream))
+		foreach (var result in ShapeFileImporter.ParseShapeFile(shapeStream, dbfStream))
 		{
 			if (qualifier != null && !qualifier(result.Geometries))
 				continue;
