@@ -15,7 +15,6 @@ public static class ShapeFileConversion
 		if (!File.Exists(shapeFile))
 			throw new InvalidOperationException($"Shapefile \"{shapeFile}\" not found.");
 
-		var shapeFilename = shapeFile;
 		// The attribute table is expected beside the shapefile with the same base name; a missing
 		// .dbf throws when its stream is opened.
 		var dbfFilename = Path.Combine(Path.GetDirectoryName(shapeFile), Path.GetFileNameWithoutExtension(shapeFile) + ".dbf");
@@ -23,7 +22,7 @@ public static class ShapeFileConversion
 		var logTime = DateTime.UtcNow;
 		int percentage = 0;
 
-		using var shapeStream = new FileStream(shapeFilename, FileMode.Open, FileAccess.Read);
+		using var shapeStream = new FileStream(shapeFile, FileMode.Open, FileAccess.Read);
 		using var dbfStream = new FileStream(dbfFilename, FileMode.Open, FileAccess.Read);
 		// Records stream lazily, so both files stay open until the caller finishes or disposes the
 		// enumeration.
