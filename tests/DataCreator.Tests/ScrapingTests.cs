@@ -186,7 +186,7 @@ namespace DataCreator.Tests
 				var shape = Assert.Single(shapes);
 				Assert.Equal("Danger Area", shape.Fields["NAME"]);
 				Assert.Equal("D123", shape.Fields["IDENT"]);
-				Assert.Equal(1.0, shape.Percentage);
+				Assert.Equal(1.0, shape.FractionRead);
 				Assert.Equal(2, shape.Geometries.Length);
 
 				// The import's precision: simplification drops each ring's closing repeat, both

@@ -14,7 +14,7 @@ namespace Garvelix.Aviation.Loaders
 			this.Fields = fields;
 			this.Geometries = geometries;
 			this.ShapeIndex = shapeIndex;
-			this.Percentage = fractionRead;
+			this.FractionRead = fractionRead;
 		}
 
 		public Dictionary<string, string> Fields { get; private set; }
@@ -29,6 +29,6 @@ namespace Garvelix.Aviation.Loaders
 		/// <summary>
 		/// Fraction of the .shp file read once this record was read, from 0 to 1.
 		/// </summary>
-		public double Percentage { get; private set; }
+		public double FractionRead { get; private set; }
 	}
 }

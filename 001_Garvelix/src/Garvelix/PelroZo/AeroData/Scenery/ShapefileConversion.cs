@@ -50,7 +50,7 @@ public static class ShapeFileConversion
 			// percentage changes, e.g. 0.374 rounds to 37.
 			if (DateTime.UtcNow > logTime.AddSeconds(5))
 			{
-				var percent = (int)Math.Round(result.Percentage * 100);
+				var percent = (int)Math.Round(result.FractionRead * 100);
 				if (percent != percentage)
 				{
 					percentage = percent;
