@@ -101,7 +101,7 @@ namespace Garvelix.Aviation.Loaders
 					dbfReader.ReadByte();
 					Dictionary<string, string> values = new Dictionary<string, string>();
 					for (int i = 0; i < fields.Count; i++) {
-						byte[] buffer = dbfReader.ReadBytes((int)fields[i].FieldLength);
+						byte[] buffer = dbfReader.ReadBytes(fields[i].FieldLength);
 						string value = CharacterEncoding.GetString(buffer, 0, buffer.Length).Replace("\0", "").Trim();
 						values[fields[i].FieldName] = value;
 					}
@@ -137,7 +137,7 @@ namespace Garvelix.Aviation.Loaders
 						// The last argument is the fraction of the shape file read so far, between
 						// 0 and 1.
 						yield return new ShapeFileShape(values, geometries, shapeIndex, (double)shapeStream.Position
-							/ (double)shapeStream.Length);
+							/ shapeStream.Length);
 					}
 
 					shapeIndex++;

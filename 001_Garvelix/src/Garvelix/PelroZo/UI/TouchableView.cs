@@ -328,12 +328,12 @@ namespace Garvelix.PelroZo.UI
 				{
 					if(this.MoveGestureType == MoveGestureType.Pan)
 					{
-						PointF delta = new PointF((float)(e.X - this.dragLastPoint.X), (float)(e.Y - this.dragLastPoint.Y));
+						PointF delta = new PointF(e.X - this.dragLastPoint.X, e.Y - this.dragLastPoint.Y);
 						// Record mouse/touch movements in this session for speed calculation on swipes.
 						movements.Add(new KeyValuePair<int, PointF>(Environment.TickCount, delta));
 						this.dragLastPoint = new Point(e.X, e.Y);
 						PointF totalDelta = new Point(e.X - this.dragStartPoint.X, e.Y - this.dragStartPoint.Y);
-						PointF point = new PointF((float)e.X, (float)e.Y);
+						PointF point = new PointF(e.X, e.Y);
 						// Final parameter is 1 for one finger, 2 for two fingers.
 						this.touchRecipient.TouchPanMoved(point, GetTransformedLocation(point), totalDelta, 1);
 					}
