@@ -251,9 +251,9 @@ namespace Garvelix.PelroZo.Validation
 		{
 			// '/' is always tolerated, and French files also allow '-' and '.'. Any other
 			// non-alphanumeric character is an error.
-			List<char> invalidchars = new List<char>(new char[] { '/' });
+			List<char> allowedChars = new List<char>(new char[] { '/' });
 			if (filename.StartsWith("france", StringComparison.InvariantCultureIgnoreCase))
-				invalidchars.AddRange(new char[] { '-', '.' });
+				allowedChars.AddRange(new char[] { '-', '.' });
 			if (airspace.Identifier.Length != 0)
 			{
 				// Identifiers of one character skip the country prefix check.
@@ -263,7 +263,7 @@ namespace Garvelix.PelroZo.Validation
 				for (int n = 0; n < airspace.Identifier.Length; n++)
 				{
 					if (!char.IsLetterOrDigit(airspace.Identifier, n))
-						if (!invalidchars.Contains(airspace.Identifier[n]))
+						if (!allowedChars.Contains(airspace.Identifier[n]))
 							found = true;
 				}
 				if (found)
