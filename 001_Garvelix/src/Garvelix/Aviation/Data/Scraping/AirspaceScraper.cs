@@ -51,19 +51,19 @@ namespace Garvelix.Aviation.Data.Scraping
 		/// <summary>
 		/// Detects the Circle or CircleArc. If not circle, null is returned.
 		/// </summary>
-		/// <param name="p">The data.</param>
+		/// <param name="data">The data.</param>
 		/// <returns></returns>
-		private static Geometry DetectCircleGeometry(string p)
+		private static Geometry DetectCircleGeometry(string data)
 		{
 			// Arc descriptions contain "A CIRCLE" too, so they are excluded before the circle
 			// test.
-			if (p.IndexOf("ARC OF A CIRCLE") != -1)
+			if (data.IndexOf("ARC OF A CIRCLE") != -1)
 				return null;
-			else if (p.StartsWith("CIRCLE") || p.IndexOf("A CIRCLE") != -1 || p.StartsWith("RADIUS") || p.StartsWith("CERCLE")) {
-				double distance = ScrapingUtilities.ScrapeDistance(p);
+			else if (data.StartsWith("CIRCLE") || data.IndexOf("A CIRCLE") != -1 || data.StartsWith("RADIUS") || data.StartsWith("CERCLE")) {
+				double distance = ScrapingUtilities.ScrapeDistance(data);
 				if (double.IsNaN(distance))
 					throw new NotSupportedException();
-				CoordinateScrapingMatch[] coordinateMatches = ScrapingUtilities.FindCleanCoordinateMatches(p);
+				CoordinateScrapingMatch[] coordinateMatches = ScrapingUtilities.FindCleanCoordinateMatches(data);
 				// A circle needs exactly one centre coordinate; otherwise it is not treated as a
 				// circle.
 				if (coordinateMatches.Length != 1)
