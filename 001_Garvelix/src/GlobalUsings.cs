@@ -1,4 +1,4 @@
-// Several files (ScaledRendering.cs, FastGdiTextRendering.cs) were written for implicit usings;
-// only these two are taken, as System.Threading would make Timer ambiguous in TouchableView.cs.
+// Usings that several files (ScaledRendering.cs, FastGdiTextRendering.cs) rely on; System.Threading
+// is left out, as it would make Timer ambiguous in TouchableView.cs.
 global using System;
 global using System.Collections.Generic;

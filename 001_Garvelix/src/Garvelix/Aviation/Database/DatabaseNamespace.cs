@@ -1,8 +1,8 @@
 namespace Garvelix.Aviation.Database
 {
 	/// <summary>
-	/// Holds the Garvelix.Aviation.Database namespace that PelroZoColorTable.cs imports; nothing in
-	/// the program is kept in it yet.
+	/// Declares the Garvelix.Aviation.Database namespace, which PelroZoColorTable.cs imports; the
+	/// namespace holds no other type.
 	/// </summary>
 	internal static class DatabaseNamespace
 	{

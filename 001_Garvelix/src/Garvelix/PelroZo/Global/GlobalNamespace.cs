@@ -1,8 +1,8 @@
 namespace Garvelix.PelroZo.Global
 {
 	/// <summary>
-	/// Holds the Garvelix.PelroZo.Global namespace that PelroZoLicenseType.cs imports; nothing in
-	/// the program is kept in it yet.
+	/// Declares the Garvelix.PelroZo.Global namespace, which PelroZoLicenseType.cs imports; the
+	/// namespace holds no other type.
 	/// </summary>
 	internal static class GlobalNamespace
 	{
