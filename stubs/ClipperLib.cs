@@ -1,5 +1,5 @@
 // Stands in for the classes of Angus Johnson's Clipper 6 library (namespace ClipperLib: IntPoint,
-// Clipper, ClipperOffset), whose enums are kept in 001_Garvelix/src/ClipperLib/clipper.cs. No
+// Clipper, ClipperOffset), whose enums are kept in ClipperLib/clipper.cs. No
 // registry serves Clipper 6 for .NET Framework, so these classes are a thin layer over the NuGet
 // package Clipper2 (its successor, same author), which does the clipping and the offsetting. Paths
 // are Clipper 6's List<List<IntPoint>>, converted to and from Clipper2's Paths64.
