@@ -135,9 +135,9 @@ namespace Garvelix.Mapping
             double distance = CalculateDistance(start, finish);
             if (distance == 0) return start;
 
-            // 3443.919807316 is the Earth radius in nautical miles used throughout this class;
-            // dividing by it turns miles into the central angle in radians.
-            distance /= 3443.919807316;
+            // Dividing by the earth's radius in nautical miles turns miles into the central angle
+            // in radians.
+            distance /= EarthPosition.EARTHRADIUS;
 
             // Spherical linear interpolation weights. For a fraction of 0.5 over a 90 degree arc
             // both A and B equal sin(45)/sin(90), about 0.707. Antipodal points also make
@@ -203,7 +203,7 @@ namespace Garvelix.Mapping
             }
 
             // Nautical miles, sine-rule
-            return Math.Asin(Math.Sin(controlDistance)*Math.Sin(headingDifference))*3443.919807316;
+            return Math.Asin(Math.Sin(controlDistance)*Math.Sin(headingDifference))*EarthPosition.EARTHRADIUS;
         }
 
         /// <summary>
@@ -254,7 +254,7 @@ namespace Garvelix.Mapping
             // read it.
             double startLongitude = -finish.LongitudeInRadians;
             double positionLongitude = -position.LongitudeInRadians;
-            double distanceToPosition = CalculateDistance(start, position)/3443.919807316;
+            double distanceToPosition = CalculateDistance(start, position)/EarthPosition.EARTHRADIUS;
 
             double headingDifference;
             bool crossTrackWrapped = false;
@@ -283,14 +283,14 @@ namespace Garvelix.Mapping
             // can push the square root argument slightly negative and yield NaN.
             alongTrackDistance = Math.Asin(Math.Sqrt(Math.Pow(Math.Sin(distanceToPosition), 2) - Math.Pow(Math.Sin(r), 2))/
                                            Math.Cos(r));
-            alongTrackDistance = alongTrackDistance*3443.919807316;
+            alongTrackDistance = alongTrackDistance*EarthPosition.EARTHRADIUS;
             if (crossTrackWrapped)
             {
                 alongTrackDistance = -alongTrackDistance;
             }
 
             // Nautical miles, sine-rule
-            return r*3443.919807316;
+            return r*EarthPosition.EARTHRADIUS;
         }
 
         /// <summary>
@@ -309,7 +309,7 @@ namespace Garvelix.Mapping
             // unsigned asin result, so points behind the start are not distinguished.
             double startLongitude = -finish.LongitudeInRadians;
             double positionLongitude = -position.LongitudeInRadians;
-            double distanceToPosition = CalculateDistance(start, position)/3443.919807316;
+            double distanceToPosition = CalculateDistance(start, position)/EarthPosition.EARTHRADIUS;
 
             double headingDifference;
             if (start == EarthPosition.NorthPole)
@@ -329,10 +329,10 @@ namespace Garvelix.Mapping
             double r = Math.Asin(Math.Sin(distanceToPosition)*Math.Sin(headingDifference));
             alongTrackDistance = Math.Asin(Math.Sqrt(Math.Pow(Math.Sin(distanceToPosition), 2) - Math.Pow(Math.Sin(r), 2))/
                                            Math.Cos(r));
-            alongTrackDistance = alongTrackDistance*3443.919807316;
+            alongTrackDistance = alongTrackDistance*EarthPosition.EARTHRADIUS;
 
             // Return in miles
-            return r*3443.919807316;
+            return r*EarthPosition.EARTHRADIUS;
         }
 
         /// <summary>
@@ -355,7 +355,7 @@ namespace Garvelix.Mapping
             distance = 2*Math.Atan2(Math.Sqrt(distance), Math.Sqrt(1 - distance));
 
             // Return in miles
-            return 3443.919807316*distance;
+            return EarthPosition.EARTHRADIUS*distance;
         }
 
         /// <summary>
@@ -382,7 +382,7 @@ namespace Garvelix.Mapping
 
             // Callers pass degrees and nautical miles; both are converted to radians here.
             angle = angle*(Math.PI/180);
-            distance /= 3443.919807316;
+            distance /= EarthPosition.EARTHRADIUS;
 
             double lat2 =
                 Math.Asin(Math.Sin(lat1)*Math.Cos(distance) + Math.Cos(lat1)*Math.Sin(distance)*Math.Cos(angle));

@@ -196,7 +196,7 @@ namespace Garvelix.Mapping
         {
             // Converts miles to a central angle. When the destination latitude is known, the rhumb
             // distance is that angle along the track.
-            distance /= 3443.919807316;
+            distance /= EarthPosition.EARTHRADIUS;
 
             double destAngle = Math.PI/180*angle;
 
@@ -286,7 +286,7 @@ namespace Garvelix.Mapping
             {
                 track += 360;
             }
-            distance *= 3443.919807316;
+            distance *= EarthPosition.EARTHRADIUS;
         }
 
         #endregion
