@@ -22,7 +22,7 @@ namespace Garvelix.Mapping.Managers
         /// <summary>
         /// Guards packages and dirty; enumerators of this class hold its read lock until disposed.
         /// </summary>
-        private ReaderWriterLockSlim sync2 = new ReaderWriterLockSlim();
+        private ReaderWriterLockSlim sync = new ReaderWriterLockSlim();
 
         public EntityManager(MapDataManager mapData)
         {
@@ -42,7 +42,7 @@ namespace Garvelix.Mapping.Managers
         {
             get 
             {
-                sync2.EnterReadLock();
+                sync.EnterReadLock();
                 try
                 {
                     int count = 0;
@@ -54,7 +54,7 @@ namespace Garvelix.Mapping.Managers
                 }
                 finally
                 {
-                    sync2.ExitReadLock();
+                    sync.ExitReadLock();
                 }
             }
         }
@@ -64,7 +64,7 @@ namespace Garvelix.Mapping.Managers
         /// </summary>
         public T[] ToArray()
         {
-            sync2.EnterReadLock();
+            sync.EnterReadLock();
             try
             {
                 List<T> finalEntityCollection = new List<T>();
@@ -76,7 +76,7 @@ namespace Garvelix.Mapping.Managers
             }
             finally
             {
-                sync2.ExitReadLock();
+                sync.ExitReadLock();
             }
         }
         
@@ -87,7 +87,7 @@ namespace Garvelix.Mapping.Managers
         public virtual bool PerformPostPackageLoadTasksForegroundThread()
         {
             bool packageAdded = false;
-            sync2.EnterWriteLock();
+            sync.EnterWriteLock();
             try
             {
                 // Read and clear under one write lock so a change made in between is not lost.
@@ -96,7 +96,7 @@ namespace Garvelix.Mapping.Managers
             }
             finally
             {
-                sync2.ExitWriteLock();
+                sync.ExitWriteLock();
             }
 
             // This methid is invoked at start and end of any background task at which 
@@ -127,7 +127,7 @@ namespace Garvelix.Mapping.Managers
         /// </summary>
         public void AddPackage(EntityPackage<T> package, bool backgroundLoading)
         {
-            sync2.EnterWriteLock();
+            sync.EnterWriteLock();
             try
             {
                 packages.Add(package);
@@ -138,7 +138,7 @@ namespace Garvelix.Mapping.Managers
             }
             finally
             {
-                sync2.ExitWriteLock();
+                sync.ExitWriteLock();
             }
             bool entitiesMapped = MapEntities(package.Entities);
             EntitiesAdded(package.Entities);
@@ -156,7 +156,7 @@ namespace Garvelix.Mapping.Managers
         /// </summary>
         public void RemovePackage(EntityPackage<T> package, bool backgroundLoading)
         {
-            sync2.EnterWriteLock();
+            sync.EnterWriteLock();
             try
             {
                 packages.Remove(package);
@@ -167,7 +167,7 @@ namespace Garvelix.Mapping.Managers
             }
             finally
             {
-                sync2.ExitWriteLock();
+                sync.ExitWriteLock();
             }
 
             bool entitiesWereUnmapped = UnmapEntities(package.Entities);
@@ -181,7 +181,7 @@ namespace Garvelix.Mapping.Managers
         }
         public IEnumerable<EntityPackage<T>> GetPackages()
         {
-            sync2.EnterReadLock();
+            sync.EnterReadLock();
             try
             {
                 // Copies so the caller never enumerates the live list outside the lock.
@@ -189,7 +189,7 @@ namespace Garvelix.Mapping.Managers
             }
             finally
             {
-                sync2.ExitReadLock();
+                sync.ExitReadLock();
             }
         }
 
@@ -233,12 +233,12 @@ namespace Garvelix.Mapping.Managers
         /// </summary>
         IEnumerator<T> IEnumerable<T>.GetEnumerator()
         {
-            return new SafeEnumeratorSlim<T>(AllItems, sync2);
+            return new SafeEnumeratorSlim<T>(AllItems, sync);
         }
 
         IEnumerator IEnumerable.GetEnumerator()
         {
-            return new SafeEnumeratorSlim<T>(AllItems, sync2);
+            return new SafeEnumeratorSlim<T>(AllItems, sync);
         }
     }
 }

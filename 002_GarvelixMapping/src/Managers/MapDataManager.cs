@@ -18,7 +18,7 @@ namespace Garvelix.Mapping.Managers
 
         public event EventHandler MappedEntitiesChanged;
 
-        private ReaderWriterLockSlim sync2 = new ReaderWriterLockSlim();
+        private ReaderWriterLockSlim sync = new ReaderWriterLockSlim();
 
         public MapDataManager()
         {
@@ -41,7 +41,7 @@ namespace Garvelix.Mapping.Managers
             // Built outside the lock because it may sort the whole package.
             MappedEntityWrapper wrapper = new MappedEntityWrapper(entities);
 
-            sync2.EnterWriteLock();
+            sync.EnterWriteLock();
             try
             {
                 foreach (KeyValuePair<int, IReadOnlyList<Entity>> kvp in wrapper.EntitiesByMapLayer)
@@ -65,20 +65,20 @@ namespace Garvelix.Mapping.Managers
             }
             finally
             {
-                sync2.ExitWriteLock();
+                sync.ExitWriteLock();
             }
         }
 
         public bool ContainsEntityPackage(IReadOnlyList<Entity> entities)
         {
-            sync2.EnterReadLock();
+            sync.EnterReadLock();
             try
             {
                 return entityWrappers.ContainsKey(entities);
             }
             finally
             {
-                sync2.ExitReadLock();
+                sync.ExitReadLock();
             }
         }
 
@@ -90,7 +90,7 @@ namespace Garvelix.Mapping.Managers
 
         public void RemoveEntitiesCore(IReadOnlyList<Entity> entities)
         {
-            sync2.EnterWriteLock();
+            sync.EnterWriteLock();
             try
             {
                 MappedEntityWrapper wrapper;
@@ -107,7 +107,7 @@ namespace Garvelix.Mapping.Managers
             }
             finally
             {
-                sync2.ExitWriteLock();
+                sync.ExitWriteLock();
             }
         }
 
@@ -119,7 +119,7 @@ namespace Garvelix.Mapping.Managers
         {
             get
             {
-                sync2.EnterReadLock();
+                sync.EnterReadLock();
                 try
                 {
                     for (int f = 0; f < mappedEntityBuckets.Length; f++)
@@ -132,7 +132,7 @@ namespace Garvelix.Mapping.Managers
                 }
                 finally
                 {
-                    sync2.ExitReadLock();
+                    sync.ExitReadLock();
                 }
             }
         }
