@@ -250,9 +250,8 @@ namespace Garvelix.Mapping
             EarthPosition position,
             out double alongTrackDistance)
         {
-            // Despite the name this holds the negated finish longitude; only the pole branches
-            // read it.
-            double startLongitude = -finish.LongitudeInRadians;
+            // The negated finish longitude; only the pole branches read it.
+            double finishLongitude = -finish.LongitudeInRadians;
             double positionLongitude = -position.LongitudeInRadians;
             double distanceToPosition = CalculateDistance(start, position)/EarthPosition.EARTHRADIUS;
 
@@ -260,11 +259,11 @@ namespace Garvelix.Mapping
             bool crossTrackWrapped = false;
             if (start == EarthPosition.NorthPole)
             {
-                headingDifference = positionLongitude - startLongitude;
+                headingDifference = positionLongitude - finishLongitude;
             }
             else if (start == EarthPosition.SouthPole)
             {
-                headingDifference = startLongitude - positionLongitude;
+                headingDifference = finishLongitude - positionLongitude;
             }
             else
             {
@@ -307,18 +306,18 @@ namespace Garvelix.Mapping
         {
             // Same as CalculateCrossTrackErrorWithDistance, but the along-track distance keeps the
             // unsigned asin result, so points behind the start are not distinguished.
-            double startLongitude = -finish.LongitudeInRadians;
+            double finishLongitude = -finish.LongitudeInRadians;
             double positionLongitude = -position.LongitudeInRadians;
             double distanceToPosition = CalculateDistance(start, position)/EarthPosition.EARTHRADIUS;
 
             double headingDifference;
             if (start == EarthPosition.NorthPole)
             {
-                headingDifference = positionLongitude - startLongitude;
+                headingDifference = positionLongitude - finishLongitude;
             }
             else if (start == EarthPosition.SouthPole)
             {
-                headingDifference = startLongitude - positionLongitude;
+                headingDifference = finishLongitude - positionLongitude;
             }
             else
             {
