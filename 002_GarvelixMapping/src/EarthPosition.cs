@@ -499,25 +499,25 @@ namespace Garvelix.Mapping {
 			if (this == EarthPosition.Unknown) return String.Empty;
 			
             // We have to round this first to fit in with the rounding of the minutes.
-            double LatitudeInMinutes = Math.Round(Math.Abs(LatitudeInDegrees * 60), decimalPlaces) / 60;
+            double roundedLatitude = Math.Round(Math.Abs(LatitudeInDegrees * 60), decimalPlaces) / 60;
             
 			// get degrees
-			int latitudeDegrees = (int)LatitudeInMinutes;
+			int latitudeDegrees = (int)roundedLatitude;
 
 			// get minutes
-			double latitudeMinutes = Math.Round((LatitudeInMinutes - (int)LatitudeInMinutes) * 60, decimalPlaces);
+			double latitudeMinutes = Math.Round((roundedLatitude - (int)roundedLatitude) * 60, decimalPlaces);
 			string latitudeMinutesString = latitudeMinutes.ToString("f" + decimalPlaces.ToString(), cultureInfo);
 			// Pads single-digit minutes to two digits; e.g. "5.25" becomes "05.25".
 			if (latitudeMinutesString.Length == 1 || (decimalPlaces != 0 && char.IsDigit(latitudeMinutesString, 1) == false)) latitudeMinutesString = "0" + latitudeMinutesString;
             
             // We have to round this first to fit in with the rounding of the minutes.
-            double LongitudeInMinutes = Math.Round(Math.Abs(LongitudeInDegrees * 60), decimalPlaces) / 60;
+            double roundedLongitude = Math.Round(Math.Abs(LongitudeInDegrees * 60), decimalPlaces) / 60;
 
 			// get degrees
-			int longitudeDegrees = (int)LongitudeInMinutes;
+			int longitudeDegrees = (int)roundedLongitude;
 
 			// get minutes
-            double longitudeMinutes = Math.Round((LongitudeInMinutes - (int)LongitudeInMinutes) * 60, decimalPlaces);
+            double longitudeMinutes = Math.Round((roundedLongitude - (int)roundedLongitude) * 60, decimalPlaces);
 			string longitudeMinutesString = longitudeMinutes.ToString("f" + decimalPlaces.ToString(), cultureInfo);
 			if (longitudeMinutesString.Length == 1 || (decimalPlaces != 0 && char.IsDigit(longitudeMinutesString, 1) == false)) longitudeMinutesString = "0" + longitudeMinutesString;
 
@@ -539,13 +539,13 @@ namespace Garvelix.Mapping {
 			if (decimalPlaces > 0) roundingAccuracy *= (int)System.Math.Pow(10, decimalPlaces);
 			
 			// We have to round this first to fit in with the rounding of the minutes/seconds.
-			double LatitudeInSeconds = System.Math.Round (System.Math.Abs(LatitudeInDegrees * (roundingAccuracy))) / roundingAccuracy;
+			double roundedLatitude = System.Math.Round (System.Math.Abs(LatitudeInDegrees * (roundingAccuracy))) / roundingAccuracy;
 
 			// get degrees
-			int latitudeDegrees = (int)LatitudeInSeconds;
+			int latitudeDegrees = (int)roundedLatitude;
 
 			// get minutes
-			double latitudeMinutesExact = System.Math.Round((LatitudeInSeconds - (int)LatitudeInSeconds) * 60, 6);
+			double latitudeMinutesExact = System.Math.Round((roundedLatitude - (int)roundedLatitude) * 60, 6);
 			int latitudeMinutes = (int)latitudeMinutesExact;
 
 			// get seconds
@@ -556,13 +556,13 @@ namespace Garvelix.Mapping {
 
 
 			// We have to round this first to fit in with the rounding of the minutes/seconds.
-			double LongitudeInSeconds = System.Math.Round(System.Math.Abs(LongitudeInDegrees * roundingAccuracy)) / roundingAccuracy;
+			double roundedLongitude = System.Math.Round(System.Math.Abs(LongitudeInDegrees * roundingAccuracy)) / roundingAccuracy;
 
 			// get degrees
-			int longitudeDegrees = (int)LongitudeInSeconds;
+			int longitudeDegrees = (int)roundedLongitude;
 
 			// get minutes
-			double longitudeMinutesExact = System.Math.Round((LongitudeInSeconds - (int)LongitudeInSeconds) * 60, 6);
+			double longitudeMinutesExact = System.Math.Round((roundedLongitude - (int)roundedLongitude) * 60, 6);
 			int longitudeMinutes = (int)longitudeMinutesExact;
 
             // get seconds
