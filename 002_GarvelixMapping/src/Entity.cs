@@ -29,8 +29,7 @@ namespace Garvelix.Mapping {
 		/// </summary>
 		/// <returns>This entity as a string.</returns>
 		public override string ToString() {
-			// The cast selects the serviceProvider overload.
-			return ToString(EntityInformationFormattingType.MultipleLine, (object)null);
+			return ToString(EntityInformationFormattingType.MultipleLine, null);
 		}
 
 		/// <summary>
@@ -54,7 +53,7 @@ namespace Garvelix.Mapping {
 			// Subclasses fill the list in GetInformation.
 			GetInformation(information, serviceProvider);
 
-			// Title returns only the name; the other formats add the key/value information.
+			// NameOnly returns only the name; the other formats add the key/value information.
 			return GetDescription(GetNameForDisplay(), information, formatting);
 		}
 
