@@ -511,7 +511,7 @@ namespace Garvelix.Mapping
 		/// <returns></returns>
 		public static bool PointInPolygon(IReadOnlyList<EarthPosition> points, EarthPosition position)
 		{
-			bool c = false;
+			bool inside = false;
 
 			for (int i = 0, j = points.Count - 1; i < points.Count; j = i++)
 			{
@@ -522,10 +522,10 @@ namespace Garvelix.Mapping
 					&&
 					(position.LongitudeInDegrees < (points[j].LongitudeInDegrees - points[i].LongitudeInDegrees) * (position.LatitudeInDegrees - points[i].LatitudeInDegrees) / (points[j].LatitudeInDegrees - points[i].LatitudeInDegrees) + points[i].LongitudeInDegrees)
 				)
-					c = !c;
+					inside = !inside;
 			}
 
-			return c;
+			return inside;
 		}
 
 		public static EarthPosition FindPolygonLineIntersection(
