@@ -122,9 +122,9 @@ namespace Garvelix.Mapping.Managers
                 sync.EnterReadLock();
                 try
                 {
-                    for (int f = 0; f < mappedEntityBuckets.Length; f++)
+                    for (int layer = 0; layer < mappedEntityBuckets.Length; layer++)
                     {
-                        foreach (Entity entity in mappedEntityBuckets[f].MappedEntities)
+                        foreach (Entity entity in mappedEntityBuckets[layer].MappedEntities)
                         {
                             yield return entity;
                         }
