@@ -229,18 +229,18 @@ namespace Garvelix.Mapping
 
         public static double CalculateDistance(EarthPosition start, EarthPosition finish)
         {
-            double trackFromEndIfItExisted;
-            double distanceFromEndOfRhumbLine;
-            CalculateParameters(start, finish, out trackFromEndIfItExisted, out distanceFromEndOfRhumbLine);
-            return distanceFromEndOfRhumbLine;
+            double track;
+            double distance;
+            CalculateParameters(start, finish, out track, out distance);
+            return distance;
         }
 
         public static double CalculateHeading(EarthPosition start, EarthPosition finish)
         {
-            double trackFromEndIfItExisted;
-            double distanceFromEndOfRhumbLine;
-            CalculateParameters(start, finish, out trackFromEndIfItExisted, out distanceFromEndOfRhumbLine);
-            return trackFromEndIfItExisted;
+            double track;
+            double distance;
+            CalculateParameters(start, finish, out track, out distance);
+            return track;
         }
 
         #region Implementation
