@@ -76,8 +76,7 @@ namespace Garvelix.Mapping
 		/// <returns></returns>
 		public double CalculateCrossTrackError(EarthPosition position)
 		{
-			double temp;
-			return CalculateCrossTrackError(position, out temp);
+			return CalculateCrossTrackError(position, out _);
 		}
 
 		/// <summary>

@@ -53,8 +53,7 @@ namespace Garvelix.Mapping
 				// Projects far along the perpendicular, four times the centre distance, so that
 				// the cross-track test treats it as a long line rather than a short segment.
 				EarthPosition position3 = GreatCircle.CalculatePosition(innerPositionOnCircle1, headingOnCircle + 90, distance * 4);
-				double temp;
-				if (Math.Abs(GreatCircle.CalculateCrossTrackError(innerPositionOnCircle1, position3, position2, out temp)) < radius2)
+				if (Math.Abs(GreatCircle.CalculateCrossTrackError(innerPositionOnCircle1, position3, position2, out _)) < radius2)
 				{
 					// Found it
 					double difference =
