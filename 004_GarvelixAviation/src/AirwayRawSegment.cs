@@ -9,7 +9,7 @@ namespace Garvelix.Aviation
 	/// </summary>
 	public class AirwayRawSegment
 	{
-		int cleverData;
+		int packedData;
 		EarthPosition startPosition;
 		VerticalPosition minimumAltitude;
 		VerticalPosition maximumAltitude;
@@ -24,7 +24,7 @@ namespace Garvelix.Aviation
 			this.maximumAltitude = VerticalPosition.Invalid;
 			// A placeholder segment: levels stay invalid and the type and direction are unknown
 			// until set.
-			this.cleverData = PackData(0, AirwaySectionFlags.None, AirwayType.Unknown, AirwayDirection.Unspecified);
+			this.packedData = PackData(0, AirwaySectionFlags.None, AirwayType.Unknown, AirwayDirection.Unspecified);
 		}
 
 		/// <summary>
@@ -35,10 +35,10 @@ namespace Garvelix.Aviation
 			this.startPosition = startPosition;
 			this.minimumAltitude = minimumAltitude;
 			this.maximumAltitude = maximumAltitude;
-			this.cleverData = PackData(leftWidthByte, flags, type, direction);
+			this.packedData = PackData(leftWidthByte, flags, type, direction);
 		}
 
-		public AirwayRawSegment(EarthPosition startPosition, VerticalPosition minimumAltitude, VerticalPosition maximumAltitude, int cleverData)
+		public AirwayRawSegment(EarthPosition startPosition, VerticalPosition minimumAltitude, VerticalPosition maximumAltitude, int packedData)
 		{
 			if(!EarthPosition.IsValid(startPosition))
 				throw new InvalidOperationException();
@@ -46,7 +46,7 @@ namespace Garvelix.Aviation
 			this.startPosition = startPosition;
 			this.minimumAltitude = minimumAltitude;
 			this.maximumAltitude = maximumAltitude;
-			this.cleverData = cleverData;
+			this.packedData = packedData;
 		}
 
 		/// <summary>
@@ -58,7 +58,7 @@ namespace Garvelix.Aviation
 			return leftWidthByte | ((byte)flags)<<8 | ((byte)type)<<16 | ((byte)direction)<<24;
 		}
 
-		internal int CleverData => this.cleverData;
+		internal int PackedData => this.packedData;
 
 		/// <summary>
 		/// Not set by any constructor, so TrueTrack depends on this being assigned first.
@@ -79,14 +79,14 @@ namespace Garvelix.Aviation
 
 		public VerticalPosition MaximumAltitude => this.maximumAltitude;
 
-		public byte LeftWidthByte => unchecked((byte)this.cleverData);
+		public byte LeftWidthByte => unchecked((byte)this.packedData);
 
-		public AirwaySectionFlags Flags => (AirwaySectionFlags) unchecked((byte)(this.cleverData >> 8));
+		public AirwaySectionFlags Flags => (AirwaySectionFlags) unchecked((byte)(this.packedData >> 8));
 
 		public double TrueTrack => GreatCircle.CalculateHeading(StartPosition, FinishPosition);
 
-		public AirwayType Type => (AirwayType) unchecked((byte)(this.cleverData >> 16));
+		public AirwayType Type => (AirwayType) unchecked((byte)(this.packedData >> 16));
 
-		public AirwayDirection Direction  => (AirwayDirection) unchecked((byte)(this.cleverData >> 24));
+		public AirwayDirection Direction  => (AirwayDirection) unchecked((byte)(this.packedData >> 24));
 	}
 }

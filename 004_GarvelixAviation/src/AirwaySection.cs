@@ -15,13 +15,13 @@ namespace Garvelix.Aviation
 		/// Packed byte fields: bits 0-7 left width, 8-15 flags, 16-23 type, 24-31 direction, as
 		/// built by AirwayRawSegment.PackData.
 		/// </summary>
-		int cleverData;
+		int packedData;
 
-		public AirwaySection(PolylineGeometry geometry, VerticalPosition minimumLevel, VerticalPosition maximumLevel, int cleverData) : base(geometry)
+		public AirwaySection(PolylineGeometry geometry, VerticalPosition minimumLevel, VerticalPosition maximumLevel, int packedData) : base(geometry)
 		{
 			this.minimumLevel = minimumLevel;
 			this.maximumLevel = maximumLevel;
-			this.cleverData = cleverData;
+			this.packedData = packedData;
 		}
 
 		public Airway Parent
@@ -43,13 +43,13 @@ namespace Garvelix.Aviation
 		/// Unchecked byte casts keep only the wanted 8 bits, so the sign of a negative packed value
 		/// cannot leak into the enum.
 		/// </summary>
-		public AirwayType Type => (AirwayType) unchecked((byte)(this.cleverData >> 16));
+		public AirwayType Type => (AirwayType) unchecked((byte)(this.packedData >> 16));
 
-		public AirwayDirection Direction => (AirwayDirection) unchecked((byte)(this.cleverData >> 24));
+		public AirwayDirection Direction => (AirwayDirection) unchecked((byte)(this.packedData >> 24));
 
-		public byte LeftWidthByte => unchecked((byte)this.cleverData);
+		public byte LeftWidthByte => unchecked((byte)this.packedData);
 
-		public AirwaySectionFlags Flags => (AirwaySectionFlags) unchecked((byte)(this.cleverData >> 8));
+		public AirwaySectionFlags Flags => (AirwaySectionFlags) unchecked((byte)(this.packedData >> 8));
 
 		public override int MapLayer => 123;
 
@@ -85,7 +85,7 @@ namespace Garvelix.Aviation
 
 		public EarthPosition FinishPosition => Geometry.Points[Geometry.Points.Length - 1];
 
-		public int CleverData => this.cleverData;
+		public int PackedData => this.packedData;
 
 		protected override void GetInformation(List<KeyValuePair<string, string>> information, object serviceProvider)
 		{

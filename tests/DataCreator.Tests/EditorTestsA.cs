@@ -214,7 +214,7 @@ namespace DataCreator.Tests
 					for (int i = 0; i < 2; i++)
 					{
 						AirwaySection expected = airway.Sections[i], actual = result.Sections[i];
-						Assert.Equal(expected.CleverData, actual.CleverData);
+						Assert.Equal(expected.PackedData, actual.PackedData);
 						Assert.True(expected.MinimumLevel == actual.MinimumLevel && expected.MaximumLevel == actual.MaximumLevel);
 						Assert.Equal(expected.Geometry.Points, actual.Geometry.Points);
 						Assert.Same(result, actual.Parent);
