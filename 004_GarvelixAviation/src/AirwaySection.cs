@@ -135,7 +135,7 @@ namespace Garvelix.Aviation
 				if(Type == AirwayType.AtsRoute)
 				{
 					MagneticDeclinationWarning unused;
-					float declination = dataManager.MagneticDeclination.CalculateDeclination(DateTime.UtcNow,(float)Geometry.Points[0].LatitudeInDegrees, (float)Geometry.Points[0].LongitudeInDegrees,0f, out unused);
+					float declination = dataManager.MagneticDeclination.CalculateDeclination(DateTime.UtcNow,Geometry.Points[0].LatitudeInDegrees, Geometry.Points[0].LongitudeInDegrees,0f, out unused);
 					
 					string str = string.Empty;
 					if(Direction == AirwayDirection.Unspecified || Direction==AirwayDirection.Forwards)
