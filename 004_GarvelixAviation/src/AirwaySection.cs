@@ -189,18 +189,18 @@ namespace Garvelix.Aviation
 			if((section.Flags & AirwaySectionFlags.ReverseLevels) == AirwaySectionFlags.ReverseLevels)
 				trueTrack -= 180;
 
-			string text1 = FormattingOptions.Default.FormatLevel(section.MinimumLevel, verbose, verbose) + " " + BearingUtilities.GetCompassPoint(trueTrack);
-			string text2 = FormattingOptions.Default.FormatLevel(section.MaximumLevel, verbose, verbose) + " " + BearingUtilities.GetCompassPoint(trueTrack - 180);
+			string minimumText = FormattingOptions.Default.FormatLevel(section.MinimumLevel, verbose, verbose) + " " + BearingUtilities.GetCompassPoint(trueTrack);
+			string maximumText = FormattingOptions.Default.FormatLevel(section.MaximumLevel, verbose, verbose) + " " + BearingUtilities.GetCompassPoint(trueTrack - 180);
 			trueTrack = BearingUtilities.Normalize180(trueTrack);
 			// Orders the pair so the label reads the same whichever way the points are stored: a
-			// westerly first track puts text1 first.
+			// westerly first track puts minimumText first.
 			if(trueTrack < 0)
 			{
-				return text1 + ", " + text2;
+				return minimumText + ", " + maximumText;
 			}
 			else
 			{
-				return text2 + ", " + text1;
+				return maximumText + ", " + minimumText;
 			}
 		}
 
