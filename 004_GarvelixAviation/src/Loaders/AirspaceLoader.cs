@@ -373,10 +373,10 @@ namespace Garvelix.Aviation.Loaders
 			var result = new List<AirspaceEntity>();
 			using (var reader = new BinaryReader(stream, LoaderSupport.Utf8, true))
 			{
-				byte[] magic = reader.ReadBytes(4);
+				byte[] magic = reader.ReadBytes(Magic.Length);
 				if (magic.Length == 0)
 					return new EntityPackage<AirspaceEntity>(result);
-				if (magic.Length != 4 || magic[0] != Magic[0] || magic[1] != Magic[1] || magic[2] != Magic[2] || magic[3] != Magic[3])
+				if (magic.Length != Magic.Length || magic[0] != Magic[0] || magic[1] != Magic[1] || magic[2] != Magic[2] || magic[3] != Magic[3])
 					throw new InvalidDataException(BinaryFile + ": the data does not begin with 'GXAS', so it is not binary airspace.");
 
 				int index = 0;

@@ -96,7 +96,7 @@ namespace Garvelix.Aviation.Loaders
 			var result = new List<VisualReportingPoint>();
 			using (var reader = new BinaryReader(stream, LoaderSupport.Utf8, true))
 			{
-				byte[] magic = reader.ReadBytes(4);
+				byte[] magic = reader.ReadBytes(Magic.Length);
 				if (magic.Length == 0)
 					return new EntityPackage<VisualReportingPoint>(result);
 				if (Encoding.ASCII.GetString(magic) != "GXWP")
